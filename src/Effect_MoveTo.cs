@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class Effect_MoveTo : MonoBehaviour
+{
+    public float startTime;
+    public float endTime;
+    public Vector2 startPos;
+    public Vector2 toPos;
+    public RectTransform rt;
+	// Use this for initialization
+	void Start ()
+    {
+        startTime = Time.time;
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+        // percent is not used; movement eases 20% of the remaining distance per frame, so the
+        // duration has no effect.
+        float percent = (Time.time - startTime) / (endTime - startTime);
+        {
+            var r = Vector2.Lerp(rt.anchoredPosition, toPos, 0.2f);
+            rt.anchoredPosition = r;
+
+            // Only the x gap is checked before snapping and removing this component.
+            if (Mathf.Abs(toPos.x - rt.anchoredPosition.x) < 2)
+            {
+                rt.anchoredPosition = toPos;
+                Destroy(this);
+            }
+        }
+    }
+
+    public void Setting(Vector2 toPos, float duration)
+    {
+        rt = transform.GetComponent<RectTransform>();
+        startTime = Time.time;
+        endTime = startTime + duration;
+        this.toPos = toPos;
+        startPos = rt.anchoredPosition;
+    }
+}
