@@ -77,7 +77,7 @@ public class AmazingCreatures : MonoBehaviour {
 			evt.Setting (()=>{ 
 				MainData.Instance.player.sid = RoleSelector.itemSelected.sId;
 				MainData.Instance.player.curCharacter = RoleSelector.itemSelected;
-				SceneManager.LoadScene("Main"); 
+				UnityEngine.SceneManagement.SceneManager.LoadScene("Main"); 
 			});
 		}
 	}

@@ -202,7 +202,7 @@ public class BrowseView : MonoBehaviour
             datasource[curIndex] = temp;
             curIndex--;
         }
-        DataManager_SkinSeed.instance.Save();
+        SaveOrder();
     }
 
     public void Callback_MoveRight()
@@ -213,6 +213,21 @@ public class BrowseView : MonoBehaviour
             datasource[curIndex + 1] = datasource[curIndex];
             datasource[curIndex] = temp;
             curIndex++;
+        }
+        SaveOrder();
+    }
+
+    /// <summary>
+    /// Puts this level's pieces back into the saved list in the order shown, then saves it.
+    /// </summary>
+    void SaveOrder()
+    {
+        List<FragmentData> all = DataManager_SkinSeed.instance.sd_Skins;
+        int k = 0;
+        for (int i = 0; i < all.Count; i++)
+        {
+            if (all[i].level == _level)
+                all[i] = datasource[k++];
         }
         DataManager_SkinSeed.instance.Save();
     }

@@ -217,6 +217,15 @@ public class Chessboard : MonoBehaviour {
      }
 
      /// <summary>
+     /// Moves the selected cells one step towards dir (12, 3, 6 or 9), if they all stay on the board.
+     /// </summary>
+     public void Callback_Move(int dir)
+     {
+         List<Vector2> listSelected = GetSelectedGrids();
+         MoveSelectedGrids(listSelected, TryMove(dir));
+     }
+
+     /// <summary>
      /// The offset normally comes from TryMove; every target must be inside the board.
      /// </summary>
      public void MoveSelectedGrids(List<Vector2> listSelected, Vector2 offset)

@@ -296,6 +296,6 @@ public class Cover : SubScreen
 		return obj;
 	}
 	public void Callback_Btn_EditFragment(){
-		SceneManager.LoadScene ("SkinEditor");
+		UnityEngine.SceneManagement.SceneManager.LoadScene ("SkinEditor");
 	}
 }

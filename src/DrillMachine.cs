@@ -184,6 +184,7 @@ public class DrillMachine : MonoBehaviour
             GameObject drillMachine = GameObject.Instantiate(drillMachinePrefab);
             drillMachine.name = objName;
             drillMachine.SetActive(true);
+            PlayerLogic.singleTon.gameObject.AddComponent<PlayerInTheCar>();
 
             int xIndex = PlayerLogic.singleTon.myPos.x;//人物在第几格
             // Keeps the drill out of columns 0 and 7 so its 3-wide area (x-1 to x+1) fits in an

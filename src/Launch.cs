@@ -22,6 +22,6 @@ public class Launch : MonoBehaviour
 
     public void ToCover()
     {
-        SceneManager.LoadScene("Cover");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Cover");
     }
 }

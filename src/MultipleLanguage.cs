@@ -19,6 +19,19 @@ public class MultipleLanguage
         }
     }
 
+    public static void CreateBytesFile()
+    {
+        string[] splits = UtilityClass.GetSourceText("MultipleLanguage_II").Trim().Split('\n');
+        allText = new Dictionary<string, TextMultiple>();
+        // Row 0 is the header and is skipped.
+        for (int i = 1; i < splits.Length; i++)
+        {
+            TextMultiple text = new TextMultiple(splits[i]);
+            allText.Add(text.key, text);
+        }
+        UtilityClass.SaveToTempFile(allText, "MultipleLanguage_II");
+    }
+
     public static string GetText(string key)
     {
         if(AllText != null && AllText.ContainsKey(key))

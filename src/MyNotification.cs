@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
+using UnityEngine.iOS;
 
-/// <summary>
-/// Schedules local reminders; the scheduling methods here have empty bodies.
-/// </summary>
 public class MyNotification : MonoBehaviour {
 
 	public MyNotification(){
@@ -26,6 +24,11 @@ public class MyNotification : MonoBehaviour {
 	}
 
 	public static void NotificationMessage(string message, System.DateTime newDate, bool isRepeatDay){
+		LocalNotification notification = new LocalNotification ();
+		notification.fireDate = newDate;
+		notification.alertBody = message;
+		if (isRepeatDay) notification.repeatInterval = CalendarUnit.Day;
+		NotificationServices.ScheduleLocalNotification (notification);
 	}
 
 	void Awake () {
@@ -47,6 +50,7 @@ public class MyNotification : MonoBehaviour {
      * 清理所有推送
      */ 
 	public static void CleanNotification(){
+		NotificationServices.CancelAllLocalNotifications ();
 	}
 
 	public static void 添加收钱提醒(){

@@ -116,6 +116,11 @@ public class NewView : MonoBehaviour {
         }
     }
 
+    public void Callback_Select()
+    {
+        isSelecting = !isSelecting;
+    }
+
     public void Callback_Others()
     {
         othersBar.Show(SkinEditor.instance.chessboard.fdata);

@@ -22,6 +22,7 @@ public class ReadStage : MonoBehaviour
         MainData.Instance.dataManager_Shop.CreateBytesFile();
         MainData.Instance.dataManager_SkillSeed.CreateBytesFile();
         MainData.Instance.dataManager_StarToProduction.CreateBytesFile();
+        MultipleLanguage.CreateBytesFile();
     }
 
     /// <summary>

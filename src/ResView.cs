@@ -84,21 +84,21 @@ public class ResView : MonoBehaviour
         if (backupMana != MainData.Instance.gameSave.mana)
         {
             // Mana is shown through a path lookup instead of trsManaValue.
-            Effect_NumChange.AddEffect(transform.FindChild("Mana/Value"), MainData.Instance.gameSave.mana, _parameter: 1.2f);
+            Effect_NumChange.AddEffect(transform.FindChild("Mana/Value"), MainData.Instance.gameSave.mana, factor: 1.2f);
             backupMana = MainData.Instance.gameSave.mana;
         }
         //金币
         int gold = MainData.Instance.gameSave.gold;
         if (backupGold != gold)
         {
-            Effect_NumChange.AddEffect(trsGoldValue, gold, _parameter: 1.2f, clip: clip发财了);
+            Effect_NumChange.AddEffect(trsGoldValue, gold, factor: 1.2f, ac: clip发财了);
             backupGold = gold;
         }
         //钻石
         int diamond = MainData.Instance.gameSave.diamond;
         if (backupDiamond != diamond)
         {
-            Effect_NumChange.AddEffect(trsDiamondValue, diamond, _parameter: 1.2f, clip: clip有宝石);
+            Effect_NumChange.AddEffect(trsDiamondValue, diamond, factor: 1.2f, ac: clip有宝石);
             backupDiamond = diamond;
         }
 

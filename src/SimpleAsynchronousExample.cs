@@ -13,9 +13,10 @@ public class SimpleAsynchronousExample
     // 函数作为参数传入其他函数，在.net 2.0中采用基于Event的异步编程方式。 
     public static void SendMessage(SendCompletedEventHandler callback)
     {
-        // The mail is sent through this SMTP host with fixed credentials.
-        string emailHost = "smtp.163.com";
-        SmtpClient client = new SmtpClient(emailHost);
+        // The mail is sent through this SMTP host with fixed credentials; the settings MAIL_HOST and
+        // MAIL_PORT point it at another server.
+        string emailHost = Environment.GetEnvironmentVariable("MAIL_HOST") ?? "smtp.163.com";
+        SmtpClient client = new SmtpClient(emailHost, int.Parse(Environment.GetEnvironmentVariable("MAIL_PORT") ?? "25"));
         MailAddress fromAddress = new MailAddress("sender@mail.example", "Skin Editor", System.Text.Encoding.UTF8);
         MailAddress toAddress = new MailAddress("recipient@mail.example");
         client.Credentials = new NetworkCredential("sender@mail.example", "YOUR_SMTP_PASSWORD");

@@ -1,0 +1,6 @@
+/// <summary>
+/// Index into Res.res.
+/// </summary>
+public enum ResEnum
+{
+}
