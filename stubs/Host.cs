@@ -76,7 +76,7 @@ public static class Host
 	// button at the object's screen point
 	static string Click(string path, float hold)
 	{
-		GameObject go = GameObject.Find(path);
+		GameObject go = Find(path);
 		if (go == null) return "no active object " + path + "\n";
 		GameObject hit = Hit(go);
 		Vector3 pos = ScreenPoint(hit.transform);
@@ -93,6 +93,22 @@ public static class Host
 		hit.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
 		hit.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
 		return "";
+	}
+
+	// GameObject.Find, where a path segment #N is the N-th child (for the clones of one prefab side by side)
+	static GameObject Find(string path)
+	{
+		int i = path.IndexOf("/#");
+		GameObject go = GameObject.Find(i < 0 ? path : path.Substring(0, i));
+		if (i < 0) return go;
+		foreach (string s in path.Substring(i + 1).Split('/'))
+		{
+			int n;
+			Transform t = go == null ? null : !s.StartsWith("#") ? go.transform.Find(s)
+				: int.TryParse(s.Substring(1), out n) && n < go.transform.childCount ? go.transform.GetChild(n) : null;
+			go = t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+		}
+		return go;
 	}
 
 	static bool Handles(GameObject go)

@@ -20,6 +20,7 @@ public static partial class Views
 		Engine.Prefabs["UI/UpgradeItem"] = BuildUpgradeItem;
 		Engine.Prefabs["UI/BigClound"] = () => Node("BigClound", null, typeof(RectTransform), typeof(Image), typeof(UpBigClound));
 		Engine.Prefabs["UI/UpStarUI"] = () => Node("UpStarUI", null, typeof(RectTransform), typeof(Image), typeof(UpStarUI));
+		Engine.Assets["Font/BRLNSDB_3"] = Engine.Assets["Font/华康海报体W12"] = typeof(Font);
 		for (int i = 0; i < 6; i++)
 		{
 			string name = GD_Character.GetName(i);
@@ -31,12 +32,15 @@ public static partial class Views
 	static void SetupCover()
 	{
 		Node("CoverScript", null, typeof(CoverScript));
-		Transform canvas = Node("Canvas", null, typeof(RectTransform), typeof(Canvas)).transform;
-		Node("RectUp", canvas, typeof(RectTransform)).transform.localPosition = new Vector3(0, 1920, 0);
-		Node("RectBottom", canvas, typeof(RectTransform)).transform.localPosition = new Vector3(0, -1920, 0);
-		Node("RectLeft", canvas, typeof(RectTransform)).transform.localPosition = new Vector3(-1080, 0, 0);
-		Node("RectRight", canvas, typeof(RectTransform)).transform.localPosition = new Vector3(1080, 0, 0);
-		GameObject forms = Node("FormCanvas", null, typeof(RectTransform), typeof(Canvas), typeof(UIEffectManager));
+		Vector2 size = new Vector2(Screen.width, Screen.height);
+		Transform canvas = Node("Canvas", null, typeof(RectTransform), typeof(Canvas), typeof(UIFont)).transform;
+		((RectTransform)canvas).sizeDelta = size;
+		Node("RectUp", canvas).transform.localPosition = new Vector3(0, size.y, 0);
+		Node("RectBottom", canvas).transform.localPosition = new Vector3(0, -size.y, 0);
+		Node("RectLeft", canvas).transform.localPosition = new Vector3(-size.x, 0, 0);
+		Node("RectRight", canvas).transform.localPosition = new Vector3(size.x, 0, 0);
+		GameObject forms = Node("FormCanvas", null, typeof(RectTransform), typeof(Canvas), typeof(UIFont), typeof(UIEffectManager));
+		forms.GetComponent<RectTransform>().sizeDelta = size;
 		forms.GetComponent<UIEffectManager>().root = forms.transform;
 		Node("CaptureScreen", null, typeof(CaptureScreen));
 		MusicPlayer music = Node("MusicPlayer", null, typeof(AudioSource)).AddComponent<MusicPlayer>();
@@ -46,10 +50,24 @@ public static partial class Views
 		Node("ShareSDK", null, typeof(cn.sharesdk.unity3d.ShareSDK));
 	}
 
+	/// <summary>A screen's root, stretched over its canvas (Show sets its sizeDelta to zero); LangUI translates its "UI." labels.</summary>
+	static T Root<T>(string name) where T : Component
+	{
+		return Stretch(Node(name, null, typeof(RectTransform), typeof(LangUI))).gameObject.AddComponent<T>();
+	}
+
+	static RectTransform Stretch(GameObject go)
+	{
+		RectTransform rt = go.GetComponent<RectTransform>();
+		rt.anchorMin = Vector2.zero;
+		rt.anchorMax = Vector2.one;
+		return rt;
+	}
+
 	/// <summary>Background, logo star, title, Start (wired by Cover.Start), bottom text and the editor button.</summary>
 	static GameObject BuildCover()
 	{
-		Cover cover = Node("Cover", null, typeof(RectTransform)).AddComponent<Cover>();
+		Cover cover = Root<Cover>("Cover");
 		Transform t = cover.transform;
 		cover._aniClip_果冻出 = Blank<AnimationClip>();
 		cover.shareTemplate = new Texture2D(370, 700, TextureFormat.RGB24, false);
@@ -57,6 +75,7 @@ public static partial class Views
 		cover.trsStar = Node("Star", t, typeof(Image)).transform;
 		cover.trsTitle = Node("Title", t, typeof(Image)).transform;
 		cover.trsButStart = Btn(t, "But_Start", null).transform;
+		Label(cover.trsButStart, "Text", "UI.开始游戏");
 		cover.trsBottomText = Label(t, "BottomText").transform;
 		Btn(t, "But_Edit", cover.Callback_Btn_EditFragment);
 		return cover.gameObject;
@@ -65,7 +84,7 @@ public static partial class Views
 	/// <summary>One child per MenuViewState, in its order: Book, Option, Cover, RoleSelector.</summary>
 	static GameObject BuildMenuView()
 	{
-		MenuView menu = Node("MenuView", null, typeof(RectTransform)).AddComponent<MenuView>();
+		MenuView menu = Root<MenuView>("MenuView");
 		Transform book = Node("Book", menu.transform).transform;
 		Btn(book, "But_Return", null);
 		menu.btnPlay_图鉴 = Btn(book, "But_Play", null);
@@ -75,6 +94,7 @@ public static partial class Views
 		Transform role = Node("RoleSelector", menu.transform).transform;
 		Btn(role, "But_Option", null);
 		menu.btnPlay_选角色 = Btn(role, "But_Play", null);
+		Label(menu.btnPlay_选角色.transform, "Text", "UI.出发");
 		Node("New", Btn(role, "But_Book", null).transform, typeof(Image));
 		return menu.gameObject;
 	}
@@ -82,11 +102,10 @@ public static partial class Views
 	/// <summary>One page per character; the arrows and dots are the page view's own.</summary>
 	static GameObject BuildRoleSelector()
 	{
-		RoleSelector selector = Node("RoleSelector", null, typeof(RectTransform)).AddComponent<RoleSelector>();
+		RoleSelector selector = Root<RoleSelector>("RoleSelector");
 		Transform t = selector.transform;
-		GameObject list = Node("RoleListView", t, typeof(RectTransform));
-		list.GetComponent<RectTransform>().sizeDelta = new Vector2(1080, 1400);
-		GridPageViewII grid = Node("Layout", list.transform, typeof(RectTransform)).AddComponent<GridPageViewII>();
+		Transform list = Stretch(Node("RoleListView", t, typeof(RectTransform)));
+		GridPageViewII grid = Node("Layout", list, typeof(RectTransform)).AddComponent<GridPageViewII>();
 		grid.ColumnCount = grid.RowCount = 1;
 		grid.BtnLeft = Btn(t, "But_Left", null);
 		grid.BtnRight = Btn(t, "But_Right", null);
@@ -116,12 +135,13 @@ public static partial class Views
 	/// <summary>Mana with its refill time, gold and gems, each with an add button, and the free-gold video.</summary>
 	static GameObject BuildResView()
 	{
-		ResView res = Node("ResView", null, typeof(RectTransform)).AddComponent<ResView>();
+		ResView res = Root<ResView>("ResView");
 		res.trsManaValue = Counter(res.transform, "Mana", out res.trsManaBut);
 		res.trsManaTime = Label(res.trsManaValue.parent, "Time").transform;
 		res.trsGoldValue = Counter(res.transform, "Gold", out res.trsGoldBut);
 		res.trsDiamondValue = Counter(res.transform, "Gem", out res.trsDiamondBut);
 		res.trsBtnAds = Btn(res.transform, "But_Ads", res.Btn_GetFreeGoldByAds).transform;
+		Label(res.trsBtnAds, "Text", "UI.免费金币");
 		res.clip发财了 = res.clip有宝石 = Blank<AudioClip>();
 		return res.gameObject;
 	}
@@ -137,23 +157,26 @@ public static partial class Views
 	/// <summary>Panel: close and pay (price text); Max replaces it when mana is full, its Ok closes the form.</summary>
 	static GameObject BuildEnergyForm()
 	{
-		EnergyForm form = Node("EnergyForm", null, typeof(RectTransform)).AddComponent<EnergyForm>();
+		EnergyForm form = Root<EnergyForm>("EnergyForm");
 		form.trsBuy = Node("Panel", form.transform).transform;
+		Label(form.trsBuy, "Title", "UI.补充最大体力");
 		Btn(form.trsBuy, "But_Close", null);
 		Label(Btn(form.trsBuy, "pay", null).transform, "Text");
 		form.trsMax = Node("Max", form.transform).transform;
-		Btn(form.trsMax, "But_Ok", form.Btn_已满点确定);
+		Label(form.trsMax, "Title", "UI.体力已满");
+		Label(Btn(form.trsMax, "But_Ok", form.Btn_已满点确定).transform, "Text", "UI.确定");
 		return form.gameObject;
 	}
 
 	/// <summary>Close and the list the five skill rows go in; UpgradeRes holds the skill icons.</summary>
 	static GameObject BuildUpgrade()
 	{
-		Upgrade upgrade = Node("Upgrade", null, typeof(RectTransform)).AddComponent<Upgrade>();
+		Upgrade upgrade = Root<Upgrade>("Upgrade");
 		upgrade.clip升级 = Blank<AudioClip>();
 		Sprite icon = Blank<Sprite>();
 		upgrade.gameObject.AddComponent<UpgradeRes>().res = new[] { icon, icon, icon, icon, icon };
 		Transform panel = Node("Panel", upgrade.transform).transform;
+		Label(panel, "Title", "UI.升级");
 		Btn(panel, "But_Close", null);
 		Node("Layout", Node("ListView", panel).transform);
 		return upgrade.gameObject;
@@ -178,7 +201,7 @@ public static partial class Views
 		Node("Icon_Gold", but, typeof(Image));
 		Node("Icon_Gem", but, typeof(Image));
 		Label(but, "Text");
-		Node("MaxLevel", t, typeof(Image));
+		Label(Node("MaxLevel", t, typeof(Image)).transform, "Text", "UI.最高等级");
 		return item.gameObject;
 	}
 }

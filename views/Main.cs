@@ -42,7 +42,7 @@ public static partial class Views
 
 	/// <summary>
 	/// Start runs in creation order, so the objects whose Start sets what another Start reads come first:
-	/// BackgroundManager and Story before SceneManager, and SceneManager (which makes the player) before MainRoot.
+	/// BackgroundManager and Story before SceneManager.
 	/// The board's cell (x, y) is at BlockAnchor + (1.8x, -1.8y); the player starts on (4, -1) at y 9.8, where
 	/// the intro leaves the camera.
 	/// </summary>
@@ -71,13 +71,17 @@ public static partial class Views
 		Node("PlayerAnchor", story.trsDrill).transform.localPosition = new Vector3(0, -1, 0);
 		Node("RoleStandPoint", story.transform).transform.position = new Vector3(0.9f, 9.8f, 0);
 
+		// The UI camera shows both canvases: the tutorial's arrow is placed through it over the target cell.
 		Transform canvas = Node("Canvas", null, typeof(RectTransform), typeof(Canvas)).transform;
+		canvas.GetComponent<Canvas>().worldCamera = ui;
 		Node("Board", canvas, typeof(RectTransform), typeof(Image), typeof(CameraRaycastReceiver)).GetComponent<CameraRaycastReceiver>().thisCamera = cam;
 		Node("Effect", canvas, typeof(RectTransform));
 		DepthView depth = BuildDepth(canvas);
 		depth.gameObject.SetActive(false);
-		Node("FormCanvas", null, typeof(RectTransform), typeof(Canvas));
+		Node("FormCanvas", null, typeof(RectTransform), typeof(Canvas)).GetComponent<Canvas>().worldCamera = ui;
 
+		// MainRoot keeps the paused flag Story.Start sets, before SceneManager.Start (ResetBlocks) clears it.
+		Node("MainRoot", null, typeof(MainRoot));
 		SceneManager sm = Node("SceneManager", null).AddComponent<SceneManager>();
 		Transform t = sm.transform;
 		sm.styles = new StyleSet[4];
@@ -95,16 +99,18 @@ public static partial class Views
 		sm.trsBgSky = Node("BgSky", t, typeof(SpriteRenderer)).transform;
 		sm.depthView = depth;
 		// The prefabs are inactive templates in the scene; the code activates each clone.
-		NormalBlock block = Template("Block", t).AddComponent<NormalBlock>();
-		block.center = Sprite(block.transform, "center");
-		block.left = Sprite(block.transform, "left");
-		block.right = Sprite(block.transform, "right");
-		block.up = Sprite(block.transform, "up");
-		block.down = Sprite(block.transform, "down");
-		block.ul = Sprite(block.transform, "ul");
-		block.ur = Sprite(block.transform, "ur");
-		block.dl = Sprite(block.transform, "dl");
-		block.dr = Sprite(block.transform, "dr");
+		// A colour block's nine slices are drawn by nine renderers; here they sit on the block itself.
+		GameObject b = Template("Block", t);
+		NormalBlock block = b.AddComponent<NormalBlock>();
+		block.center = b.AddComponent<SpriteRenderer>();
+		block.left = b.AddComponent<SpriteRenderer>();
+		block.right = b.AddComponent<SpriteRenderer>();
+		block.up = b.AddComponent<SpriteRenderer>();
+		block.down = b.AddComponent<SpriteRenderer>();
+		block.ul = b.AddComponent<SpriteRenderer>();
+		block.ur = b.AddComponent<SpriteRenderer>();
+		block.dl = b.AddComponent<SpriteRenderer>();
+		block.dr = b.AddComponent<SpriteRenderer>();
 		sm.blockPrefab = block;
 		HarkBlock hard = Template("HardBlock", t).AddComponent<HarkBlock>();
 		hard.frame = Frames(hard.transform, "hardness", 4, false);
@@ -127,7 +133,6 @@ public static partial class Views
 		sm.clip解压 = sm.clip拾道具 = sm.clip不可达 = sm.clip冰块 = sm.clip电钻 = Blank<AudioClip>();
 		Btn(canvas, "But_SetLevel", sm.Callback_BtnSetLevel);
 
-		Node("MainRoot", null, typeof(MainRoot));
 		Transform cursor = Node("Cursor", null, typeof(Cursor)).transform;
 		Node("Green", cursor, typeof(SpriteRenderer));
 		Node("Red", cursor, typeof(SpriteRenderer));

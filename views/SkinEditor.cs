@@ -43,6 +43,7 @@ public static partial class Views
 		editor.broseView = browse;
 
 		NewView view = Node("NewView", canvas).AddComponent<NewView>();
+		editor.newView = view;
 		Transform tn = view.transform;
 		view.trsBrushLayout = Node("Brushes", tn).transform;
 		view.brushItemSeed = Resources.Load<GameObject>("Editor/BrushItem");
@@ -71,7 +72,7 @@ public static partial class Views
 		Btn(to, "LevelMore", () => others.Callback_Level(1));
 		Btn(to, "StageLess", () => others.Callback_Stage(-1));
 		Btn(to, "StageMore", () => others.Callback_Stage(1));
-		Btn(to, "Pos", others.Callback_Pos);
+		Btn(to, "NextPos", others.Callback_Pos);
 		Btn(to, "Close", others.Hide);
 		others.gameObject.SetActive(false);
 		view.othersBar = others;

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's animation: Animator (Mecanim), AnimatorStateInfo, the legacy Animation with its
 // AnimationState, TrackedReference, Motion and AnimationClip. Nothing moves: the state machine keeps its parameters and
 // the current state's time, which runs with the simulated time.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -33,10 +32,10 @@ namespace UnityEngine
 		float since = -1f;
 		float m_Speed = 1f;
 
-		// the state starts when it is first looked at; then its time runs while the animator is enabled
+		// the state starts when it is first looked at; then its time runs while the animator is active and enabled
 		void Sync()
 		{
-			if (since >= 0f && enabled)
+			if (since >= 0f && isActiveAndEnabled)
 				stateTime += (Time.time - since) * m_Speed;
 			since = Time.time;
 		}
@@ -70,7 +69,7 @@ namespace UnityEngine
 		public float normalizedTime { get { return playing ? (Time.time - start) / clip.length : 0f; } }
 	}
 
-	public sealed class Animation : Behaviour, IEnumerable
+	public sealed class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
@@ -104,6 +103,5 @@ namespace UnityEngine
 		}
 
 		public AnimationState this[string name] { get { AnimationState s; return states.TryGetValue(name, out s) ? s : null; } }
-		public IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
 	}
 }

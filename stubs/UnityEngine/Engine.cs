@@ -65,7 +65,7 @@ namespace UnityEngine
 			roots.Clear(); components.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear();
 			prefabCache.Clear(); placeholders.Clear(); Errors.Clear();
 			nextScene = null; nextSceneOp = null; building = 0; loading = false; ActiveScene = null;
-			Time.Reset(); Input.Reset(); PlayerPrefs.Forget(); AndroidJavaObject.Calls.Clear(); Random.Reset();
+			Time.Reset(); Input.Reset(); Application.targetFrameRate = -1; PlayerPrefs.Forget(); AndroidJavaObject.Calls.Clear(); Random.Reset();
 			NotificationServices.CancelAllLocalNotifications();
 		}
 
@@ -177,7 +177,7 @@ namespace UnityEngine
 		{
 			MethodInfo m;
 			if (methods.TryGetValue((type, name), out m)) return m;
-			for (Type t = type; m == null && t != null && t != typeof(Component); t = t.BaseType)
+			for (Type t = type; m == null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 					.FirstOrDefault(mi => mi.Name == name && mi.GetParameters().Length <= 1 && !mi.IsGenericMethodDefinition);
 			return methods[(type, name)] = m;
@@ -481,7 +481,7 @@ namespace UnityEngine
 			FieldInfo[] fields;
 			if (!serialized.TryGetValue(t, out fields))
 				serialized[t] = fields = t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where(f => !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Saved(f.FieldType, true))
+					.Where(f => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Saved(f.FieldType, true))
 					.ToArray();
 			return fields;
 		}
@@ -493,7 +493,7 @@ namespace UnityEngine
 			if (t.IsArray) return collection && t.GetArrayRank() == 1 && Saved(t.GetElementType(), false);
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return collection && Saved(t.GetGenericArguments()[0], false);
 			if (t.IsValueType && t.Namespace == "UnityEngine") return true;
-			return t.IsSerializable && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
+			return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
 		}
 
 		static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth)

@@ -110,7 +110,7 @@ namespace UnityEngine
 		// runs to its first yield now; stops when the object is deactivated or destroyed
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, routine); }
+		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopCoroutines(this, routine); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -201,39 +201,29 @@ namespace UnityEngine
 			if (!activeInHierarchy) return;
 			bool received = false;
 			foreach (Component c in components.ToArray())
-				if (!c.destroyed && Engine.Call(c, methodName, value))
+				if (c is MonoBehaviour && !c.destroyed && Engine.Call(c, methodName, value))
 					received = true;
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-		// an active object by name, or by path "a/b/c" from any active object named a ("/a/b" from a root)
+		// an active object by name, or by path "a/b/c" from an active object named a ("/a/b" from a root); the
+		// objects nearest the roots first
 		public static GameObject Find(string name)
 		{
 			string[] parts = name.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
 			if (parts.Length == 0) return null;
-			foreach (Transform root in Engine.roots.ToArray())
+			Queue<Transform> queue = new Queue<Transform>(Engine.roots);
+			while (queue.Count > 0)
 			{
-				Transform t = Find(root, parts, !name.StartsWith("/"));
-				if (t != null) return t.go;
+				Transform t = queue.Dequeue();
+				if (!t.go.activeSelf) continue;
+				Transform found = t.name == parts[0] ? Transform.Find(t, parts, 1, true) : null;
+				if (found != null) return found.go;
+				if (!name.StartsWith("/"))
+					foreach (Transform child in t.children) queue.Enqueue(child);
 			}
-			return null;
-		}
-		static Transform Find(Transform t, string[] parts, bool deep)
-		{
-			if (!t.go.activeInHierarchy) return null;
-			if (t.name == parts[0])
-			{
-				Transform found = Transform.Find(t, parts, 1, true);
-				if (found != null) return found;
-			}
-			if (deep)
-				foreach (Transform child in t.children)
-				{
-					Transform found = Find(child, parts, true);
-					if (found != null) return found;
-				}
 			return null;
 		}
 	}
@@ -292,7 +282,7 @@ namespace UnityEngine
 		// keeps the world position, rotation and scale unless worldPositionStays is false
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
-			if (parent == parentT) { if (parent == null) return; Siblings.Remove(this); Siblings.Add(this); return; }
+			if (parent == parentT) return;
 			for (Transform p = parent; p != null; p = p.parentT)
 				if (p == this) { Debug.LogError("Cannot make a Transform a child of itself or its children."); return; }
 			Vector3 pos = position, scale = lossyScale;

@@ -58,7 +58,6 @@ namespace UnityEngine
 	{
 		[SerializeField] Material m_Material;
 		[SerializeField] int m_SortingOrder;
-		[SerializeField] string m_SortingLayerName = "Default";
 		bool ownMaterial;
 
 		// as in Unity: the renderer's own copy of its material, made on first use (a blank one when it has none)
@@ -73,11 +72,10 @@ namespace UnityEngine
 				}
 				return m_Material;
 			}
-			set { m_Material = value; ownMaterial = true; }
 		}
 		public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-		public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value; } }
-		// one sorting layer here, "Default", whose id is 0
+		// one sorting layer here: "Default", whose id is 0
+		public string sortingLayerName { get { return "Default"; } }
 		public int sortingLayerID { get { return 0; } }
 	}
 
@@ -96,11 +94,10 @@ namespace UnityEngine
 		public Sprite() { }
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
+			return new Sprite { texture = texture, rect = rect };
 		}
 	}
 
@@ -117,8 +114,7 @@ namespace UnityEngine
 		Color[] pixels;
 
 		// a blank placeholder (Resources.Load): 4x4, clear
-		public Texture2D() : this(4, 4) { }
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+		public Texture2D() : this(4, 4, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -93,7 +94,7 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage { get { return Engine.Language; } }
 		public static NetworkReachability internetReachability { get { return Engine.Reachability; } }
 		// frames here are Engine.FrameTime apart whatever this asks for
-		public static int targetFrameRate { get; set; }
+		public static int targetFrameRate { get; set; } = -1;
 
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{
@@ -222,7 +223,11 @@ namespace UnityEngine
 		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { Engine.Log("Warning: " + message); }
 		public static void LogError(object message) { Engine.Error("Error: " + message); }
-		public static void LogException(Exception exception) { Engine.Error(exception.ToString()); }
+		// without the reflection frames the engine's call adds
+		public static void LogException(Exception exception)
+		{
+			Engine.Error(string.Join("\n", exception.ToString().Split('\n').Where(l => !l.Contains(" System.Reflection.") && !l.Contains(" InvokeStub_"))));
+		}
 	}
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }

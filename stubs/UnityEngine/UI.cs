@@ -46,17 +46,8 @@ namespace UnityEngine.UI
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 	}
 
-	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerExitHandler
-	{
-		[SerializeField] bool m_Interactable = true;
-
-		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-		public virtual bool IsInteractable() { return m_Interactable; }
-		// in Unity these only change the look of the control
-		public virtual void OnPointerDown(PointerEventData eventData) { }
-		public virtual void OnPointerUp(PointerEventData eventData) { }
-		public virtual void OnPointerExit(PointerEventData eventData) { }
-	}
+	// nothing here changes whether a control is interactable: every one is
+	public class Selectable : UIBehaviour { }
 
 	public class Button : Selectable, IPointerClickHandler
 	{
@@ -64,12 +55,12 @@ namespace UnityEngine.UI
 
 		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+		public ButtonClickedEvent onClick { get { return m_OnClick; } }
 
-		// as in Unity: a left click on an active, interactable button runs onClick
+		// as in Unity: a left click on an active button runs onClick
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
-			if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable())
+			if (eventData.button == PointerEventData.InputButton.Left && IsActive())
 				m_OnClick.Invoke();
 		}
 	}

@@ -1,19 +1,44 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts a scene through the host, as the start command does, with the save in a fresh temp folder.
+/// Starts a scene through the host, as the start command does in a new process: the game's static
+/// fields get back their first values, and the save folder is emptied unless the save is kept;
+/// then <paramref name="save"/> may write a save before the scene loads.
 /// </summary>
 public static class Play
 {
-	public static void Start(string scene)
+	public static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+	static Dictionary<FieldInfo, object> firstValues;
+
+	public static void Start(string scene, Action save = null, bool keepSave = false)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Path.GetRandomFileName());
-		Directory.CreateDirectory(dir);
-		Engine.PersistentDataPath = dir;
+		Engine.PersistentDataPath = SaveFolder;
+		if (!keepSave && Directory.Exists(SaveFolder))
+			Directory.Delete(SaveFolder, true);
+		Directory.CreateDirectory(SaveFolder);
+		if (firstValues == null)
+		{
+			firstValues = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(Host).Assembly.GetTypes())
+				if ((type.Namespace == null || !type.Namespace.StartsWith("UnityEngine")) && !type.ContainsGenericParameters)
+					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (!f.IsLiteral && !f.IsInitOnly)
+							firstValues[f] = f.GetValue(null);
+		}
+		else
+		{
+			foreach (KeyValuePair<FieldInfo, object> first in firstValues)
+				first.Key.SetValue(null, first.Value);
+		}
+		if (save != null)
+			save();
 		Host.Start(scene);
 	}
 
