@@ -177,7 +177,7 @@ public static class Host
 		catch (Exception e) { Debug.LogException(e); }
 	}
 
-	// the active objects as an indented tree, with their Text texts, then the board
+	// the active objects as an indented tree, with their Text texts and Animator integers, then the board
 	static string Describe()
 	{
 		StringBuilder o = new StringBuilder();
@@ -196,6 +196,10 @@ public static class Host
 		Text text = t.GetComponent<Text>();
 		if (text != null && text.text != "")
 			o.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+		Animator animator = t.GetComponent<Animator>();
+		if (animator != null)
+			foreach (KeyValuePair<string, int> p in animator.integers)
+				o.Append(' ').Append(p.Key).Append('=').Append(p.Value);
 		o.Append('\n');
 		foreach (Transform child in t.children)
 			Tree(child, depth + 1, o);

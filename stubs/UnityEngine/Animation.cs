@@ -24,7 +24,7 @@ namespace UnityEngine
 
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+		internal readonly Dictionary<string, int> integers = new Dictionary<string, int>();
 		// the length of a state: its clips are placeholders of one second
 		internal float stateLength = 1f;
 		int stateHash;
