@@ -43,7 +43,7 @@ public static partial class Views
 		forms.GetComponent<RectTransform>().sizeDelta = size;
 		forms.GetComponent<UIEffectManager>().root = forms.transform;
 		Node("CaptureScreen", null, typeof(CaptureScreen));
-		MusicPlayer music = Node("MusicPlayer", null, typeof(AudioSource)).AddComponent<MusicPlayer>();
+		MusicPlayer music = Node("MusicPlayer", null).AddComponent<MusicPlayer>();
 		music.isMenu = true;
 		music.clipMusic = new[] { Blank<AudioClip>() };
 		Node("MyPlatform", null, typeof(MyPlatform));
@@ -64,7 +64,10 @@ public static partial class Views
 		return rt;
 	}
 
-	/// <summary>Background, logo star, title, Start (wired by Cover.Start), bottom text and the editor button.</summary>
+	/// <summary>
+	/// Background, logo star, title, Start (wired by Cover.Start), bottom text and the editor button; the share
+	/// template takes the 350-wide capture drawn 10 px in.
+	/// </summary>
 	static GameObject BuildCover()
 	{
 		Cover cover = Root<Cover>("Cover");

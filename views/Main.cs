@@ -262,10 +262,13 @@ public static partial class Views
 			return;
 		Camera cam = GameObject.Find("Main Camera").GetComponent<Camera>();
 		DataManager_Player p = MainData.Instance.player;
-		BlockIndex me = PlayerLogic.singleTon.myPos;
+		PlayerLogic player = PlayerLogic.singleTon;
+		BlockIndex me = sm.WorldPosToIndex(player.transform.position);
 		StringBuilder sb = new StringBuilder();
-		sb.AppendFormat("Board: stage {0}, oxygen {1}/{2}, depth {3}m, player at cell ({4},{5}){6}{7}{8}\n",
+		sb.AppendFormat("Board: stage {0}, oxygen {1}/{2}, depth {3}m, player at cell ({4},{5}){6}{7}{8}{9}{10}\n",
 			sm.stageIndex, Mathf.CeilToInt(p.oxygen), p.curCharacter.氧气上限, sm.depth, me.x, me.y,
+			player.GetComponent<PlayerInTheCar>() != null ? ", riding the drill machine" : "",
+			player.curState == PlayerState.HitTimer ? ", flattened" : "",
 			Story.NowPlaying ? ", intro playing" : "", sm.isPaused ? ", paused" : "",
 			GuideMask.GuidBlock != null ? ", tutorial target (" + GuideMask.GuidBlock.x + "," + GuideMask.GuidBlock.y + ")" : "");
 		sb.Append("Cells: B G R Y colours, #n stone of hardness n, o oxygen, L locked oxygen, S shield, D drill machine, $ gold,\n");
