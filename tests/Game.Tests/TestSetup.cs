@@ -37,6 +37,8 @@ public static class Play
 			foreach (KeyValuePair<FieldInfo, object> first in firstValues)
 				first.Key.SetValue(null, first.Value);
 		}
+		// the save folder's path stays the same, so PlayerPrefs must drop what it read from the last test's save
+		Engine.Reset();
 		if (save != null)
 			save();
 		Host.Start(scene);
