@@ -1,9 +1,9 @@
 // Stands in for the AnySDK framework (namespace anysdk): only the members the scripts use. No ad network here:
 // no ad type is supported, so nothing is shown, hidden or preloaded and no ad callback comes. init, loadALLPlugin
 // and setListener keep what they were given. AnySDKUtil.stringToDictionary parses the callback string, a flat
-// JSON object such as {"code":"2","msg":"dismissed"}.
+// JSON object such as {"code":"2","msg":"dismissed"} (through System.Text.Json).
 using System.Collections.Generic;
-using System.Text;
+using System.Text.Json;
 using UnityEngine;
 
 namespace anysdk
@@ -68,78 +68,11 @@ namespace anysdk
 		public static Dictionary<string, string> stringToDictionary(string json)
 		{
 			Dictionary<string, string> dic = new Dictionary<string, string>();
-			int i = 0;
-			Expect(json, ref i, '{');
-			if (Peek(json, ref i) == '}')
-				return dic;
-			while (true)
-			{
-				Peek(json, ref i);
-				string key = ReadString(json, ref i);
-				Expect(json, ref i, ':');
-				string value;
-				if (Peek(json, ref i) == '"')
-					value = ReadString(json, ref i);
-				else
-				{
-					int start = i;
-					while (i < json.Length && json[i] != ',' && json[i] != '}')
-						i++;
-					value = json.Substring(start, i - start).Trim();
-					if (value == "null")
-						value = null;
-				}
-				dic[key] = value;
-				if (Peek(json, ref i) == '}')
-					return dic;
-				Expect(json, ref i, ',');
-			}
-		}
-
-		static char Peek(string s, ref int i)
-		{
-			while (i < s.Length && char.IsWhiteSpace(s[i]))
-				i++;
-			if (i >= s.Length)
-				throw new System.FormatException("unexpected end of " + s);
-			return s[i];
-		}
-
-		static void Expect(string s, ref int i, char c)
-		{
-			if (Peek(s, ref i) != c)
-				throw new System.FormatException("'" + c + "' expected at " + i + " in " + s);
-			i++;
-		}
-
-		static string ReadString(string s, ref int i)
-		{
-			Expect(s, ref i, '"');
-			StringBuilder sb = new StringBuilder();
-			while (true)
-			{
-				if (i >= s.Length)
-					throw new System.FormatException("unterminated string in " + s);
-				char c = s[i++];
-				if (c == '"')
-					return sb.ToString();
-				if (c != '\\')
-				{
-					sb.Append(c);
-					continue;
-				}
-				char e = s[i++];
-				switch (e)
-				{
-					case 'b': sb.Append('\b'); break;
-					case 'f': sb.Append('\f'); break;
-					case 'n': sb.Append('\n'); break;
-					case 'r': sb.Append('\r'); break;
-					case 't': sb.Append('\t'); break;
-					case 'u': sb.Append((char)System.Convert.ToInt32(s.Substring(i, 4), 16)); i += 4; break;
-					default: sb.Append(e); break;
-				}
-			}
+			using (JsonDocument doc = JsonDocument.Parse(json))
+				foreach (JsonProperty p in doc.RootElement.EnumerateObject())
+					dic[p.Name] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString()
+						: p.Value.ValueKind == JsonValueKind.Null ? null : p.Value.GetRawText();
+			return dic;
 		}
 	}
 }
