@@ -73,7 +73,8 @@ public static class Host
 
 	// press on the object (or what handles pointers above it, or else the topmost handler inside it), a frame
 	// (or the hold), release: pointer down/up/click handlers, Button.onClick, OnMouseDown/Up/UpAsButton, and the mouse
-	// button at the object's screen point
+	// button at the object's screen point; the release's events come in the next frame, before the scripts' Update,
+	// so what they make starts in the frame after
 	static string Click(string path, float hold)
 	{
 		GameObject go = Find(path);
@@ -88,10 +89,14 @@ public static class Host
 		if (hold > 0f) Engine.Wait(hold);
 		else Engine.Frame();
 		Input.Release(0);
-		Send<IPointerUpHandler>(hit, h => h.OnPointerUp(data));
-		Send<IPointerClickHandler>(hit, h => h.OnPointerClick(data));
-		hit.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
-		hit.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+		Input.events = () =>
+		{
+			Send<IPointerUpHandler>(hit, h => h.OnPointerUp(data));
+			Send<IPointerClickHandler>(hit, h => h.OnPointerClick(data));
+			hit.SendMessage("OnMouseUp", SendMessageOptions.DontRequireReceiver);
+			hit.SendMessage("OnMouseUpAsButton", SendMessageOptions.DontRequireReceiver);
+		};
+		Engine.Frame();
 		return "";
 	}
 
@@ -151,8 +156,8 @@ public static class Host
 		return new Vector3(pos.x, pos.y, 0f);
 	}
 
-	// a screen tap: the mouse button for this frame and the next, and the click to the active pointer-click
-	// handlers that are not buttons (such as the board's raycast receiver)
+	// a screen tap: the mouse button down for a frame and up for the next, and the click to the active pointer-click
+	// handlers that are not buttons (such as the board's raycast receiver) in that next frame
 	static void Tap(Vector3 pos, int button)
 	{
 		PointerEventData data = new PointerEventData { position = pos, pressPosition = pos, button = (PointerEventData.InputButton)button };
@@ -163,12 +168,16 @@ public static class Host
 			if (c is IPointerDownHandler) Guard(() => ((IPointerDownHandler)c).OnPointerDown(data));
 		Engine.Frame();
 		Input.Release(button);
-		foreach (Component c in receivers)
-			if (!c.destroyed && ((Behaviour)c).isActiveAndEnabled)
-			{
-				if (c is IPointerUpHandler) Guard(() => ((IPointerUpHandler)c).OnPointerUp(data));
-				Guard(() => ((IPointerClickHandler)c).OnPointerClick(data));
-			}
+		Input.events = () =>
+		{
+			foreach (Component c in receivers)
+				if (!c.destroyed && ((Behaviour)c).isActiveAndEnabled)
+				{
+					if (c is IPointerUpHandler) Guard(() => ((IPointerUpHandler)c).OnPointerUp(data));
+					Guard(() => ((IPointerClickHandler)c).OnPointerClick(data));
+				}
+		};
+		Engine.Frame();
 	}
 
 	static void Guard(Action a)

@@ -164,7 +164,7 @@ public static partial class Views
 		return go;
 	}
 
-	static SpriteRenderer Sprite(Transform parent, string name)
+	static SpriteRenderer SpriteChild(Transform parent, string name)
 	{
 		SpriteRenderer sr = Node(name, parent).AddComponent<SpriteRenderer>();
 		sr.sprite = Blank<Sprite>();
@@ -177,7 +177,7 @@ public static partial class Views
 		SpriteRenderer[] frames = new SpriteRenderer[n];
 		for (int i = 0; i < n; i++)
 		{
-			frames[i] = Sprite(parent, name + i);
+			frames[i] = SpriteChild(parent, name + i);
 			if (animated)
 				frames[i].gameObject.AddComponent<Animator>();
 		}
@@ -260,17 +260,26 @@ public static partial class Views
 		SceneManager sm = SceneManager.singleTon;
 		if (sm == null || sm.blocks == null || PlayerLogic.singleTon == null)
 			return;
-		Camera cam = GameObject.Find("Main Camera").GetComponent<Camera>();
+		Camera cam = Camera.main;
 		DataManager_Player p = MainData.Instance.player;
 		PlayerLogic player = PlayerLogic.singleTon;
 		BlockIndex me = sm.WorldPosToIndex(player.transform.position);
-		StringBuilder sb = new StringBuilder();
-		sb.AppendFormat("Board: stage {0}, oxygen {1}/{2}, depth {3}m, player at cell ({4},{5}){6}{7}{8}{9}{10}\n",
-			sm.stageIndex, Mathf.CeilToInt(p.oxygen), p.curCharacter.氧气上限, sm.depth, me.x, me.y,
-			player.GetComponent<PlayerInTheCar>() != null ? ", riding the drill machine" : "",
-			player.curState == PlayerState.HitTimer ? ", flattened" : "",
-			Story.NowPlaying ? ", intro playing" : "", sm.isPaused ? ", paused" : "",
-			GuideMask.GuidBlock != null ? ", tutorial target (" + GuideMask.GuidBlock.x + "," + GuideMask.GuidBlock.y + ")" : "");
+		StringBuilder sb = new StringBuilder("Board: stage " + sm.stageIndex);
+		sb.Append(", oxygen " + Mathf.CeilToInt(p.oxygen) + "/" + p.curCharacter.氧气上限 + (p.superOxyEndTime > Time.time ? " (locked)" : ""));
+		sb.Append(", depth " + sm.depth + "m, gold " + p.getGold + ", gems " + p.getGem + ", player at cell (" + me.x + "," + me.y + ")");
+		if (player.IsSuperDefense())
+			sb.Append(", shielded");
+		if (player.GetComponent<PlayerInTheCar>() != null)
+			sb.Append(", riding the drill machine");
+		if (player.curState == PlayerState.HitTimer)
+			sb.Append(", flattened");
+		if (Story.NowPlaying)
+			sb.Append(", intro playing");
+		if (sm.isPaused)
+			sb.Append(", paused");
+		if (GuideMask.GuidBlock != null)
+			sb.Append(", tutorial target (" + GuideMask.GuidBlock.x + "," + GuideMask.GuidBlock.y + ")");
+		sb.Append('\n');
 		sb.Append("Cells: B G R Y colours, #n stone of hardness n, o oxygen, L locked oxygen, S shield, D drill machine, $ gold,\n");
 		sb.Append("  * gem, Cn creature n, = nest, x chip, . empty, @ player; after a cell: ~ shaking, v falling, ! breaking.\n");
 		sb.Append("tap X Y: X from the column head, Y from the row's start; a tap picks the nearest cell.\n");

@@ -59,7 +59,7 @@ public static partial class Views
 		return form.gameObject;
 	}
 
-	/// <summary>Three rows (character, stage, difficulty), each a label between left and right buttons, and Ok.</summary>
+	/// <summary>Character, stage and difficulty, each a label between its left and right buttons, then Ok.</summary>
 	static GameObject BuildLevelTestTool()
 	{
 		LevelTestTool tool = Node("LevelTestTool", null, typeof(RectTransform)).AddComponent<LevelTestTool>();

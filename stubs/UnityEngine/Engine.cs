@@ -120,6 +120,9 @@ namespace UnityEngine
 				Pass("FixedUpdate");
 				Time.inFixed = false;
 			}
+			Action input = Input.events;  // the event system's pointer events, before the scripts' Update
+			Input.events = null;
+			if (input != null) input();
 			Pass("Update");
 			RunInvokes();
 			foreach (Coroutine co in coroutines.ToArray())

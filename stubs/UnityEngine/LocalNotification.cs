@@ -1,5 +1,5 @@
 // Stands in for the device's local notifications (Unity's UnityEngine.iOS.LocalNotification and NotificationServices):
-// nothing is shown here; what is scheduled is kept until cancelled.
+// what is scheduled is kept (and logged) until cancelled; nothing is shown.
 using System;
 using System.Collections.Generic;
 
@@ -18,7 +18,11 @@ namespace UnityEngine.iOS
 	{
 		static readonly List<LocalNotification> scheduled = new List<LocalNotification>();
 		public static LocalNotification[] scheduledLocalNotifications { get { return scheduled.ToArray(); } }
-		public static void ScheduleLocalNotification(LocalNotification notification) { scheduled.Add(notification); }
+		public static void ScheduleLocalNotification(LocalNotification notification)
+		{
+			scheduled.Add(notification);
+			Debug.Log("local notification at " + notification.fireDate.ToString("yyyy-MM-dd HH:mm:ss") + ": " + notification.alertBody);
+		}
 		public static void CancelAllLocalNotifications() { scheduled.Clear(); }
 	}
 }

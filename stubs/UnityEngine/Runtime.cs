@@ -55,7 +55,9 @@ namespace UnityEngine
 			keysUp.Clear();
 		}
 
-		internal static void Reset() { EndFrame(); Array.Clear(held, 0, 3); keys.Clear(); mousePosition = Vector3.zero; }
+		// pointer events the host hands to the next frame, as the event system sends them in that frame
+		internal static Action events;
+		internal static void Reset() { EndFrame(); Array.Clear(held, 0, 3); keys.Clear(); mousePosition = Vector3.zero; events = null; }
 	}
 
 	public enum KeyCode

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -15,7 +16,19 @@ using Xunit;
 public static class Play
 {
 	public static readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
-	static Dictionary<FieldInfo, object> firstValues;
+	static readonly Dictionary<FieldInfo, object> firstValues = new Dictionary<FieldInfo, object>();
+
+	// the game's static fields as a new process has them, taken before any test runs
+	[ModuleInitializer]
+	internal static void TakeFirstValues()
+	{
+		Engine.PersistentDataPath = SaveFolder;
+		foreach (Type type in typeof(Host).Assembly.GetTypes())
+			if ((type.Namespace == null || !type.Namespace.StartsWith("UnityEngine")) && !type.ContainsGenericParameters)
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly)
+						firstValues[f] = f.GetValue(null);
+	}
 
 	public static void Start(string scene, Action save = null, bool keepSave = false)
 	{
@@ -23,20 +36,8 @@ public static class Play
 		if (!keepSave && Directory.Exists(SaveFolder))
 			Directory.Delete(SaveFolder, true);
 		Directory.CreateDirectory(SaveFolder);
-		if (firstValues == null)
-		{
-			firstValues = new Dictionary<FieldInfo, object>();
-			foreach (Type type in typeof(Host).Assembly.GetTypes())
-				if ((type.Namespace == null || !type.Namespace.StartsWith("UnityEngine")) && !type.ContainsGenericParameters)
-					foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!f.IsLiteral && !f.IsInitOnly)
-							firstValues[f] = f.GetValue(null);
-		}
-		else
-		{
-			foreach (KeyValuePair<FieldInfo, object> first in firstValues)
-				first.Key.SetValue(null, first.Value);
-		}
+		foreach (KeyValuePair<FieldInfo, object> first in firstValues)
+			first.Key.SetValue(null, first.Value);
 		// the save folder's path stays the same, so PlayerPrefs must drop what it read from the last test's save
 		Engine.Reset();
 		if (save != null)
