@@ -210,7 +210,27 @@ public static class Host
 			foreach (KeyValuePair<string, int> p in animator.integers)
 				o.Append(' ').Append(p.Key).Append('=').Append(p.Value);
 		o.Append('\n');
+		string last = null;
+		int count = 0;
 		foreach (Transform child in t.children)
-			Tree(child, depth + 1, o);
+		{
+			StringBuilder c = new StringBuilder();
+			Tree(child, depth + 1, c);
+			string tree = c.ToString();
+			if (tree == "") continue;
+			if (tree == last) { count++; continue; }
+			Fold(o, last, count);
+			last = tree;
+			count = 1;
+		}
+		Fold(o, last, count);
+	}
+
+	// identical siblings side by side are printed once, their first line marked xN
+	static void Fold(StringBuilder o, string tree, int count)
+	{
+		if (tree == null) return;
+		int eol = tree.IndexOf('\n');
+		o.Append(count > 1 ? tree.Substring(0, eol) + " x" + count + tree.Substring(eol) : tree);
 	}
 }

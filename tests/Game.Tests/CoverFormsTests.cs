@@ -84,7 +84,7 @@ public class CoverFormsTests
 	{
 		ToBook();
 		string book = Play.Run("screen");
-		Assert.Equal(MainData.Instance.dataManager_CreatureSeed.sd_Creatures.Count, Regex.Matches(book, "InfoAnchor").Count);
+		Assert.Matches(new Regex(" x" + MainData.Instance.dataManager_CreatureSeed.sd_Creatures.Count + "\n +Button\n +Icon\n +InfoAnchor\n"), book);
 		Assert.DoesNotContain("ContentOpen", book);
 		Assert.DoesNotContain("But_Share", book);
 		string roles = Play.Run("click Canvas/MenuView/Book/But_Return", "wait 1", "screen");
