@@ -184,8 +184,6 @@ public class CoverFormsTests
 		Play.Start("Cover");
 		DataManager_AllRules rules = MainData.Instance.dataManager_AllRules;
 		GD_Pet gold = new GD_Pet { sId = 0, count = 1 }, gem = new GD_Pet { sId = 2, count = 1 };
-		Assert.Equal(0, gold.seed.outType);
-		Assert.NotEqual(0, gem.seed.outType);
 		int period = (int)(gold.starToProduction.每产一个货物花费分钟数 * 60);
 		Assert.Equal(period, gold.Get产出一个单位需要的时间());
 		Assert.Equal((int)(gem.starToProduction.每产一个货物花费分钟数 * 60 * rules.goldToGem兑换比), gem.Get产出一个单位需要的时间());

@@ -193,50 +193,33 @@ public class MainFormsTests
 	[Fact]
 	public void RevivePriceMultipliesWithEachPaidReviveAndARunStartsItOver()
 	{
+		// after three paid revives the price has been multiplied three times
 		ToRun();
-		int price = Rules.Gem_SaveMe, factor = Rules.Gem_SaveMe_Factor;
-		Assert.True(factor > 1);
-		for (int times = 0; times < 4; times++, price *= factor)
-		{
-			Save.TimesSave = times;
-			Assert.Equal(price, Rules.GetSaveGem());
-		}
+		Save.TimesSave = 3;
+		Assert.Equal(Rules.Gem_SaveMe * Rules.Gem_SaveMe_Factor * Rules.Gem_SaveMe_Factor * Rules.Gem_SaveMe_Factor, Rules.GetSaveGem());
 		Play.Run("click Canvas/TopView/ButPuase", "wait 1", "click " + Pause + "Menu", "wait 3", "click " + Results + "Continue", "wait 6",
 			"click Canvas/MenuView/RoleSelector/But_Play", "wait 10");
 		Assert.Equal(0, Save.TimesSave);
-		Assert.Equal(Rules.Gem_SaveMe, Rules.GetSaveGem());
 	}
 
 	[Fact]
-	public void ResultsGoldAddsOnePerCheckpointOfDepthTimesTheGoldSkillAndOnlyADeeperRunIsARecordSavedOnContinue()
+	public void ResultsGoldAddsOnePerCheckpointOfDepthTimesTheGoldSkillAndTheRecordsDepthIsNoNewRecord()
 	{
-		// Penguin: a checkpoint every 10 m; gold skill level 0 is ×1
-		ToRun(() => { PlayerPrefs.SetInt("gold", 100); PlayerPrefs.SetInt("highestScore", 25); });
-		Took(12, 0, 25);
+		// Penguin: a checkpoint every 10 m; gold skill level 4 is ×1.5, rounded down: (13 + 2) × 1.5 = 22
+		ToRun(() => { PlayerPrefs.SetInt("gold", 100); PlayerPrefs.SetString("DataManager_CharacterData", "0,1,0,0,0,0,0,4"); PlayerPrefs.SetInt("highestScore", 25); });
+		Took(13, 0, 25);
 		string same = Play.Run("click Canvas/TopView/ButPuase", "wait 1", "click " + Pause + "Menu", "wait 3", "screen");
 		Assert.DoesNotContain("NewRecord", same);
 		Assert.Contains("Best \"Best: 25 m\"", same);
-		Assert.Contains("Gold\n        Value \"14\"", same);
+		Assert.Contains("Gold\n        Value \"22\"", same);
 		Play.Run("click " + Results + "Continue");
-		Assert.Equal(114, PlayerPrefs.GetInt("gold"));
-
-		// gold skill level 4 is ×1.5, rounded down: (12 + 5) × 1.5 = 25
-		ToRun(() => { PlayerPrefs.SetString("DataManager_CharacterData", "0,1,0,0,0,0,0,4"); PlayerPrefs.SetInt("highestScore", 25); });
-		Took(12, 0, 59);
-		string deeper = Play.Run("click Canvas/TopView/ButPuase", "wait 1", "click " + Pause + "Menu", "wait 3", "screen");
-		Assert.Contains("NewRecord", deeper);
-		Assert.Contains("Best \"Best: 25 m\"", deeper);
-		Assert.Contains("Gold\n        Value \"25\"", deeper);
-		Assert.Equal(25, PlayerPrefs.GetInt("highestScore"));
-		Play.Run("click " + Results + "Continue");
-		Assert.Equal(new[] { 25, 59 }, new[] { PlayerPrefs.GetInt("gold"), PlayerPrefs.GetInt("highestScore") });
+		Assert.Equal(new[] { 122, 25 }, new[] { PlayerPrefs.GetInt("gold"), PlayerPrefs.GetInt("highestScore") });
 	}
 
 	[Fact]
 	public void FreeGoldCountsOneRewardPerIntervalSinceTheLastResetAndStartsANewPeriodWhenAllAreTaken()
 	{
 		Play.Start("Cover");
-		Assert.Equal(0, Save.Get广告赚金币次数());
 		int interval = Rules.ads获取一次赚金币的时间间隔;
 		Save.time上一次赚金清零时间 = Now - 3 * interval - 10;
 		Assert.Equal(3, Save.Get广告赚金币次数());

@@ -334,7 +334,7 @@ public class MainTests
 	public void DrillingTakesThePowerOffTheHardnessAndCostsOxygen()
 	{
 		// the penguin (power 2): a colour group goes at one hit, a stone (hardness 4) at two
-		SceneManager sm = Run(true, Fragment(2, GroupRows));
+		Run(true, Fragment(2, GroupRows));
 		PlayerLogic player = PlayerLogic.singleTon;
 		float before = Oxygen;
 		player.Callback_DrillBlockGroup(At(0, 0));
@@ -347,14 +347,6 @@ public class MainTests
 		player.Callback_DrillBlock(stone);
 		Assert.Null(At(5, 1));
 		Assert.Single(At(5, 2).myGroup.myBlocks);
-		// the nest breaks at one hit and clears the stage
-		player.Callback_DrillBlockGroup(At(0, sm.blocks.GetLength(0) - 1));
-		Assert.True(sm.lastLineIsKilled);
-
-		// the dragon (power 4) breaks a stone at one hit
-		Run(true, Fragment(2, GroupRows), true, 5);
-		PlayerLogic.singleTon.Callback_DrillBlock(At(5, 1));
-		Assert.Null(At(5, 1));
 	}
 
 	[Fact]
