@@ -48,7 +48,7 @@ public static class Host
 			Tap(new Vector3(a, b, 0f), w.Length == 4 ? 1 : 0);
 		else if (w[0] == "key" && w.Length == 2 && Enum.TryParse(w[1], true, out key) && Enum.IsDefined(typeof(KeyCode), key) && !char.IsDigit(w[1][0]))
 		{
-			Input.PressKey(key);
+			// held for a frame, then released
 			Engine.Frame();
 			Input.ReleaseKey(key);
 		}
@@ -60,7 +60,6 @@ public static class Host
 		{
 			// leaving the app pauses it, as on a phone
 			Engine.Broadcast("OnApplicationPause", true);
-			Engine.Broadcast("OnApplicationQuit");
 			return "";
 		}
 		else
@@ -81,7 +80,7 @@ public static class Host
 		if (go == null) return "no active object " + path + "\n";
 		GameObject hit = Hit(go);
 		Vector3 pos = ScreenPoint(hit.transform);
-		PointerEventData data = new PointerEventData { position = pos, pressPosition = pos, button = PointerEventData.InputButton.Left };
+		PointerEventData data = new PointerEventData { pressPosition = pos, button = PointerEventData.InputButton.Left };
 		Input.mousePosition = pos;
 		Input.Press(0);
 		Send<IPointerDownHandler>(hit, h => h.OnPointerDown(data));
@@ -160,7 +159,7 @@ public static class Host
 	// handlers that are not buttons (such as the board's raycast receiver) in that next frame
 	static void Tap(Vector3 pos, int button)
 	{
-		PointerEventData data = new PointerEventData { position = pos, pressPosition = pos, button = (PointerEventData.InputButton)button };
+		PointerEventData data = new PointerEventData { pressPosition = pos, button = (PointerEventData.InputButton)button };
 		List<Component> receivers = Engine.components.Where(c => c is IPointerClickHandler && !(c is Selectable) && c is Behaviour && ((Behaviour)c).isActiveAndEnabled && !c.destroyed).ToList();
 		Input.mousePosition = pos;
 		Input.Press(button);

@@ -1,16 +1,11 @@
 // Stands in for the Game Center sign-in bridge IOSManager (namespace ws.winx.platform): Login signs the local
-// player in at once, as this machine's user, and keeps that it did.
+// player in at once and keeps that it did.
 namespace ws.winx.platform
 {
 	public static class IOSManager
 	{
 		public static bool signedIn;
-		public static string playerName;
 
-		public static void Login()
-		{
-			signedIn = true;
-			playerName = System.Environment.UserName;
-		}
+		public static void Login() { signedIn = true; }
 	}
 }

@@ -2,7 +2,6 @@
 // use. A scene object named "ShareSDK" carries the component. ShowPlatformList answers shareHandler at once with
 // Success and the content's fields (no platform is picked here: PlatformType.Unknown). MiniJSON.jsonEncode encodes
 // dictionaries, lists, strings, numbers, bools and null as JSON (through System.Text.Json).
-using System;
 using System.Collections;
 using System.Text.Json;
 using UnityEngine;

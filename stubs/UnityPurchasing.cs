@@ -10,14 +10,13 @@ using System.Collections.Generic;
 namespace UnityEngine.Purchasing
 {
 	public enum ProductType { Consumable }
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+	public enum InitializationFailureReason { AppNotKnown = 2 }
 	public enum PurchaseFailureReason { PaymentDeclined }
 	public enum PurchaseProcessingResult { Complete }
 
 	public interface IStoreListener
 	{
 		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-		void OnInitializeFailed(InitializationFailureReason error);
 		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
 		void OnPurchaseFailed(Product i, PurchaseFailureReason p);
 	}
@@ -49,7 +48,7 @@ namespace UnityEngine.Purchasing
 	}
 
 	// Store name -> the product's id in that store.
-	public class IDs : IEnumerable<KeyValuePair<string, string>>
+	public class IDs : IEnumerable
 	{
 		Dictionary<string, string> ids = new Dictionary<string, string>();
 		public void Add(string id, params string[] stores)
@@ -57,8 +56,7 @@ namespace UnityEngine.Purchasing
 			foreach (string store in stores)
 				ids[store] = id;
 		}
-		public IEnumerator<KeyValuePair<string, string>> GetEnumerator() { return ids.GetEnumerator(); }
-		IEnumerator IEnumerable.GetEnumerator() { return ids.GetEnumerator(); }
+		public IEnumerator GetEnumerator() { return ids.GetEnumerator(); }
 	}
 
 	public class ProductDefinition

@@ -31,10 +31,7 @@ public class iTween : MonoBehaviour
 
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
-		args = Clean(args);
-		if (args["position"] is Transform)
-			args["position"] = ((Transform)args["position"]).position;
-		Launch(target, args, "move");
+		Launch(target, Clean(args), "move");
 	}
 
 	// The object is put at "position" now and moves back to where it was.
@@ -42,7 +39,7 @@ public class iTween : MonoBehaviour
 	{
 		args = Clean(args);
 		Vector3 back = target.transform.position;
-		target.transform.position = args["position"] is Transform ? ((Transform)args["position"]).position : (Vector3)args["position"];
+		target.transform.position = (Vector3)args["position"];
 		args["position"] = back;
 		Launch(target, args, "move");
 	}

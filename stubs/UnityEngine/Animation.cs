@@ -1,13 +1,11 @@
 // Stand-in for the Unity engine's animation: Animator (Mecanim), AnimatorStateInfo, the legacy Animation with its
-// AnimationState, TrackedReference, Motion and AnimationClip. Nothing moves: the state machine keeps its parameters and
+// AnimationState and AnimationClip. Nothing moves: the state machine keeps its parameters and
 // the current state's time, which runs with the simulated time.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Motion : Object { }
-
-	public sealed class AnimationClip : Motion
+	public sealed class AnimationClip : Object
 	{
 		// a blank placeholder (Resources.Load) lasts one second
 		public AnimationClip() { length = 1f; }
@@ -16,7 +14,6 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		internal int hash;
 		internal float time;
 		// how many times the state has played through; the fraction is the part of the current loop
 		public float normalizedTime { get { return time; } }
@@ -25,9 +22,6 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		internal readonly Dictionary<string, int> integers = new Dictionary<string, int>();
-		// the length of a state: its clips are placeholders of one second
-		internal float stateLength = 1f;
-		int stateHash;
 		float stateTime;
 		float since = -1f;
 		float m_Speed = 1f;
@@ -47,19 +41,18 @@ namespace UnityEngine
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			Sync();
-			return new AnimatorStateInfo { hash = stateHash, time = stateTime / stateLength };
+			// a state's clips are placeholders of one second
+			return new AnimatorStateInfo { time = stateTime };
 		}
 
-		public void Play(int stateNameHash) { Sync(); stateHash = stateNameHash; stateTime = 0f; }
+		public void Play(int stateNameHash) { Sync(); stateTime = 0f; }
 		// the current state's time, in seconds
 		public void SetTime(double time) { Sync(); stateTime = (float)time; }
 		// the old Animator.Stop: Unity 5 made it "enabled = false"
 		public void Stop() { Sync(); enabled = false; }
 	}
 
-	public class TrackedReference { }
-
-	public sealed class AnimationState : TrackedReference
+	public sealed class AnimationState
 	{
 		internal AnimationClip clip;
 		internal float start = -1f;

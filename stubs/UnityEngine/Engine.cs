@@ -37,7 +37,6 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static string nextScene;
-		static AsyncOperation nextSceneOp;
 		static readonly Dictionary<string, GameObject> prefabCache = new Dictionary<string, GameObject>();
 		internal static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
 
@@ -64,7 +63,7 @@ namespace UnityEngine
 			foreach (Object o in placeholders.Values) o.destroyed = true;
 			roots.Clear(); components.Clear(); toDestroy.Clear(); coroutines.Clear(); invokes.Clear();
 			prefabCache.Clear(); placeholders.Clear(); Errors.Clear();
-			nextScene = null; nextSceneOp = null; building = 0; loading = false; ActiveScene = null;
+			nextScene = null; building = 0; loading = false; ActiveScene = null;
 			Time.Reset(); Input.Reset(); Application.targetFrameRate = -1; PlayerPrefs.Forget(); AndroidJavaObject.Calls.Clear(); Random.Reset();
 			NotificationServices.CancelAllLocalNotifications();
 		}
@@ -76,7 +75,7 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children) Forget(child.go);
 		}
 
-		// the current scene's objects go (not DontDestroyOnLoad), the setup runs, then Awake/OnEnable in creation order
+		// the current scene's objects go, the setup runs, then Awake/OnEnable in creation order
 		public static void LoadScene(string name)
 		{
 			Action setup;
@@ -86,7 +85,7 @@ namespace UnityEngine
 				return;
 			}
 			foreach (Transform root in roots.ToArray())
-				if (!root.go.dontDestroy) DestroyNow(root.go);
+				DestroyNow(root.go);
 			components.RemoveAll(c => c.destroyed);
 			ActiveScene = name;
 			loading = true;
@@ -97,7 +96,7 @@ namespace UnityEngine
 		}
 
 		// SceneManager.LoadScene and Application.LoadLevelAsync: at the end of this frame
-		internal static void RequestScene(string name, AsyncOperation op) { nextScene = name; nextSceneOp = op; }
+		internal static void RequestScene(string name) { nextScene = name; }
 
 		public static void Frame()
 		{
@@ -110,8 +109,7 @@ namespace UnityEngine
 				if (c.started || !Runs(c)) continue;
 				c.started = true;
 				Call(c, "OnApplicationPause", false);
-				object r = Run(c, Method(c.GetType(), "Start"), null);
-				if (r is IEnumerator && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, (IEnumerator)r);
+				Call(c, "Start");
 			}
 			while (Time.fixedNow + Time.fixedDeltaTime <= Time.now + 1e-7)
 			{
@@ -140,11 +138,8 @@ namespace UnityEngine
 			if (nextScene != null)
 			{
 				string name = nextScene;
-				AsyncOperation op = nextSceneOp;
 				nextScene = null;
-				nextSceneOp = null;
 				LoadScene(name);
-				if (op != null) op.isDone = true;
 			}
 			Input.EndFrame();
 		}
@@ -191,18 +186,12 @@ namespace UnityEngine
 		{
 			MethodInfo m = Method(c.GetType(), name);
 			if (m == null) return false;
-			Run(c, m, arg);
+			try { m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { arg }, null); }
+			catch (Exception e) { Debug.LogException(e); }
 			return true;
 		}
 
-		static object Run(Component c, MethodInfo m, object arg)
-		{
-			if (m == null) return null;
-			try { return m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 0 ? null : new[] { arg }, null); }
-			catch (Exception e) { Debug.LogException(e); return null; }
-		}
-
-		// OnApplicationPause, OnApplicationQuit and the like, to every running script
+		// OnApplicationPause, to every running script
 		internal static void Broadcast(string message, object arg = null)
 		{
 			foreach (Component c in components.ToArray())
@@ -276,7 +265,7 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray())
 			{
 				Disable(c);
-				if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, null);
+				if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c);
 			}
 			foreach (Transform child in go.transform.children.ToArray())
 				if (child.go.activeSelf) Deactivate(child.go);
@@ -326,7 +315,7 @@ namespace UnityEngine
 			c.destroyed = true;
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null) return;
-			StopCoroutines(mb, null);
+			StopCoroutines(mb);
 			invokes.RemoveAll(i => i.target == mb);
 		}
 
@@ -344,12 +333,7 @@ namespace UnityEngine
 
 		internal static void CancelInvoke(MonoBehaviour target, string name)
 		{
-			invokes.RemoveAll(i => i.target == target && (name == null || i.name == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string name)
-		{
-			return invokes.Any(i => i.target == target && i.name == name);
+			invokes.RemoveAll(i => i.target == target && i.name == name);
 		}
 
 		// the due calls in time order; a repeating one is due again repeat seconds on
@@ -381,10 +365,10 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Coroutine only)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in coroutines.ToArray())
-				if (co.owner == owner && (only == null || co == only))
+				if (co.owner == owner)
 				{
 					co.done = true;
 					coroutines.Remove(co);
@@ -394,10 +378,6 @@ namespace UnityEngine
 		static bool Ready(Coroutine co)
 		{
 			if (co.done || Time.frameCount < co.notBefore) return false;
-			Coroutine other = co.waitFor as Coroutine;
-			if (other != null) return other.done;
-			AsyncOperation op = co.waitFor as AsyncOperation;
-			if (op != null) return op.isDone;
 			return Time.now + 1e-7 >= co.wake;
 		}
 
@@ -405,7 +385,6 @@ namespace UnityEngine
 		static void Step(Coroutine co)
 		{
 			co.endOfFrame = false;
-			co.waitFor = null;
 			co.wake = 0;
 			while (co.stack.Count > 0)
 			{
@@ -419,7 +398,6 @@ namespace UnityEngine
 				co.notBefore = Time.frameCount + 1;
 				if (y is WaitForSeconds) co.wake = Time.now + ((WaitForSeconds)y).seconds;
 				else if (y is WaitForEndOfFrame) { co.endOfFrame = true; co.notBefore = Time.frameCount; }
-				else if (y is Coroutine || y is AsyncOperation) co.waitFor = y;
 				else if (y is IEnumerator) { co.stack.Push((IEnumerator)y); continue; }
 				return;
 			}
@@ -447,8 +425,7 @@ namespace UnityEngine
 		internal static Object Clone(Object original)
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject go = original as GameObject ?? (original as Component)?.gameObject;
-			if (go == null) return original.Copy();
+			GameObject go = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = CloneTree(go, null, map);
 			copy.name = go.name + "(Clone)";
@@ -491,7 +468,7 @@ namespace UnityEngine
 
 		static bool Saved(Type t, bool collection)
 		{
-			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(UnityEventBase).IsAssignableFrom(t))
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(UnityEvent).IsAssignableFrom(t))
 				return true;
 			if (t.IsArray) return collection && t.GetArrayRank() == 1 && Saved(t.GetElementType(), false);
 			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return collection && Saved(t.GetGenericArguments()[0], false);
@@ -514,10 +491,10 @@ namespace UnityEngine
 			Object o = v as Object;
 			if (o != null) { Object m; return map.TryGetValue(o, out m) ? m : o; }
 			if (t.IsValueType || v is string) return v;
-			UnityEventBase e = v as UnityEventBase;
+			UnityEvent e = v as UnityEvent;
 			if (e != null)
 			{
-				UnityEventBase n = (UnityEventBase)Activator.CreateInstance(t, true);
+				UnityEvent n = (UnityEvent)Activator.CreateInstance(t, true);
 				n.calls.Clear();
 				foreach (Delegate d in e.calls) n.calls.Add(Remap(d, map));
 				return n;

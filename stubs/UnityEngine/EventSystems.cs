@@ -7,15 +7,10 @@ namespace UnityEngine.EventSystems
 		public virtual bool IsActive() { return isActiveAndEnabled; }
 	}
 
-	public abstract class AbstractEventData { }
-
-	public class BaseEventData : AbstractEventData { }
-
-	public class PointerEventData : BaseEventData
+	public class PointerEventData
 	{
-		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+		public enum InputButton { Left = 0, Right = 1 }
 
-		public Vector2 position { get; set; }
 		public Vector2 pressPosition { get; set; }
 		public InputButton button { get; set; }
 	}
@@ -24,5 +19,5 @@ namespace UnityEngine.EventSystems
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+	public interface IPointerExitHandler : IEventSystemHandler { }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
 			set { Component c = this as Component; if (c != null) c.gameObject.name = value; else m_Name = value ?? ""; }
 		}
 
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		// as in Unity: a destroyed object equals null
@@ -34,22 +33,10 @@ namespace UnityEngine
 		public override bool Equals(object other) { return other is Object ? this == (Object)other : other == null && destroyed; }
 		public override int GetHashCode() { return id; }
 
-		internal Object Copy() { Object o = (Object)MemberwiseClone(); o.id = ++lastId; return o; }
-
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 		// at the end of the frame
 		public static void Destroy(Object obj) { Engine.DestroyLater(obj); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-			if (go == null) return;
-			if (go.transform.parent != null)
-				Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
-			else
-				go.dontDestroy = true;
-		}
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
@@ -77,12 +64,9 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
 	}
 
 	public class Behaviour : Component
@@ -103,14 +87,10 @@ namespace UnityEngine
 		// the method by name, private ones too, after that many seconds of game time
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
 		// runs to its first yield now; stops when the object is deactivated or destroyed
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopCoroutines(this, routine); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
@@ -120,7 +100,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal Transform m_Transform;
 		internal bool asset = Engine.building > 0;  // made by a prefab builder: not in the scene, never runs
-		internal bool dontDestroy;
 		bool m_Active = true;
 
 		public GameObject() : this("New Game Object") { }
@@ -240,7 +219,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return m_Position; } set { m_Position = value; } }
 		public Quaternion localRotation { get { return m_Rotation; } set { m_Rotation = value; } }
 		public Vector3 localScale { get { return m_Scale; } set { m_Scale = value; } }
-		public Vector3 localEulerAngles { get { return m_Rotation.eulerAngles; } set { m_Rotation = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{
@@ -252,7 +230,6 @@ namespace UnityEngine
 			get { return parentT == null ? m_Rotation : parentT.rotation * m_Rotation; }
 			set { m_Rotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentT == null ? m_Scale : Vector3.Scale(parentT.lossyScale, m_Scale); } }
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -274,7 +251,6 @@ namespace UnityEngine
 		public void Translate(Vector3 translation) { position = position + rotation * translation; }
 
 		public Transform parent { get { return parentT; } set { SetParent(value); } }
-		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
@@ -309,8 +285,6 @@ namespace UnityEngine
 			list.Remove(this);
 			list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		// a child by name or by path "a/b", inactive ones too
 		public Transform Find(string name) { return Find(this, name.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries), 0, false); }

@@ -1,8 +1,7 @@
 // Stand-in for the Unity engine's rendering and asset types: Camera (orthographic screen/world conversion), Renderer,
-// SpriteRenderer, Material, Sprite, Texture, Texture2D (real pixels, PNG through BigGustave), Font, CanvasGroup, ParticleSystem.
+// SpriteRenderer, Material, Sprite, Texture2D (real pixels, PNG through BigGustave), Font, CanvasGroup, ParticleSystem.
 // Nothing is drawn: each keeps the state the scripts read.
 using System;
-using System.Collections.Generic;
 using BigGustave;
 
 namespace UnityEngine
@@ -47,29 +46,22 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-
-		public Material() { }
-		public Material(Material source) { foreach (var kv in source.colors) colors[kv.Key] = kv.Value; name = source.name; }
-		public void SetColor(string name, Color color) { colors[name] = color; }
+		// nothing reads a colour back: none is kept
+		public void SetColor(string name, Color color) { }
 	}
 
 	public class Renderer : Component
 	{
-		[SerializeField] Material m_Material;
 		[SerializeField] int m_SortingOrder;
-		bool ownMaterial;
+		Material m_Material;
 
-		// as in Unity: the renderer's own copy of its material, made on first use (a blank one when it has none)
+		// as in Unity: the renderer's own material, made on first use (blank: the renderers here are given none)
 		public Material material
 		{
 			get
 			{
-				if (!ownMaterial)
-				{
-					m_Material = m_Material != null ? new Material(m_Material) : new Material();
-					ownMaterial = true;
-				}
+				if (m_Material == null)
+					m_Material = new Material();
 				return m_Material;
 			}
 		}
@@ -90,42 +82,34 @@ namespace UnityEngine
 
 	public sealed class Sprite : Object
 	{
-		// a blank placeholder (Resources.Load) has no texture and an empty rect
-		public Sprite() { }
-		public Texture2D texture { get; private set; }
+		// a blank placeholder (Resources.Load) has an empty rect
 		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect };
+			return new Sprite { rect = rect };
 		}
 	}
 
-	public class Texture : Object
-	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
-	}
+	public enum TextureFormat { RGB24 = 3 }
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-
-	public sealed class Texture2D : Texture
+	// the one format, RGB24, has no alpha: every pixel is opaque
+	public sealed class Texture2D : Object
 	{
 		Color[] pixels;
 
-		// a blank placeholder (Resources.Load): 4x4, clear
-		public Texture2D() : this(4, 4, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
 			this.height = height;
 			this.format = format;
 			pixels = new Color[width * height];
-			if (format == TextureFormat.RGB24)
-				for (int i = 0; i < pixels.Length; i++)
-					pixels[i].a = 1f;
+			for (int i = 0; i < pixels.Length; i++)
+				pixels[i].a = 1f;
 		}
 
+		public int width { get; private set; }
+		public int height { get; private set; }
 		public TextureFormat format { get; private set; }
 
 		// coordinates wrap (Unity's default wrap mode, Repeat); rows count from the bottom
@@ -133,7 +117,7 @@ namespace UnityEngine
 
 		public void SetPixel(int x, int y, Color color)
 		{
-			if (format == TextureFormat.RGB24) color.a = 1f;
+			color.a = 1f;
 			pixels[Index(x, y)] = color;
 		}
 
@@ -173,13 +157,12 @@ namespace UnityEngine
 
 		public byte[] EncodeToPNG()
 		{
-			bool alpha = format != TextureFormat.RGB24;
-			PngBuilder png = PngBuilder.Create(width, height, alpha);
+			PngBuilder png = PngBuilder.Create(width, height, false);
 			for (int y = 0; y < height; y++)
 				for (int x = 0; x < width; x++)
 				{
 					Color32 c = pixels[y * width + x];
-					png.SetPixel(new Pixel(c.r, c.g, c.b, alpha ? c.a : (byte)255, false), x, height - 1 - y);
+					png.SetPixel(new Pixel(c.r, c.g, c.b, 255, false), x, height - 1 - y);
 				}
 			return png.Save();
 		}

@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static float time { get { return (float)(inFixed ? fixedNow : now); } }
 		public static float deltaTime { get { return inFixed ? fixedDeltaTime : delta; } }
 		public static float fixedDeltaTime { get; set; }
-		public static float realtimeSinceStartup { get { return (float)now; } }
 		public static int frameCount { get; internal set; }
 
 		internal static void Reset() { now = fixedNow = 0; delta = 0f; inFixed = false; frameCount = 0; fixedDeltaTime = 0.02f; }
@@ -31,42 +30,32 @@ namespace UnityEngine
 	// what the host pressed: Down and Up hold for one frame
 	public sealed class Input
 	{
-		static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		static readonly bool[] down = new bool[3], up = new bool[3];
+		static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get; internal set; }
-		public static bool GetMouseButton(int button) { return held[button]; }
 		public static bool GetMouseButtonDown(int button) { return down[button]; }
 		public static bool GetMouseButtonUp(int button) { return up[button]; }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 
-		internal static void Press(int button) { held[button] = down[button] = true; }
-		internal static void Release(int button) { held[button] = false; up[button] = true; }
-		internal static void PressKey(KeyCode key) { keys.Add(key); keysDown.Add(key); }
-		internal static void ReleaseKey(KeyCode key) { keys.Remove(key); keysUp.Add(key); }
+		internal static void Press(int button) { down[button] = true; }
+		internal static void Release(int button) { up[button] = true; }
+		internal static void ReleaseKey(KeyCode key) { keysUp.Add(key); }
 
 		internal static void EndFrame()
 		{
 			Array.Clear(down, 0, 3);
 			Array.Clear(up, 0, 3);
-			keysDown.Clear();
 			keysUp.Clear();
 		}
 
 		// pointer events the host hands to the next frame, as the event system sends them in that frame
 		internal static Action events;
-		internal static void Reset() { EndFrame(); Array.Clear(held, 0, 3); keys.Clear(); mousePosition = Vector3.zero; events = null; }
+		internal static void Reset() { EndFrame(); mousePosition = Vector3.zero; events = null; }
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow
-	}
+	// the keys the scripts read
+	public enum KeyCode { D = 100, F = 102, I = 105, J = 106, L = 108, R = 114, T = 116, U = 117 }
 
 	public sealed class Screen
 	{
@@ -74,17 +63,11 @@ namespace UnityEngine
 		public static int height { get { return Engine.ScreenHeight; } }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
-	public enum SystemLanguage
-	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
-		Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
-		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
-	}
+	public enum SystemLanguage { Chinese = 6, English = 10, Portuguese = 28, Russian = 30, ChineseSimplified = 40 }
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
 	// the paths and the device are the host's settings (Engine)
 	public sealed class Application
@@ -100,9 +83,8 @@ namespace UnityEngine
 
 		public static AsyncOperation LoadLevelAsync(string levelName)
 		{
-			AsyncOperation op = new AsyncOperation();
-			Engine.RequestScene(levelName, op);
-			return op;
+			Engine.RequestScene(levelName);
+			return new AsyncOperation();
 		}
 	}
 
@@ -191,11 +173,8 @@ namespace UnityEngine
 			}
 			if (type == typeof(Object) || type == typeof(TextAsset))
 			{
-				foreach (string ext in new[] { ".bytes", ".txt" })
-				{
-					string file = Path.Combine(Engine.ProjectRoot, "Resources", path + ext);
-					if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
-				}
+				string file = Path.Combine(Engine.ProjectRoot, "Resources", path + ".bytes");
+				if (File.Exists(file)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
 				if (type == typeof(TextAsset) || !Engine.Assets.TryGetValue(path, out type)) return null;
 			}
 			Object asset;
@@ -215,7 +194,6 @@ namespace UnityEngine
 		readonly byte[] m_Bytes;
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 		public byte[] bytes { get { return m_Bytes; } }
-		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
 	}
 
 	// Log and LogWarning go to Player.log in the persistent data path; errors and exceptions also to stderr and Engine.Errors
@@ -234,70 +212,46 @@ namespace UnityEngine
 
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
-	public class YieldInstruction { }
-
-	// Engine steps it; yielded, the caller waits for it to finish
-	public sealed class Coroutine : YieldInstruction
+	// Engine steps it
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal double wake;
 		internal int notBefore;
 		internal bool endOfFrame, done;
-		internal object waitFor;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
-	// yielded, it is polled once a frame until keepWaiting is false
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
-
-	// reads file:// URLs and plain paths at once; there is no network here, so any other URL ends with an error
-	public class WWW : CustomYieldInstruction, IDisposable
+	// reads a file:// URL at once (no network here: anything else reads as empty); yielded, a routine done at once
+	public class WWW : IEnumerator
 	{
 		public WWW(string url)
 		{
-			this.url = url;
-			try
-			{
-				if (url.StartsWith("file://")) bytes = File.ReadAllBytes(new Uri(url).LocalPath);
-				else if (!url.Contains("://")) bytes = File.ReadAllBytes(url);
-				else error = "Cannot connect to destination host";
-			}
-			catch (Exception e) { error = e.Message; }
-			if (bytes == null) bytes = new byte[0];
+			bytes = new byte[0];
+			try { if (url.StartsWith("file://")) bytes = File.ReadAllBytes(new Uri(url).LocalPath); }
+			catch (Exception) { }
 		}
 
-		public string url { get; private set; }
 		public byte[] bytes { get; private set; }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-		public string error { get; private set; }
-		public bool isDone { get { return true; } }
-		public override bool keepWaiting { get { return false; } }
-		public void Dispose() { }
+		public object Current { get { return null; } }
+		public bool MoveNext() { return false; }
+		public void Reset() { }
 	}
 
-	// a scene load: done at the end of the frame that asked for it
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
-	}
+	// a scene load: it happens at the end of the frame that asked for it (nothing here waits for one)
+	public class AsyncOperation { }
 
 	// there is no Android here: each object made and each static call is recorded in Calls, as "new Class(args)" and "Class.Method(args)"
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		public static readonly List<string> Calls = new List<string>();
 		readonly string className;
@@ -309,17 +263,15 @@ namespace UnityEngine
 		}
 
 		public void CallStatic(string methodName, params object[] args) { Calls.Add(className + "." + methodName + "(" + string.Join(", ", args) + ")"); }
-		public void Dispose() { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public abstract class PropertyAttribute : Attribute { }
 
-	public sealed class RangeAttribute : PropertyAttribute
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class RangeAttribute : Attribute
 	{
-		public readonly float min, max;
-		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+		public RangeAttribute(float min, float max) { }
 	}
 
 	// AddComponent adds the required component first when the object has none
@@ -335,8 +287,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
 	public sealed class ContextMenu : Attribute
 	{
-		public readonly string menuItem;
-		public ContextMenu(string itemName) { menuItem = itemName; }
+		public ContextMenu(string itemName) { }
 	}
 }
 
@@ -345,6 +296,6 @@ namespace UnityEngine.SceneManagement
 	public class SceneManager
 	{
 		// at the end of this frame, as in Unity
-		public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName, null); }
+		public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UnityEngine.UI: Graphic, MaskableGraphic, Image, Text, Selectable, Button.
+// Stand-in for the Unity engine's UnityEngine.UI: Graphic, Image, Text, Selectable, Button.
 // Nothing is drawn: each keeps the state the scripts read; a Button runs onClick when the host clicks it.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -10,12 +10,9 @@ namespace UnityEngine.UI
 		[SerializeField] Color m_Color = Color.white;
 
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-		public virtual void SetNativeSize() { }
 	}
 
-	public abstract class MaskableGraphic : Graphic { }
-
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		[SerializeField] Sprite m_Sprite;
 		[SerializeField] float m_FillAmount = 1f;
@@ -28,7 +25,7 @@ namespace UnityEngine.UI
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 
 		// sizes the rect to the sprite's pixels; a blank placeholder sprite has no size of its own, so it leaves the rect as it is
-		public override void SetNativeSize()
+		public void SetNativeSize()
 		{
 			Sprite s = overrideSprite;
 			RectTransform rt = GetComponent<RectTransform>();
@@ -37,7 +34,7 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		[SerializeField] Font m_Font;
 		[SerializeField] string m_Text = "";
