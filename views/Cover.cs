@@ -51,9 +51,14 @@ public static partial class Views
 	}
 
 	/// <summary>A screen's root, stretched over its canvas (Show sets its sizeDelta to zero); LangUI translates its "UI." labels.</summary>
+	static GameObject Form(string name)
+	{
+		return Stretch(Node(name, null, typeof(RectTransform), typeof(LangUI))).gameObject;
+	}
+
 	static T Root<T>(string name) where T : Component
 	{
-		return Stretch(Node(name, null, typeof(RectTransform), typeof(LangUI))).gameObject.AddComponent<T>();
+		return Form(name).AddComponent<T>();
 	}
 
 	static RectTransform Stretch(GameObject go)

@@ -21,11 +21,6 @@ public static partial class Views
 		Engine.Prefabs["UI/MsgNoYes"] = () => BuildMessageBox("MsgNoYes", true);
 	}
 
-	/// <summary>A form root that fills its canvas; LangUI translates its "UI." labels when it starts.</summary>
-	static GameObject Form(string name)
-	{
-		return Node(name, null, typeof(RectTransform), typeof(LangUI));
-	}
 
 	static Sprite[] Blanks(int count)
 	{
