@@ -10,8 +10,9 @@ public class CoverScript : MonoBehaviour
 
     private void Awake()
     {
-        // This runs on every Awake, so any language picked in the menu is overwritten with the
-        // device language each time this scene loads.
+        // The device language is taken only on a first start, while the save holds no language;
+        // after that the language picked in the menu stands.
+        if (!PlayerPrefs.HasKey("curLanguageType"))
         switch (Application.systemLanguage)
         {
             case SystemLanguage.Chinese:

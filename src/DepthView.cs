@@ -9,20 +9,16 @@ public class DepthView : MonoBehaviour
 
 
     /// <summary>
-    /// Instance is set in Start, so Show called before then sees null and loads another copy.
+    /// Instance is set in Awake, when the scene's counter is first turned on, so Show in the same
+    /// frame finds it.
     /// </summary>
     void Awake()
     {
-
+        instance = this;
     }
     void OnDestroy()
     {
         instance = null;
-    }
-
-    void Start()
-    {
-        instance = this;
     }
 
     public static void Hide()

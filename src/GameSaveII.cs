@@ -16,7 +16,7 @@ public class GameSaveII
     public int gold;
     public int diamond;
     public float mana;
-    public float lastManaTime;
+    public long lastManaTime;
     public int TimesSave;
     public long lastSaveTime;
     public int highestScore;
@@ -36,7 +36,7 @@ public class GameSaveII
     }
 
     /// <summary>
-    /// Writes every field to PlayerPrefs; the two long values are stored as strings because
+    /// Writes every field to PlayerPrefs; the long values are stored as strings because
     /// PlayerPrefs has no 64-bit integer setter.
     /// </summary>
     public void Save()
@@ -49,7 +49,7 @@ public class GameSaveII
         PlayerPrefs.SetInt("gold", this.gold);
         PlayerPrefs.SetInt("diamond", this.diamond);
         PlayerPrefs.SetFloat("mana", this.mana);
-        PlayerPrefs.SetFloat("lastManaTime", lastManaTime);
+        PlayerPrefs.SetString("lastManaTime", lastManaTime.ToString());
         PlayerPrefs.SetInt("TimesSave", TimesSave);
         PlayerPrefs.SetString("lastSaveTime", lastSaveTime.ToString());
         PlayerPrefs.SetInt("highestScore", this.highestScore);
@@ -90,7 +90,8 @@ public class GameSaveII
         this.gold = PlayerPrefs.HasKey("gold") ? PlayerPrefs.GetInt("gold") : 0;
         this.diamond = PlayerPrefs.HasKey("diamond") ? PlayerPrefs.GetInt("diamond") : 5;
         this.mana = PlayerPrefs.HasKey("mana")?PlayerPrefs.GetFloat("mana"):5;
-        this.lastManaTime = PlayerPrefs.GetFloat("lastManaTime");
+        if(PlayerPrefs.HasKey("lastManaTime"))
+            this.lastManaTime = System.Int64.Parse(PlayerPrefs.GetString("lastManaTime"));
         // The save counter is not stored between sessions and always restarts at zero.
         this.TimesSave = 0;
         this.highestScore = PlayerPrefs.GetInt("highestScore");

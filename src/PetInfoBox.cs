@@ -74,9 +74,9 @@ public class PetInfoBox : MonoBehaviour
         // 90 s gives 00:01:30 and shows "01:30".
         long tick_int = out_int * (long)10000000L;
         DateTime outDate = new DateTime(tick_int);
-        // The value is formatted as a time of day, so hours wrap at 24 and "hh" is the 12-hour
-        // form; periods under a day show only mm:ss, so 3700 s shows "01:40".
-        string strOutTime = outDate.ToString(out_int >= 86400 ? "hh:mm:ss" : "mm:ss", System.Globalization.DateTimeFormatInfo.InvariantInfo);
+        // The value is formatted as a time of day, so hours wrap at 24; periods of an hour or more
+        // show HH:mm:ss in the 24-hour form, so 3700 s shows "01:01:40", shorter ones only mm:ss.
+        string strOutTime = outDate.ToString(out_int >= 3600 ? "HH:mm:ss" : "mm:ss", System.Globalization.DateTimeFormatInfo.InvariantInfo);
         out_s = out_s.Replace("$0", strOutTime);
         textOut.text = out_s;
 

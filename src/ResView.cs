@@ -41,9 +41,6 @@ public class ResView : MonoBehaviour
         {
             EnergyForm.Show(null);
         });
-        // The gold and gem shop buttons are hidden at start, so their listeners only fire if
-        // something activates them.
-        trsGoldBut.gameObject.SetActive(false);
         Button btn2 = trsGoldBut.GetComponent<Button>();
         btn2.onClick.AddListener(() =>
         {
@@ -51,7 +48,6 @@ public class ResView : MonoBehaviour
             //函数擦除粉碎
             Effect_FadeIn effect = objShop.transform.GetChild(0).gameObject.AddComponent<Effect_FadeIn>();
         });
-        trsDiamondBut.gameObject.SetActive(false);
         Button btn3 = trsDiamondBut.GetComponent<Button>();
         btn3.onClick.AddListener(() =>
         {
@@ -124,9 +120,9 @@ public class ResView : MonoBehaviour
                 // The refill never goes past the cap, but a level above the cap set elsewhere is
                 // also clamped back down.
                 MainData.Instance.gameSave.mana = Mathf.Min(MainData.Instance.gameSave.mana, MainData.Instance.dataManager_AllRules.MaxManaNum);
-                // The stamp is set to now, so the carried-over remainder is lost on the next
-                // frame; with the example above the display then counts down from a full 300 s.
-                MainData.Instance.gameSave.lastManaTime = now;
+                // The stamp keeps the carried-over remainder; with the example above the display
+                // then counts down from 250 s.
+                MainData.Instance.gameSave.lastManaTime = now - timeCompleting;
 
                 MainData.Instance.gameSave.Save();
             }

@@ -209,7 +209,7 @@ public class SceneManager : MonoBehaviour
             Debug.Log("添加教学脚本~~~~~~");
         }
 
-        if(!depthView.gameObject.activeSelf && !Story.NowPlaying)
+        if(!depthView.gameObject.activeSelf && !Story.NowPlaying && !isPaused)
         {
             depthView.gameObject.SetActive(true);
             depthView.gameObject.AddComponent<Effect_FadeIn>();
@@ -255,6 +255,7 @@ public class SceneManager : MonoBehaviour
         depth = 0;
         MainData.Instance.player.FullOxygen();
         ClearBlocks();
+        difficultyLevel = MainData.Instance.dataManager_StageSeed.GetStageSeed(stageIndex).difficultyLevel;
         CreatPrefab(8, 10, styles[stageIndex % 4], colorCount);
 
         //角色
@@ -296,7 +297,7 @@ public class SceneManager : MonoBehaviour
             DataManager_StageSeed.Times_关卡循环++;
         }
 
-        SetLevel(newID, difficultyLevel);
+        SetLevel(newID, MainData.Instance.dataManager_StageSeed.GetStageSeed(newID).difficultyLevel);
     }
 
     //这里的关卡序列从 1 开始
@@ -491,7 +492,6 @@ public class SceneManager : MonoBehaviour
         }
 
         yCount = ss.lines;
-        difficultyLevel = ss.difficultyLevel;
 
         // Rows are indexed [y, x]: the board is the stage's lines plus eight mother-nest rows
         // below them, which are later filled with lastGroupType. Example: a 60-line stage gives a

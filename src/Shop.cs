@@ -72,9 +72,9 @@ public class Shop : MonoBehaviour
 
     public static GameObject Show(UnityEngine.Events.UnityAction<GameObject> Callback_Closed)
     {
-        // Checks Canvas/Shop, yet new shops go under FormCanvas whenever it exists, so a second
-        // shop can be made there.
-        GameObject oldObj = GameObject.Find("Canvas/Shop");
+        // An open shop is found by name, under FormCanvas or, without one, under Canvas, where
+        // new shops are put.
+        GameObject oldObj = GameObject.Find("Shop");
         if (oldObj == null)
         {
             GameObject res = Resources.Load<GameObject>("UI/Shop");

@@ -24,14 +24,12 @@ public class CoverFormsTests
 		return MainData.Instance.gameSave;
 	}
 
-	/// <summary>The shop as the (hidden) gold and gem buttons of the bar open it.</summary>
-	static Shop OpenShop()
+	/// <summary>The shop as the role selector's currency bar opens it, from its gold or gem button.</summary>
+	static Shop OpenShop(string button = "Gold")
 	{
 		Play.Start("Cover");
-		Play.Run("wait 4", "click Canvas/Cover/But_Start", "wait 2");
-		Assert.Null(GameObject.Find("Canvas/ResView/Gold/But_Add"));
-		Assert.Null(GameObject.Find("Canvas/ResView/Gem/But_Add"));
-		return Shop.Show(UnityEngine.Object.FindObjectOfType<ResView>().Callback_ShopClosed).GetComponent<Shop>();
+		Play.Run("wait 4", "click Canvas/Cover/But_Start", "wait 2", "click Canvas/ResView/" + button + "/But_Add");
+		return GameObject.Find("FormCanvas/Shop").GetComponent<Shop>();
 	}
 
 	class BubbleProbe : MonoBehaviour
@@ -66,6 +64,9 @@ public class CoverFormsTests
 		Play.Run("click Canvas/MenuView/Cover/But_Option", "wait 1", "click " + Options + "Language/Image", "wait 1",
 			"click FormCanvas/LanguageSelector(Clone)/Panel/ListView/Layout/Portuguese", "click FormCanvas/LanguageSelector(Clone)/Panel/But_Close", "wait 1");
 		Assert.Equal((int)LanguageType.Portuguese, PlayerPrefs.GetInt("curLanguageType"));
+		Play.Start("Cover", null, true);
+		Assert.Equal((int)LanguageType.Portuguese, PlayerPrefs.GetInt("curLanguageType"));
+		Play.Run("wait 4");
 		string credits = Play.Run("click Canvas/MenuView/Cover/But_Option", "wait 1", "click " + Options + "Info/Image", "wait 1", "screen");
 		Assert.Contains("Title \"" + MultipleLanguage.AllText[LangConst.Lng_关于我们].po + "\"", credits);
 		Assert.DoesNotContain("MenuView", credits);
@@ -77,6 +78,12 @@ public class CoverFormsTests
 		Assert.DoesNotContain("OptionList", signedIn);
 		Assert.Contains("MenuView\n    Cover\n      But_Option", signedIn);
 		Assert.Empty(Engine.Errors);
+
+		// a first start takes the device's language
+		Engine.Language = SystemLanguage.Russian;
+		Play.Start("Cover");
+		Engine.Language = SystemLanguage.English;
+		Assert.Equal((int)LanguageType.Russian, PlayerPrefs.GetInt("curLanguageType"));
 	}
 
 	[Fact]
@@ -114,7 +121,7 @@ public class CoverFormsTests
 		Assert.True(probe.seen);
 		Assert.Null(GameObject.Find("FormCanvas/PetInfoBox"));
 		string bubble = Play.Run("click " + Book + "2/ContentOpen/But_Info", "screen");
-		Assert.Contains("PetInfoBox", bubble);
+		Assert.Contains("Out \"One every 05:00:00\"", bubble);
 		Assert.Contains(pet.starToProduction.每宠持卡上限 + "", bubble);
 
 		string png = Path.Combine(Play.SaveFolder, "screencapture.png");
@@ -132,7 +139,10 @@ public class CoverFormsTests
 	public void ShopListsTheTableAndAnUnpaidPurchaseEndsInTheFailureFormThatClosesTheShop()
 	{
 		OpenShop();
-		string shop = Play.Run("wait 0.5", "screen");
+		string shop = Play.Run("click Canvas/ResView/Gold/But_Add", "wait 0.5", "screen");
+		Assert.Contains("FormCanvas\n  Shop\n    Panel\n", shop);
+		// a second press finds the open shop; Show then returns null, and the bar's listener throws on it
+		Assert.Contains("NullReferenceException", Assert.Single(Engine.Errors));
 		foreach (SD_Production p in MainData.Instance.dataManager_Shop.sd_Productions.Values)
 		{
 			Assert.Contains("Name \"" + MultipleLanguage.Get内购名字(p.pId) + "\"", shop);
@@ -145,7 +155,7 @@ public class CoverFormsTests
 		Assert.DoesNotContain("ProcessFailed", after);
 		Assert.DoesNotContain("Shop", after);
 
-		OpenShop();
+		OpenShop("Gem");
 		Assert.DoesNotContain("Shop", Play.Run("wait 0.5", "click FormCanvas/Shop/Panel/But_Close", "wait 1", "screen"));
 		Assert.Empty(Engine.Errors);
 	}
@@ -153,11 +163,12 @@ public class CoverFormsTests
 	[Fact]
 	public void PurchaserCreditsAPaidProductAndAnswersNotInitializedOrAFailedSetUpWithAForm()
 	{
-		Shop shop = OpenShop();
-		shop.purchaser.BuyProductID("gold1000");
+		// a buy before the store's set-up has run
+		Play.Start("Cover");
+		new GameObject("Purchaser").AddComponent<Purchaser>().BuyProductID("gold1000");
 		Assert.Contains("MessageBox\n    Panel\n      Title \"Shop\"", Play.Run("screen"));
 
-		shop = OpenShop();
+		Shop shop = OpenShop();
 		Play.Run("wait 0.5");
 		GameSaveII save = MainData.Instance.gameSave;
 		int gold = save.gold, gems = save.diamond;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.iOS;
 using Xunit;
@@ -42,8 +43,12 @@ public class MainFormsTests
 		Assert.True(Paused);
 		Assert.Contains("PausedForm\n    Panel\n      Menu\n      Resume\n      Share\n", paused);
 		Assert.Contains("MenuView\n    Cover\n      But_Option\n", paused);
-		Assert.Contains("ResView", paused);
+		// the run's start took a mana from a full bar and started the refill clock then
+		Assert.Matches("Value \"4\"\n      Time \"(10:00|09:5[0-9])\"", paused);
 		Assert.DoesNotContain("TopView", paused);
+		Assert.DoesNotContain("Depth", paused);
+		Assert.Contains("FormCanvas\n  Shop\n", Play.Run("click Canvas/ResView/Gold/But_Add", "wait 0.5", "screen"));
+		Assert.DoesNotContain("Shop", Play.Run("click FormCanvas/Shop/Panel/But_Close", "wait 1", "screen"));
 		Assert.Contains("FormCanvas\n  OptionList\n", Play.Run("click Canvas/MenuView/Cover/But_Option", "wait 2", "screen"));
 		string back = Play.Run("click Canvas/MenuView/Option/But_Close", "wait 1", "screen");
 		Assert.DoesNotContain("OptionList", back);
@@ -61,6 +66,7 @@ public class MainFormsTests
 		Assert.DoesNotContain("PausedForm", resumed);
 		Assert.DoesNotContain("MenuView", resumed);
 		Assert.Contains("TopView\n    ButPuase", resumed);
+		Assert.Single(Regex.Matches(resumed, "\n  Depth\n"));
 
 		string results = Play.Run("click Canvas/TopView/ButPuase", "wait 1", "click " + Pause + "Menu", "wait 1", "screen");
 		Assert.True(Paused);
@@ -131,7 +137,7 @@ public class MainFormsTests
 		string cover = Play.Run("wait 5", "screen");
 		Assert.Equal("Cover", Engine.ActiveScene);
 		Assert.Contains("RoleSelector\n    RoleListView", cover);
-		Assert.Contains("Gold\n      Icon\n      Value \"115\"", cover);
+		Assert.Contains("Gold\n      Icon\n      But_Add\n      Value \"115\"", cover);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -170,6 +176,10 @@ public class MainFormsTests
 		Assert.DoesNotContain("LevelTestTool", board);
 		Assert.Equal(3, SceneManager.singleTon.stageIndex);
 		Assert.Contains("Board: stage 3,", board);
+		// the board is built at the picked difficulty, which the tool shows when opened again
+		string picked = Regex.Match(set, "Difficulty \"([0-9]+)/").Groups[1].Value;
+		Assert.Equal(picked, SceneManager.singleTon.difficultyLevel.ToString());
+		Assert.Contains("Difficulty \"" + picked + "/" + high + "\"", Play.Run("click Canvas/But_SetLevel", "wait 0.5", "screen"));
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -455,6 +455,7 @@ public class MainTests
 		sm.SetLevel(DataManager_StageSeed.End_关卡循环, 0);
 		sm.NextLevel();
 		Assert.Equal(DataManager_StageSeed.Start_关卡循环, sm.stageIndex);
+		Assert.Equal(MainData.Instance.dataManager_StageSeed.GetStageSeed(sm.stageIndex).difficultyLevel, sm.difficultyLevel);
 		Assert.Equal(1, DataManager_StageSeed.Times_关卡循环);
 		// a new run starts at stage 1 once the tutorial is done
 		Assert.Equal(1, Run(true).stageIndex);
