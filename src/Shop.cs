@@ -74,7 +74,7 @@ public class Shop : MonoBehaviour
     {
         // An open shop is found by name, under FormCanvas or, without one, under Canvas, where
         // new shops are put.
-        GameObject oldObj = GameObject.Find("Shop");
+        GameObject oldObj = GameObject.Find(Shop._ObjName);
         if (oldObj == null)
         {
             GameObject res = Resources.Load<GameObject>("UI/Shop");
