@@ -96,8 +96,6 @@ public class Shop : MonoBehaviour
             shop.Init(Callback_Closed);
             return oldObj;
         }
-        // Returns null when a shop already exists; callers that use the result right away will
-        // then throw.
-        return null;
+        return oldObj;
     }
 }

@@ -141,8 +141,8 @@ public class CoverFormsTests
 		OpenShop();
 		string shop = Play.Run("click Canvas/ResView/Gold/But_Add", "wait 0.5", "screen");
 		Assert.Contains("FormCanvas\n  Shop\n    Panel\n", shop);
-		// a second press finds the open shop; Show then returns null, and the bar's listener throws on it
-		Assert.Contains("NullReferenceException", Assert.Single(Engine.Errors));
+		// a second press finds the open shop and hands it back
+		Assert.Empty(Engine.Errors);
 		foreach (SD_Production p in MainData.Instance.dataManager_Shop.sd_Productions.Values)
 		{
 			Assert.Contains("Name \"" + MultipleLanguage.Get内购名字(p.pId) + "\"", shop);
