@@ -94,7 +94,6 @@ public class Shop : MonoBehaviour
 
             Shop shop = oldObj.GetComponent<Shop>();
             shop.Init(Callback_Closed);
-            return oldObj;
         }
         return oldObj;
     }
