@@ -161,12 +161,15 @@ public class BrowseView : MonoBehaviour
 
     public void Callback_BtnEdit()
     {
+        // With no piece on this difficulty there is nothing to edit, copy or remove.
+        if (datasource.Count == 0) return;
         SkinEditor.instance.newView.Show(datasource[curIndex]);
         Hide();
     }
 
     public void Callback_BtnRemove()
     {
+        if (datasource.Count == 0) return;
         DataManager_SkinSeed.instance.sd_Skins.Remove(datasource[_curIndex]);
         // Re-filters the list after the removal, so the index is reset to 0 before the clamp below
         // runs.
@@ -187,6 +190,7 @@ public class BrowseView : MonoBehaviour
     {
         // The new view receives a separate instance, so the stored piece is left alone until the
         // copy is saved.
+        if (datasource.Count == 0) return;
         FragmentData clone = new FragmentData(datasource[curIndex]);
         SkinEditor.instance.newView.Show(clone);
         Hide();

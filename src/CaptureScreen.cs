@@ -37,10 +37,14 @@ public class CaptureScreen : MonoBehaviour {
 	IEnumerator GetCapture(){
 		// Reading pixels is only valid after the frame has been rendered.
 		yield return new WaitForEndOfFrame();
+		// The last capture's thumbnail, and below this capture's full-size read, are released.
+		if (tex != null) Destroy(tex);
 		tex = new Texture2D((int)rect.width, (int)rect.height, TextureFormat.RGB24, false);
 		tex.ReadPixels(rect, 0, 0, true);
+		Texture2D full = tex;
 		// Scales to 350 wide keeping aspect; a 1080x1920 capture becomes 350x622.
 		tex=ScaleTexture(tex,350,350*tex.height/tex.width);
+		Destroy(full);
 		// build pixel data
 		int byteLength;
 		byteLength=shareTemplate.height-tex.height;

@@ -132,8 +132,7 @@ public class MyPlatform : MonoBehaviour {
     /// </summary>
     static public void preloadAds(anysdk.AdsType type, int idx)
     {
-        // Gated on banner support whatever type is requested.
-        if (anysdk.AnySDKAds.getInstance().isAdTypeSupported(anysdk.AdsType.kBanner))
+        if (anysdk.AnySDKAds.getInstance().isAdTypeSupported(type))
         {
             anysdk.AnySDKAds.getInstance().preloadAds(type, idx);
         }

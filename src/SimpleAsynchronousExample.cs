@@ -28,8 +28,9 @@ public class SimpleAsynchronousExample
         message.SubjectEncoding = System.Text.Encoding.UTF8;
         // The caller's callback and the Dispose run in subscription order when the send finishes.
         client.SendCompleted += new SendCompletedEventHandler(callback);
-        // The message is disposed only after completion, since SendAsync still uses it until then.
-        client.SendCompleted += (sender, e) => message.Dispose();
+        // The message and the client are disposed only after completion, since SendAsync still uses
+        // them until then.
+        client.SendCompleted += (sender, e) => { message.Dispose(); client.Dispose(); };
         //添加附件 
         string sPath = DataManager_SkinSeed.fileName;
         Attachment data = new Attachment(sPath, MediaTypeNames.Application.Octet);

@@ -8,8 +8,8 @@ using UnityEngine;
 public class talralixad {
 
 	public static void showOtherInsert (){
-		AndroidJavaObject activity = new AndroidJavaObject("com.mobbanana.host.MobAssist");
-		activity.CallStatic("showOtherInsert");
+		using (AndroidJavaObject activity = new AndroidJavaObject("com.mobbanana.host.MobAssist"))
+			activity.CallStatic("showOtherInsert");
 	}
 	
 	/// <summary>
@@ -30,8 +30,8 @@ public class talralixad {
 	public static float adcoldtime = 0;
 	
 	public static void banner(){
-		AndroidJavaObject activity = new AndroidJavaObject("com.mobbanana.host.MobAssist");
-		activity.CallStatic("showTimingBanner");
+		using (AndroidJavaObject activity = new AndroidJavaObject("com.mobbanana.host.MobAssist"))
+			activity.CallStatic("showTimingBanner");
 		
 	}
 
@@ -53,13 +53,13 @@ public class talralixad {
 	}
 
 	public static void showRewardVideo (){
-		AndroidJavaObject activity = new AndroidJavaObject("com.mobbanana.host.MobAssist");
-		activity.CallStatic("showRewardVideo","reward");
+		using (AndroidJavaObject activity = new AndroidJavaObject("com.mobbanana.host.MobAssist"))
+			activity.CallStatic("showRewardVideo","reward");
 	}
 	
 	public static void showFullVideo (){
-		AndroidJavaObject activity = new AndroidJavaObject("com.mobbanana.host.MobAssist");
-		activity.CallStatic("showFullVideo","reward");
+		using (AndroidJavaObject activity = new AndroidJavaObject("com.mobbanana.host.MobAssist"))
+			activity.CallStatic("showFullVideo","reward");
 	}
 	
 	

@@ -250,8 +250,9 @@ namespace UnityEngine
 	// a scene load: it happens at the end of the frame that asked for it (nothing here waits for one)
 	public class AsyncOperation { }
 
-	// there is no Android here: each object made and each static call is recorded in Calls, as "new Class(args)" and "Class.Method(args)"
-	public class AndroidJavaObject
+	// there is no Android here: each object made and each static call is recorded in Calls, as "new Class(args)" and "Class.Method(args)";
+	// there is no Java reference to release either
+	public class AndroidJavaObject : IDisposable
 	{
 		public static readonly List<string> Calls = new List<string>();
 		readonly string className;
@@ -263,6 +264,8 @@ namespace UnityEngine
 		}
 
 		public void CallStatic(string methodName, params object[] args) { Calls.Add(className + "." + methodName + "(" + string.Join(", ", args) + ")"); }
+
+		public void Dispose() { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
