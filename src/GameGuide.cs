@@ -112,8 +112,9 @@ public class GameGuide : MonoBehaviour
                     {
                         SceneManager.singleTon.ReceiveClick(thisCamera.ScreenToWorldPoint(Input.mousePosition));
                         // Read after ReceiveClick, so it sees the hardness that click left. Values
-                        // other than 4 and 2 show no hint.
-                        switch((int) SceneManager.singleTon.blocks[blockIndex[3].y,blockIndex[3].x].hardness){
+                        // other than 4 and 2 show no hint, nor does a stone already broken.
+                        BaseBlock stone = SceneManager.singleTon.blocks[blockIndex[3].y,blockIndex[3].x];
+                        switch(stone == null ? 0 : (int) stone.hardness){
                             case 4:
                                 string str3 = MultipleLanguage.GetText("Guide_第3块点击不碎");
                                 DialogBox.Show(str3, null);

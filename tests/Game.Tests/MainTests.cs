@@ -119,6 +119,10 @@ public class MainTests
 		Host.Execute("click Canvas/DialogBox");
 		Host.Execute("wait 0.6");
 		Host.Execute("click Canvas/GuideMask/Arrow");
+		// the arrow, pressed again in the frame the stone breaks, finds its cell empty
+		GuideMask mask = GameObject.Find("Canvas/GuideMask").GetComponent<GuideMask>();
+		Assert.True(Until(() => At(4, 5) == null) && mask != null);
+		mask.Btn_Arrow();
 		Host.Execute("wait 1");
 		Assert.Contains(MultipleLanguage.GetText("Guide_第3块点击快碎了"), Host.Execute("screen"));
 		Host.Execute("click Canvas/DialogBox");
