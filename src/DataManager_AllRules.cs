@@ -53,8 +53,8 @@ public class DataManager_AllRules
         adsPrice = int.Parse(tempNum1Txt[10]);
 
         ads获取一次赚金币的时间间隔 = int.Parse(tempNum1Txt[11]);
-        // float.Parse follows the current culture's decimal separator.
-        goldToGem兑换比 = float.Parse(tempNum1Txt[12]);
+        // The table's decimals are dotted whatever the machine's culture.
+        goldToGem兑换比 = float.Parse(tempNum1Txt[12], System.Globalization.CultureInfo.InvariantCulture);
         吃一个金币得到数量 = int.Parse(tempNum1Txt[13]);
         吃一个宝石得到数量 = int.Parse(tempNum1Txt[14]);
         宠物涨钱时间上限 = int.Parse(tempNum1Txt[15]);

@@ -396,7 +396,7 @@ public class SD_Skill
         // max returns the neutral 1.
         if (lv > 0 && lv <= MainData.Instance.dataManager_AllRules.SkillMaxLv) {
             string[] ss = skill.value.Split(',');
-            return float.Parse(ss[lv-1]);
+            return float.Parse(ss[lv-1], System.Globalization.CultureInfo.InvariantCulture);
         }
         return 1;
     }

@@ -309,8 +309,8 @@ public class SD_StarToProduction
         text = text.Trim();
         string[] ss = text.Split('$');
         this.starLevel = int.Parse(ss[0]);
-        this.每产一个货物花费分钟数 = float.Parse(ss[1]);
-        this.每多一张卡节省时间比例 = float.Parse(ss[2]);
+        this.每产一个货物花费分钟数 = float.Parse(ss[1], System.Globalization.CultureInfo.InvariantCulture);
+        this.每多一张卡节省时间比例 = float.Parse(ss[2], System.Globalization.CultureInfo.InvariantCulture);
         this.每宠持卡上限 = int.Parse(ss[3]);
     }
 }

@@ -78,6 +78,6 @@ public class SD_Prop
         this.name = ss[1];
         this.rarity = int.Parse(ss[2]);
         this.describe = ss[3];
-        this.value = float.Parse(ss[4]);
+        this.value = float.Parse(ss[4], System.Globalization.CultureInfo.InvariantCulture);
     }
 }

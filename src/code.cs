@@ -73,7 +73,7 @@ public class SD_Production
         pId = int.Parse(splitText[0]);
         name = splitText[1];
         content = splitText[2];
-        price = float.Parse(splitText[3]);
+        price = float.Parse(splitText[3], System.Globalization.CultureInfo.InvariantCulture);
         key = splitText[4];
     }
 
