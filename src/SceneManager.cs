@@ -531,8 +531,8 @@ public class SceneManager : MonoBehaviour
 
         // Each zero in the prop scheme reserves one band of rows for a central prop ringed by hard
         // blocks. Example: 60 lines, a 10-line mother fragment and 5 zeros give bands of 10 rows.
-        // If the scheme has no zeros, emptyCount is 0 and this division throws.
-        int hLine = (yCount - motherLine) / emptyCount;
+        // A scheme with no zeros has no such bands.
+        int hLine = emptyCount > 0 ? (yCount - motherLine) / emptyCount : 0;
 		for (int i = 0; i < emptyCount; ++i)
 		{
 			// Bands are counted upward from the bottom of the stage lines. The +1 and -2 keep the

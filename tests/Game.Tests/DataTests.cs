@@ -54,7 +54,7 @@ public class DataTests
 	[Fact]
 	public void EveryStageHasAnOxygenPropAndPetsThatCanBeDrawnAndTheLoopedStagesLinesAreSummed()
 	{
-		// a stage without oxygen would divide by zero as its board is built
+		// each shipped stage has an oxygen band for the player to reach
 		MainData data = Load();
 		foreach (SD_Stage stage in data.dataManager_StageSeed.sd_Stage.Values)
 		{

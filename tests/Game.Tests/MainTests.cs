@@ -446,6 +446,10 @@ public class MainTests
 		Assert.Equal("Pet_00" + (pets[0].v - SceneManager.PetGroupType + 1) + "(Clone)", At(pets[0].x, pets[0].y).transform.GetChild(0).name);
 		PropBlock gold = (PropBlock)cells.Where(c => c.v == SceneManager.PropGroupType + 3).Select(c => At(c.x, c.y)).Single();
 		Assert.True(gold.frame[3].gameObject.activeSelf && !gold.frame[0].gameObject.activeSelf);
+		// a stage whose scheme has no oxygen is built all the same
+		MainData.Instance.dataManager_StageSeed.sd_Stage[201] = new SD_Stage("201$0$0$0|0|1|0|0|0|0$$30$0");
+		sm.SetLevel(201, 0);
+		Assert.Single(sm.blockIndex.Cast<int>(), v => v == SceneManager.PropGroupType + 1);
 	}
 
 	[Fact]
