@@ -429,7 +429,7 @@ public class SD_Stage
             for (int i = 0; i < pets.Count; i++)
             {
                 splitPets += pets[i];
-                splitPets += ',';
+                if (i < pets.Count - 1) splitPets += ',';
             }
         }
         // The fields are written in the same order the constructor reads them.
@@ -537,10 +537,11 @@ public class SD_PropScheme
             for (int i = 0; i < propIds.Count; i++)
             {
                 splitProps += propIds[i];
-                splitProps += ',';
+                if (i < propIds.Count - 1) splitProps += ',';
             }
         }
-        return fullCount + ":" + splitProps + '|' + oxyNum + '|'
+        // Without extra props the first field is "0", as the constructor reads it.
+        return (propIds == null ? "0" : fullCount + ":" + splitProps) + '|' + oxyNum + '|'
             + lockOxyNum + '|' + defenceNum + '|' + diggerNum + '|' + gemNum + '|' + goldNum;
     }
 

@@ -52,6 +52,13 @@ public class DataTests
 	}
 
 	[Fact]
+	public void TheStagesWrittenAsTextAreTheirTable()
+	{
+		string table = File.ReadAllText(Path.Combine(Engine.ProjectRoot, "StreamingAssets", "TXT", "level_II.txt"));
+		Assert.Equal(table.Trim().Split('\n').Skip(1), Load().dataManager_StageSeed.GetString().Trim().Split('\n'));
+	}
+
+	[Fact]
 	public void EveryStageHasAnOxygenPropAndPetsThatCanBeDrawnAndTheLoopedStagesLinesAreSummed()
 	{
 		// each shipped stage has an oxygen band for the player to reach
