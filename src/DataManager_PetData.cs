@@ -79,9 +79,9 @@ public class DataManager_PetData:IDataManager
     {
         try
         {
-            if (File.Exists(fileName))
+            if (PlayerPrefs.HasKey(fileName))
             {
-                File.Delete(fileName);
+                PlayerPrefs.DeleteKey(fileName);
             }
             UnityEngine.Debug.Log(fileName + "DataManager_PetData delete ok");
         }

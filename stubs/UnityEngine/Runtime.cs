@@ -116,9 +116,10 @@ namespace UnityEngine
 			}
 		}
 
+		// a null value deletes the key
 		static void Set(string key, object value)
 		{
-			Prefs[key] = value;
+			if (value == null) Prefs.Remove(key); else Prefs[key] = value;
 			StringBuilder sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> kv in prefs)
 				sb.Append(kv.Value is int ? "i" : kv.Value is float ? "f" : "s").Append('\t').Append(Escape(kv.Key)).Append('\t')
@@ -153,6 +154,7 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
+		public static void DeleteKey(string key) { Set(key, null); }
 	}
 
 	// GameObjects from the views' prefab builders (built once); TextAssets from <ProjectRoot>/Resources/<path>.bytes;

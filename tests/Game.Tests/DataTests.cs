@@ -73,6 +73,15 @@ public class DataTests
 	}
 
 	[Fact]
+	public void RemovedPetsAreGoneAfterARestart()
+	{
+		Play.Start("Launch", () => { MainData.Instance.dataManager_PetData.ActivedPet(0); MainData.Instance.dataManager_PetData.Save(); });
+		MainData.Instance.dataManager_PetData.Remove();
+		Play.Start("Launch", null, true);
+		Assert.Empty(MainData.Instance.dataManager_PetData.gd_Pets);
+	}
+
+	[Fact]
 	public void LuckAddsTheLuckSkillsValueAndTheNewMarkNeedsAnAffordableSkill()
 	{
 		MainData data = Load();
