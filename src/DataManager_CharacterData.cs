@@ -96,16 +96,15 @@ public class DataManager_CharacterData:IDataManager
     }
 
     /// <summary>
-    /// Deletes a file named fileName, but Load and Save use PlayerPrefs under that key, so the
-    /// stored data is not cleared here.
+    /// Deletes the PlayerPrefs key that Load and Save use, so the next Load starts anew.
     /// </summary>
     public void Remove()
     {
         try
         {
-            if (File.Exists(fileName))
+            if (PlayerPrefs.HasKey(fileName))
             {
-                File.Delete(fileName);
+                PlayerPrefs.DeleteKey(fileName);
             }
             UnityEngine.Debug.Log(fileName + "DataManager_CharacterData delete ok");
         }
