@@ -6,10 +6,10 @@ using HANUtility;
 public class MainData
 {
     /// <summary>
-    /// Builds a jar URL into the persistent data folder, treated as an archive whose assets
-    /// directory is the root.
+    /// Builds a jar URL into the app's package (Application.dataPath, the APK on Android), whose
+    /// assets directory is the root.
     /// </summary>
-    public static string RootName = "jar:file://"+Application.persistentDataPath+ "!/assets//";
+    public static string RootName = "jar:file://"+Application.dataPath+ "!/assets/";
     /// <summary>
     /// When true, LoadSeed only constructs the seed managers without calling Init, and LoadData
     /// loads no player data.
