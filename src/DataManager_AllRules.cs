@@ -108,9 +108,9 @@ public class DataManager_AllRules
             return MainData.Instance.dataManager_AllRules.Gem_SaveMe;
         }
         int result = MainData.Instance.dataManager_AllRules.Gem_SaveMe;
-        // This multiplies subValue + 1 times. With 2 free saves and saveTimes 3, base 5 and factor
-        // 2 give 20.
-        for (int i = 0; i <= subValue; i++)
+        // This multiplies subValue times, as GetSaveGem does per paid save. With 2 free saves and
+        // saveTimes 3, base 5 and factor 2 give 10.
+        for (int i = 0; i < subValue; i++)
         {
             result *= MainData.Instance.dataManager_AllRules.Gem_SaveMe_Factor;
         }
