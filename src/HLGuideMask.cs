@@ -70,8 +70,8 @@ public class HLGuideMask : MonoBehaviour
         RectTransform rectTransform = transform as RectTransform;
         上.sizeDelta = new Vector2(上.sizeDelta.x, rectTransform.rect.height / 2 - rect.yMax +1);
         下.sizeDelta = new Vector2(下.sizeDelta.x, rectTransform.rect.height / 2 + rect.yMin+1);
-        左.sizeDelta = new Vector2(rectTransform.rect.width / 2 + rect.xMin, 左.sizeDelta.y+1);
-        右.sizeDelta = new Vector2(rectTransform.rect.width / 2 - rect.xMax, 右.sizeDelta.y+1);
+        左.sizeDelta = new Vector2(rectTransform.rect.width / 2 + rect.xMin, 左.sizeDelta.y);
+        右.sizeDelta = new Vector2(rectTransform.rect.width / 2 - rect.xMax, 右.sizeDelta.y);
     }
 
     /// <param name="circle">是否开启圈圈的动画</param>
@@ -124,8 +124,8 @@ public class HLGuideMask : MonoBehaviour
     {
         上.sizeDelta = new Vector2(上.sizeDelta.x, 0);
         下.sizeDelta = new Vector2(下.sizeDelta.x, 0);
-        左.sizeDelta = new Vector2(0, 左.sizeDelta.y+1);
-        右.sizeDelta = new Vector2(0, 右.sizeDelta.y+1);
+        左.sizeDelta = new Vector2(0, 左.sizeDelta.y);
+        右.sizeDelta = new Vector2(0, 右.sizeDelta.y);
         TaskEffectCircle.gameObject.SetActive(false);
         TaskEffectArrow.gameObject.SetActive(false);
         hole = null;
