@@ -400,7 +400,8 @@ public class PlayerLogic : MonoBehaviour
 	public int dirDrillState;
 	public bool IsSuperDefense()
 	{
-		return MainData.Instance.player.superDefenceEndTime > 0;
+		// By the end time itself, as Update resets it only while no oxygen buff runs.
+		return MainData.Instance.player.superDefenceEndTime > Time.time;
 	}
 	AudioSource _ads;
 	AudioSource ads{get{
