@@ -382,16 +382,21 @@ public class SceneManager : MonoBehaviour
 				if (blocks[j, i] != null)
 				{
 					blocks[j, i].transform.SetParent(null);
-					blocks[j, i].myGroup = null;
 					if (i >= rect.x
 					    && i < rect.x + rect.width
 					    && j >= 0
 					    && j < rect.height)
 					{
+						// The explosion takes its colour from the block's group, so the group is
+						// kept until then.
 						MakeTexiao_Dabaozha(blocks[j, i]);
 						Destroy(blocks[j, i].gameObject);
 						blocks[j, i] = null;
 						blockIndex[j, i] = -1;
+					}
+					else
+					{
+						blocks[j, i].myGroup = null;
 					}
 				}
 			}
