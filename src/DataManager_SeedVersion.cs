@@ -34,9 +34,10 @@ public class DataManager_SeedVersion:IDataManager {
     #region 方法
     public void Load()
     {
+        FileStream fs = null;
         try
         {
-            FileStream fs = new FileStream(fileName, FileMode.Open);
+            fs = new FileStream(fileName, FileMode.Open);
             BinaryReader reader = new BinaryReader(fs);
             // A single Int32 as written by Save; read failures leave value unchanged, 0 on a fresh
             // instance.
@@ -47,15 +48,17 @@ public class DataManager_SeedVersion:IDataManager {
         }
         catch (Exception e)
         {
+            if (fs != null) fs.Close();
             UnityEngine.Debug.Log(fileName + " 读取失败！！！\n" + e.ToString());
         }
     }
     public void Save()
     {
+        FileStream fs = null;
         try
         {
             // FileMode.Create overwrites any previous version file.
-            FileStream fs = new FileStream(fileName, FileMode.Create);
+            fs = new FileStream(fileName, FileMode.Create);
             BinaryWriter writer = new BinaryWriter(fs);
             writer.Write(this.value);
             writer.Flush();
@@ -64,6 +67,7 @@ public class DataManager_SeedVersion:IDataManager {
         }
         catch (Exception e)
         {
+            if (fs != null) fs.Close();
             UnityEngine.Debug.Log(fileName + " 保存失败~~~~~~~~~~\n" + e.ToString());
         }
     }

@@ -130,10 +130,11 @@ public class UtilityClass
     {
         // An explicit path overrides the default OS data path plus ".bytes".
         string filePath = 编辑器状态文件路径 != null ? 编辑器状态文件路径 : PathKit.GetOSDataPath( fileName + ".bytes");
+        FileStream file = null;
         try
         {
-            // If Serialize throws, the stream is not closed and the failure is only logged.
-            FileStream file = new FileStream(filePath, FileMode.Create );
+            // If Serialize throws, the stream is closed below and the failure is only logged.
+            file = new FileStream(filePath, FileMode.Create );
             BinaryFormatter binFormat = new BinaryFormatter();
             binFormat.Serialize(file, data);
             file.Close();
@@ -142,6 +143,7 @@ public class UtilityClass
         }
         catch(Exception e)
         {
+            if (file != null) file.Close();
             Debug.Log(filePath + " 保存失败~~~~~~~~~~\n" + e.ToString());
         }
     }

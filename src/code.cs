@@ -163,9 +163,10 @@ public class DataManager_SkinSeed
     }
     public void Load()
     {
+        FileStream fs = null;
         try
         {
-            FileStream fs = new FileStream(fileName, FileMode.Open);
+            fs = new FileStream(fileName, FileMode.Open);
             BinaryFormatter formatter = new BinaryFormatter();
             DataManager_SkinSeed other = (DataManager_SkinSeed)formatter.Deserialize(fs);
             fs.Close();
@@ -174,6 +175,7 @@ public class DataManager_SkinSeed
         }
         catch (System.Exception e)
         {
+            if (fs != null) fs.Close();
             // On failure _sd_Skins keeps its old value. If that is null, the sd_Skins getter hands
             // out a new empty list.
             Debug.Log(fileName + "DataManager_SkinSeed 读取失败！！！\n" + e.ToString());
@@ -183,9 +185,10 @@ public class DataManager_SkinSeed
 
     public void Save()
     {
+        FileStream fs = null;
         try
         {
-            FileStream fs = new FileStream(fileName, FileMode.Create); //创建一个stream
+            fs = new FileStream(fileName, FileMode.Create); //创建一个stream
             BinaryFormatter formatter = new BinaryFormatter(); //创建序列化格式器
             formatter.Serialize(fs, this);
             fs.Close();
@@ -199,6 +202,7 @@ public class DataManager_SkinSeed
 
         catch (System.Exception e)
         {
+            if (fs != null) fs.Close();
             Debug.Log(fileName + "DataManager_SkinSeed 保存失败~~~~~~~~~~\n" + e.ToString());
         }
 
