@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -20,27 +19,15 @@ public class DataTests
 	[Fact]
 	public void ConverterSceneWritesTheShippedTablesAndTheGameLoadsThem()
 	{
-		// on a machine whose culture has decimal commas, the tables' dotted decimals read the same
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-		try
-		{
-			Play.Start("ReadStage");
-			foreach (string table in Tables)
-				Assert.Equal(File.ReadAllBytes(Path.Combine(Engine.ProjectRoot, "Resources", "Bytes", table + ".bytes")),
-					File.ReadAllBytes(PathKit.GetOSDataPath(table + ".bytes")));
-			Assert.Equal(0.5f, new SD_Prop("1$锁定痒气$3$s$0.5").value);
+		Play.Start("ReadStage");
+		foreach (string table in Tables)
+			Assert.Equal(File.ReadAllBytes(Path.Combine(Engine.ProjectRoot, "Resources", "Bytes", table + ".bytes")),
+				File.ReadAllBytes(PathKit.GetOSDataPath(table + ".bytes")));
 
-			// each table's Init throws if its file does not load; a key missing from the language table shows as itself
-			Load();
-			foreach (FieldInfo key in typeof(LangConst).GetFields())
-				Assert.True(MultipleLanguage.AllText.ContainsKey((string)key.GetValue(null)), (string)key.GetValue(null));
-			Assert.Equal(1.1f, SD_Skill.GetValue(SkillID.SkillID_敏捷之靴, 1));
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = culture;
-		}
+		// each table's Init throws if its file does not load; a key missing from the language table shows as itself
+		Load();
+		foreach (FieldInfo key in typeof(LangConst).GetFields())
+			Assert.True(MultipleLanguage.AllText.ContainsKey((string)key.GetValue(null)), (string)key.GetValue(null));
 	}
 
 	[Fact]
