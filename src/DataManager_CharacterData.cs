@@ -96,16 +96,15 @@ public class DataManager_CharacterData:IDataManager
     }
 
     /// <summary>
-    /// Deletes a file named fileName, but Load and Save use PlayerPrefs under that key, so the
-    /// stored data is not cleared here.
+    /// Deletes the PlayerPrefs key that Load and Save use, so the next Load starts anew.
     /// </summary>
     public void Remove()
     {
         try
         {
-            if (File.Exists(fileName))
+            if (PlayerPrefs.HasKey(fileName))
             {
-                File.Delete(fileName);
+                PlayerPrefs.DeleteKey(fileName);
             }
             UnityEngine.Debug.Log(fileName + "DataManager_CharacterData delete ok");
         }
@@ -396,7 +395,7 @@ public class SD_Skill
         // max returns the neutral 1.
         if (lv > 0 && lv <= MainData.Instance.dataManager_AllRules.SkillMaxLv) {
             string[] ss = skill.value.Split(',');
-            return float.Parse(ss[lv-1]);
+            return float.Parse(ss[lv-1], System.Globalization.CultureInfo.InvariantCulture);
         }
         return 1;
     }

@@ -382,16 +382,21 @@ public class SceneManager : MonoBehaviour
 				if (blocks[j, i] != null)
 				{
 					blocks[j, i].transform.SetParent(null);
-					blocks[j, i].myGroup = null;
 					if (i >= rect.x
 					    && i < rect.x + rect.width
 					    && j >= 0
 					    && j < rect.height)
 					{
+						// The explosion takes its colour from the block's group, so the group is
+						// kept until then.
 						MakeTexiao_Dabaozha(blocks[j, i]);
 						Destroy(blocks[j, i].gameObject);
 						blocks[j, i] = null;
 						blockIndex[j, i] = -1;
+					}
+					else
+					{
+						blocks[j, i].myGroup = null;
 					}
 				}
 			}
@@ -531,8 +536,8 @@ public class SceneManager : MonoBehaviour
 
         // Each zero in the prop scheme reserves one band of rows for a central prop ringed by hard
         // blocks. Example: 60 lines, a 10-line mother fragment and 5 zeros give bands of 10 rows.
-        // If the scheme has no zeros, emptyCount is 0 and this division throws.
-        int hLine = (yCount - motherLine) / emptyCount;
+        // A scheme with no zeros has no such bands.
+        int hLine = emptyCount > 0 ? (yCount - motherLine) / emptyCount : 0;
 		for (int i = 0; i < emptyCount; ++i)
 		{
 			// Bands are counted upward from the bottom of the stage lines. The +1 and -2 keep the

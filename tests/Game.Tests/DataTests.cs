@@ -39,9 +39,16 @@ public class DataTests
 	}
 
 	[Fact]
+	public void TheStagesWrittenAsTextAreTheirTable()
+	{
+		string table = File.ReadAllText(Path.Combine(Engine.ProjectRoot, "StreamingAssets", "TXT", "level_II.txt"));
+		Assert.Equal(table.Trim().Split('\n').Skip(1), Load().dataManager_StageSeed.GetString().Trim().Split('\n'));
+	}
+
+	[Fact]
 	public void EveryStageHasAnOxygenPropAndPetsThatCanBeDrawnAndTheLoopedStagesLinesAreSummed()
 	{
-		// a stage without oxygen would divide by zero as its board is built
+		// each shipped stage has an oxygen band for the player to reach
 		MainData data = Load();
 		foreach (SD_Stage stage in data.dataManager_StageSeed.sd_Stage.Values)
 		{
@@ -50,6 +57,15 @@ public class DataTests
 				Assert.Contains(stage.GetPetId(), stage.pets);
 		}
 		Assert.Equal(Enumerable.Range(97, 5).Sum(id => data.dataManager_StageSeed.GetStageSeed(id).lines), data.dataManager_StageSeed.Lines97to101);
+	}
+
+	[Fact]
+	public void RemovedPetsAreGoneAfterARestart()
+	{
+		Play.Start("Launch", () => { MainData.Instance.dataManager_PetData.ActivedPet(0); MainData.Instance.dataManager_PetData.Save(); });
+		MainData.Instance.dataManager_PetData.Remove();
+		Play.Start("Launch", null, true);
+		Assert.Empty(MainData.Instance.dataManager_PetData.gd_Pets);
 	}
 
 	[Fact]
