@@ -52,11 +52,13 @@ public class CeaturesItem : MonoBehaviour {
 
 	public void Btn_ItemClicked(){
 		if (pet.count > 0) {
-			value = pet.产出;
-			if (value > 0) {
+			int 产出 = pet.产出;
+			if (产出 > 0) {
 				UtilityClass.PlaySound(clip收钱);
-				Effect_Bengbeng.MakeBengbeng (pet.seed.outType, icon.gameObject, value);
-				// The currency is added two seconds later, so it lands after the popping effect.
+				Effect_Bengbeng.MakeBengbeng (pet.seed.outType, icon.gameObject, 产出);
+				// The currency is added two seconds later, so it lands after the popping effect;
+				// value holds what is collected until then, so a tap in between adds to it.
+				value += 产出;
 				Invoke("收钱", 2.0f);
 				int curStamp = (int)UtilityClass.GetTimeStampInt (true);
 				// Moves sTime forward by whole units only, keeping the partial unit already in
@@ -76,6 +78,7 @@ public class CeaturesItem : MonoBehaviour {
 		} else {
 			MainData.Instance.gameSave.diamond += value;
 		}
+		value = 0;
 		MainData.Instance.gameSave.Save ();
 	}
 

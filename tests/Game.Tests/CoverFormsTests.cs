@@ -111,7 +111,8 @@ public class CoverFormsTests
 
 		Assert.Contains("Bengbeng(Clone)", Play.Run("click " + Book + "0/Button", "wait 1", "screen"));
 		Assert.Equal(gold, save.gold);
-		Play.Run("wait 1.5");
+		// a tap while the coins fly finds nothing more to collect and keeps the payout coming
+		Play.Run("click " + Book + "0/Button", "wait 1.5");
 		Assert.Equal(gold + made, save.gold);
 		Assert.Equal(gold + made, PlayerPrefs.GetInt("gold"));
 		Assert.Equal(0, pet.产出);
