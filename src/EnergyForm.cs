@@ -7,6 +7,9 @@ public class EnergyForm : MonoBehaviour
 {
     public static string _class_name = "EnergyForm";
     UnityEngine.Events.UnityAction Callback_Closed;
+    // Whether the scene was paused before Show paused it; a purchase or the "full" answer gives
+    // that state back.
+    static bool pausedBefore;
     public Transform trsMax;
     public Transform trsBuy;
 
@@ -27,11 +30,10 @@ public class EnergyForm : MonoBehaviour
         bool isIgnoreClick = MainData.Instance.gameSave.mana >= MainData.Instance.dataManager_AllRules.MaxManaNum;
         trsBuy.gameObject.SetActive(!isIgnoreClick);
         trsMax.gameObject.SetActive(isIgnoreClick);
+        this.Callback_Closed = callback_closed;
         if (isIgnoreClick) return;
 
         //事件绑定
-        this.Callback_Closed = callback_closed;
-
         transform.FindChild("Panel/But_Close").GetComponent<Button>().onClick.AddListener(() =>
         {
             if (this.Callback_Closed != null)
@@ -59,15 +61,16 @@ public class EnergyForm : MonoBehaviour
                     // full cycle from now instead of crediting time already elapsed.
                     MainData.Instance.gameSave.lastManaTime = (int)UtilityClass.GetTimeStampInt();
                     MainData.Instance.gameSave.Save();
-                    // This path destroys the window without invoking Callback_Closed; only the
-                    // close button calls it.
+                    // This path destroys the window without invoking Callback_Closed; the close
+                    // button and the "full" answer call it.
                     Destroy(gameObject);
                     Debug.Log("buy mana~~~~~" + Time.time);
-                    // Show paused the scene, so a successful purchase unpauses it here; the close
+                    // Show paused the scene, so a successful purchase gives back the pause state
+                    // from before Show (a run paused under the pause form stays paused); the close
                     // button does not.
                     if (SceneManager.singleTon != null)
                     {
-                        SceneManager.singleTon.isPaused = false;
+                        SceneManager.singleTon.isPaused = pausedBefore;
                     }
                 }
             }
@@ -84,7 +87,15 @@ public class EnergyForm : MonoBehaviour
 
     public void Btn_已满点确定()
     {
+        if (this.Callback_Closed != null)
+        {
+            this.Callback_Closed();
+        }
         Destroy(gameObject);
+        if (SceneManager.singleTon != null)
+        {
+            SceneManager.singleTon.isPaused = pausedBefore;
+        }
     }
 
     /// <summary>
@@ -105,6 +116,7 @@ public class EnergyForm : MonoBehaviour
     {
         if (SceneManager.singleTon != null)
         {
+            pausedBefore = SceneManager.singleTon.isPaused;
             SceneManager.singleTon.isPaused = true;
         }
 

@@ -38,7 +38,7 @@ public class MainFormsTests
 	[Fact]
 	public void PauseOffersOptionsSharesTheCaptureResumesAndQuitsToTheResults()
 	{
-		ToRun();
+		ToRun(() => PlayerPrefs.SetInt("diamond", 60));
 		string paused = Play.Run("click Canvas/TopView/ButPuase", "wait 1", "screen");
 		Assert.True(Paused);
 		Assert.Contains("PausedForm\n    Panel\n      Menu\n      Resume\n      Share\n", paused);
@@ -49,6 +49,9 @@ public class MainFormsTests
 		Assert.DoesNotContain("Depth", paused);
 		Assert.Contains("FormCanvas\n  Shop\n", Play.Run("click Canvas/ResView/Gold/But_Add", "wait 0.5", "screen"));
 		Assert.DoesNotContain("Shop", Play.Run("click FormCanvas/Shop/Panel/But_Close", "wait 1", "screen"));
+		// a mana refill bought from the bar leaves the run paused under the pause form
+		Play.Run("click Canvas/ResView/Mana/But_Add", "wait 1", "click FormCanvas/EnergyForm/Panel/pay", "wait 1");
+		Assert.True(Paused);
 		Assert.Contains("FormCanvas\n  OptionList\n", Play.Run("click Canvas/MenuView/Cover/But_Option", "wait 2", "screen"));
 		string back = Play.Run("click Canvas/MenuView/Option/But_Close", "wait 1", "screen");
 		Assert.DoesNotContain("OptionList", back);
