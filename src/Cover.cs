@@ -64,8 +64,9 @@ public class Cover : SubScreen
 		but_Start.onClick.AddListener(
 			delegate{
 				// Pressing start jumps straight to the exit state from whatever intro state is
-				// current.
-				nextState=CoverState.CoverState_Out;
+				// current; a press during the slide-out does not enter it again.
+				if(curState!=CoverState.CoverState_Out)
+					nextState=CoverState.CoverState_Out;
 			}
 		);
 		
