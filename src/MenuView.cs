@@ -29,12 +29,14 @@ public class MenuView : MonoBehaviour {
 	{
 		Show (MenuViewState.Book, false);			// Show
 		Button but_Return = menuView.transform.FindChild ("Book/But_Return").GetComponent<Button> ();
-		// Listeners are added without removing earlier ones; Hide destroys the panel, which is
-		// what stops them building up.
+		// The panel is kept until Hide, so each Show takes off the listeners an earlier Show added
+		// before adding its own.
+		but_Return.onClick.RemoveAllListeners ();
 		but_Return.onClick.AddListener (callback_Close);
 		Button curBut = menuView.GetComponent<MenuView> ().btnPlay_图鉴;
 		if (callback_Play != null) {
 			curBut.gameObject.SetActive(true);
+			curBut.onClick.RemoveAllListeners ();
 			curBut.onClick.AddListener (callback_Play);
 		} else {
 			curBut.gameObject.SetActive(false);
@@ -50,6 +52,7 @@ public class MenuView : MonoBehaviour {
 	{
 		Show (MenuViewState.Book, false);			// Show
 		Button but_Return = menuView.transform.FindChild ("Book/But_Return").GetComponent<Button> ();
+		but_Return.onClick.RemoveAllListeners ();
 		but_Return.onClick.AddListener (callback_Close);
 		menuView.btnPlay_图鉴.gameObject.SetActive (false);
 		var btnShare = menuView.GetComponent<MenuView> ().btnShare_图鉴;
@@ -69,6 +72,7 @@ public class MenuView : MonoBehaviour {
 	{
 		Show (MenuViewState.Option, true);		// Show
 		Button but_Close = menuView.transform.FindChild ("Option/But_Close").GetComponent<Button> ();
+		but_Close.onClick.RemoveAllListeners ();
 		but_Close.onClick.AddListener (callback_Close);
 	}
 
@@ -77,6 +81,7 @@ public class MenuView : MonoBehaviour {
 	{
 		Show (MenuViewState.Cover);		// Show
 		Button but_option = menuView.transform.FindChild ("Cover/But_Option").GetComponent<Button>();
+		but_option.onClick.RemoveAllListeners ();
 		but_option.onClick .AddListener (callback_Option);
 	}
 	
@@ -84,12 +89,15 @@ public class MenuView : MonoBehaviour {
 	{
 		Show (MenuViewState.RoleSelector, btnAnimation);		// Show
 		Button but_option = menuView.transform.FindChild ("RoleSelector/But_Option").GetComponent<Button>();
+		but_option.onClick.RemoveAllListeners ();
 		but_option.onClick .AddListener (callback_Option);
 		var btn_Play = menuView.btnPlay_选角色;
 		btn_Play.gameObject.SetActive(false);
+		btn_Play.onClick.RemoveAllListeners ();
 		btn_Play.onClick.AddListener (callback_Play);
 		
 		var btn_Book = menuView.transform.FindChild ("RoleSelector/But_Book").GetComponent<Button>();
+		btn_Book.onClick.RemoveAllListeners ();
 		btn_Book.onClick.AddListener (callback_Book);
 
 		btn_Book.transform.GetChild(0).gameObject.SetActive(MainData.Instance.dataManager_PetData.HasNew());

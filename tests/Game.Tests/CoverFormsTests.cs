@@ -70,7 +70,8 @@ public class CoverFormsTests
 		string credits = Play.Run("click Canvas/MenuView/Cover/But_Option", "wait 1", "click " + Options + "Info/Image", "wait 1", "screen");
 		Assert.Contains("Title \"" + MultipleLanguage.AllText[LangConst.Lng_关于我们].po + "\"", credits);
 		Assert.DoesNotContain("MenuView", credits);
-		Assert.Contains("MenuView\n    Cover\n      But_Option", Play.Run("click FormCanvas/Credits(Clone)/Panel/But_Close", "wait 1", "screen"));
+		// a second tap on close as the credits slide out builds the menu twice; its Option button still opens one strip, which the sign-in closes
+		Assert.Contains("MenuView\n    Cover\n      But_Option", Play.Run("click FormCanvas/Credits(Clone)/Panel/But_Close", "click FormCanvas/Credits(Clone)/Panel/But_Close", "wait 1", "screen"));
 
 		Assert.False(IOSManager.signedIn);
 		string signedIn = Play.Run("click Canvas/MenuView/Cover/But_Option", "wait 1", "click " + Options + "GameCenter/Image", "wait 1", "screen");
