@@ -91,6 +91,10 @@ public class MessageBox : MonoBehaviour
 
     public void AddOutEffect()
     {
+        // The buttons let go of their listeners, so a tap during the slide-out runs no callback
+        // and starts no second slide.
+        foreach (Button but in GetComponentsInChildren<Button>())
+            but.onClick.RemoveAllListeners();
         // Slides up 100 units over a quarter second while fading out.
         var offset = new Vector3(0, 100, 0);
 

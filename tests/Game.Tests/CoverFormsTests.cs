@@ -169,6 +169,8 @@ public class CoverFormsTests
 		Play.Start("Cover");
 		new GameObject("Purchaser").AddComponent<Purchaser>().BuyProductID("gold1000");
 		Assert.Contains("MessageBox\n    Panel\n      Title \"Shop\"", Play.Run("screen"));
+		// a second tap on OK as the box slides out starts no second slide: the box goes with the first
+		Assert.DoesNotContain("MessageBox", Play.Run("click FormCanvas/MessageBox/Panel/But_Yes", "click FormCanvas/MessageBox/Panel/But_Yes", "wait 0.2", "screen"));
 
 		Shop shop = OpenShop();
 		Play.Run("wait 0.5");
