@@ -23,6 +23,9 @@ public class MainRoot : MonoBehaviour
         {
             ResView.Hide();
             TopView.Hide();
+            // The story holds the scene paused, so its end, which unpauses it, shows the views
+            // again whatever the flag was when this Start ran.
+            backupIsPause = true;
         }
         else
         {
