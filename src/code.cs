@@ -967,7 +967,7 @@ public class Effect_FadeOut : Effect
         }
 
         // Drifts up 100 units over 0.25 s while alpha drops by 5 per second. The object is
-        // destroyed once alpha goes below zero.
+        // destroyed once alpha reaches zero (CanvasGroup keeps it within 0 to 1).
         Vector3 pianyi = new Vector3(0, 100, 0);
 
         Hashtable ht = new Hashtable();
@@ -988,7 +988,7 @@ public class Effect_FadeOut : Effect
     void Update()
     {
         cg.alpha -= 5f * Time.deltaTime;
-        if (cg.alpha < 0)
+        if (cg.alpha <= 0)
             Callback_Complete();
     }
 
