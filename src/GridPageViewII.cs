@@ -182,7 +182,7 @@ public class GridPageViewII : MonoBehaviour {
 		}
 		Vector3 pos = oldTransPos + new Vector3 (-1 * rtFather.rect.width * page, 0, 0);
 		// Tweens only when the position differs by more than 10 units.
-		if (Mathf.Abs (pos.x - rtrans.position.x) > 10) {
+		if (Mathf.Abs (pos.x - rtrans.anchoredPosition.x) > 10) {
 			DestroyImmediate(transform.GetComponent<Effect_MoveTo>());
 			Effect_MoveTo trsDesTribute = gameObject.AddComponent<Effect_MoveTo> ();
 			trsDesTribute.Setting (pos, 0.2f);
