@@ -11,14 +11,13 @@ public class MultipleImage : MonoBehaviour {
         RefreshImage();
 	}
     /// <summary>
-    /// Always shows the first sprite, whatever the language, so a language switch only re-applies
-    /// Images[0].
+    /// Shows the sprite of the saved language: Images holds one per language type, in its order.
     /// </summary>
     void RefreshImage()
     {
         Image image = transform.GetComponent<Image>();
 
-        image.overrideSprite = Images[0];
+        image.overrideSprite = Images[MainData.Instance.gameSave.curLanguageType];
     }
     // Update is called once per frame
     void Update () {
