@@ -90,7 +90,7 @@ public class Effect_NumChange : Effect {
 		string text = transform.GetComponent<Text> ().text;
 		float textnum = 0;
 		if(!string.IsNullOrEmpty(format)){
-			if(!string.IsNullOrEmpty(formatHeading)){
+			if(!string.IsNullOrEmpty(formatHeading) && text.StartsWith(formatHeading)){
 				text = text.Substring (formatHeading.Length);
 			}
 			if(!string.IsNullOrEmpty(formatTrailing)){
