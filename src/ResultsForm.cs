@@ -120,9 +120,9 @@ public class ResultsForm : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         trsGoldItem.gameObject.SetActive(true);
         Effect_NumChange.AddEffect(textGold.transform, endGold, 1.4f, null, clip发财了, null);
+        iTween.ScaleFrom(trsGoldItem.gameObject, Vector3.one * 1.2f, 0.2f);
 
         //结算：宝石
-        iTween.ScaleFrom(trsGemItem.gameObject, Vector3.one * 1.2f, 0.2f);
 
         yield return new WaitForSeconds(0.5f);
         trsGemItem.gameObject.SetActive(true);
