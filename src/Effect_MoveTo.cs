@@ -23,8 +23,8 @@ public class Effect_MoveTo : MonoBehaviour
             var r = Vector2.Lerp(rt.anchoredPosition, toPos, 0.2f);
             rt.anchoredPosition = r;
 
-            // Only the x gap is checked before snapping and removing this component.
-            if (Mathf.Abs(toPos.x - rt.anchoredPosition.x) < 2)
+            // Snaps and removes this component once within 2 units of the target.
+            if (Vector2.Distance(toPos, rt.anchoredPosition) < 2)
             {
                 rt.anchoredPosition = toPos;
                 Destroy(this);
