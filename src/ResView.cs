@@ -146,8 +146,9 @@ public class ResView : MonoBehaviour
     public void Btn_GetFreeGoldByAds()
     {
         UtilityClass.SoundButtonClicked();
-        // The count and save happen before the ad request, even when there is no network and no
-        // video is shown.
+        // With no network no video is shown, so no ad use is counted; otherwise the count and save
+        // happen before the ad request.
+        if (!talralixad.isNetworkConnected()) return;
         MainData.Instance.gameSave.AddTimesSinceZeroTime();
         MainData.Instance.gameSave.Save();
         ShowAdPlacement();
