@@ -70,7 +70,8 @@ public class CoverFormsTests
 		string credits = Play.Run("click Canvas/MenuView/Cover/But_Option", "wait 1", "click " + Options + "Info/Image", "wait 1", "screen");
 		Assert.Contains("Title \"" + MultipleLanguage.AllText[LangConst.Lng_关于我们].po + "\"", credits);
 		Assert.DoesNotContain("MenuView", credits);
-		Assert.Contains("MenuView\n    Cover\n      But_Option", Play.Run("click FormCanvas/Credits(Clone)/Panel/But_Close", "wait 1", "screen"));
+		// a second tap on close as the credits slide out builds the menu twice; its Option button still opens one strip, which the sign-in closes
+		Assert.Contains("MenuView\n    Cover\n      But_Option", Play.Run("click FormCanvas/Credits(Clone)/Panel/But_Close", "click FormCanvas/Credits(Clone)/Panel/But_Close", "wait 1", "screen"));
 
 		Assert.False(IOSManager.signedIn);
 		string signedIn = Play.Run("click Canvas/MenuView/Cover/But_Option", "wait 1", "click " + Options + "GameCenter/Image", "wait 1", "screen");
@@ -111,7 +112,8 @@ public class CoverFormsTests
 
 		Assert.Contains("Bengbeng(Clone)", Play.Run("click " + Book + "0/Button", "wait 1", "screen"));
 		Assert.Equal(gold, save.gold);
-		Play.Run("wait 1.5");
+		// a tap while the coins fly finds nothing more to collect and keeps the payout coming
+		Play.Run("click " + Book + "0/Button", "wait 1.5");
 		Assert.Equal(gold + made, save.gold);
 		Assert.Equal(gold + made, PlayerPrefs.GetInt("gold"));
 		Assert.Equal(0, pet.产出);
@@ -167,6 +169,8 @@ public class CoverFormsTests
 		Play.Start("Cover");
 		new GameObject("Purchaser").AddComponent<Purchaser>().BuyProductID("gold1000");
 		Assert.Contains("MessageBox\n    Panel\n      Title \"Shop\"", Play.Run("screen"));
+		// a second tap on OK as the box slides out starts no second slide: the box goes with the first
+		Assert.DoesNotContain("MessageBox", Play.Run("click FormCanvas/MessageBox/Panel/But_Yes", "click FormCanvas/MessageBox/Panel/But_Yes", "wait 0.2", "screen"));
 
 		Shop shop = OpenShop();
 		Play.Run("wait 0.5");
