@@ -44,12 +44,12 @@ public class BackgroundManager : MonoBehaviour {
     public void NextLevel() {
         if (refreshTimes == 0) {
             for (int i = 0; i < 8; i++) {
-                Transform trs = Instantiate(backPrefab) as Transform;
+                Transform trs = Instantiate(backPrefab);
                 trs.position = backPrefab.position + Vector3.down * backPrefabOffset * (i + 1);
                 backPrefabList.Add(trs);
             }
             for (int i = 0; i < 20; i++) {
-                Transform trs = Instantiate(frontPrefab) as Transform;
+                Transform trs = Instantiate(frontPrefab);
                 trs.position = frontPrefab.position + Vector3.down * frontPrefabOffset * (i + 1);
                 frontPrefabList.Add(trs);
             }

@@ -11,7 +11,7 @@ public class CameraScaler : MonoBehaviour
     {
         if (cameraRatio == -1)
         {
-            cameraRatio = (float)Screen.width / (float)Screen.height;
+            cameraRatio = (float)Screen.width / Screen.height;
             // Scales against a 3:4 aspect: a 9:16 screen gives 0.75 / 0.5625 ≈ 1.33, enlarging the
             // view.
             cameraRatio = 0.75f / cameraRatio;

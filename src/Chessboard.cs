@@ -87,7 +87,7 @@ public class Chessboard : MonoBehaviour {
         // Only adds cells up to lines * column; existing cells keep their brushes.
         for (int i = trsLayout.childCount; i < lines * column; i++)
         {
-            GameObject obj = Instantiate(gridItemSeed) as GameObject;
+            GameObject obj = Instantiate(gridItemSeed);
             obj.transform.SetParent(trsLayout);
         }
         // Destroy runs at end of frame, so childCount does not drop inside this loop and all

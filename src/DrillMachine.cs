@@ -191,7 +191,7 @@ public class DrillMachine : MonoBehaviour
             // 8-column grid.
             xIndex = xIndex == 0 ? 1 : xIndex == 7 ? 6 : xIndex;
             Debug.Log("x = " + xIndex);
-            Vector3 blockPos = SceneManager.singleTon.IndexToWorldPos(new BlockIndex(xIndex, PlayerLogic.singleTon.myPos.y - (int)MainData.Instance.dataManager_AllRules.linesStageToStage));
+            Vector3 blockPos = SceneManager.singleTon.IndexToWorldPos(new BlockIndex(xIndex, PlayerLogic.singleTon.myPos.y - MainData.Instance.dataManager_AllRules.linesStageToStage));
             blockPos.z = -1;
             drillMachine.transform.position = blockPos;
             float lineIndex = MainData.Instance.dataManager_PropSeed.GetSeed(PropType.PropType_钻头).value;

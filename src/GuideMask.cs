@@ -88,7 +88,7 @@ public class GuideMask : MonoBehaviour
 
         GameObject src = Resources.Load("UI/GuideMask") as GameObject;
 
-        GameObject go = Instantiate(src) as GameObject;
+        GameObject go = Instantiate(src);
         go.SetActive(true);
 
         go.name = ClassName;

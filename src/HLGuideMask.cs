@@ -195,7 +195,7 @@ public class HLGuideMask : MonoBehaviour
     public static HLGuideMask Show()
     {
         GameObject prefab = Resources.Load("UI/GuideMask") as GameObject;
-        GameObject mask = (GameObject)Instantiate(prefab);
+        GameObject mask = Instantiate(prefab);
         mask.transform.SetParent(GameObject.Find("Canvas").transform);
         RectTransform rt = mask.transform as RectTransform;
         rt.anchoredPosition = Vector2.zero;

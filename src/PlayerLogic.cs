@@ -363,7 +363,7 @@ public class PlayerLogic : MonoBehaviour
 			Vector3 l_v = transform.position;
 			transform.position = Vector3.zero;
 			GameObject trsTemp = trs[actionIndex].gameObject;
-			GameObject go_play =  GameObject.Instantiate(trsTemp) as GameObject;
+			GameObject go_play =  GameObject.Instantiate(trsTemp);
 			go_play.transform.SetParent(transform);
 			transform.position = l_v;
 			go_play.transform.localScale = Vector3.one;
@@ -389,7 +389,7 @@ public class PlayerLogic : MonoBehaviour
 			pos.y += (SceneManager.blockSize / 1f);
 			break;
 		}
-		GameObject go =GameObject.Instantiate(SceneManager.singleTon.SeedTeXiao_Drill) as GameObject;
+		GameObject go =GameObject.Instantiate(SceneManager.singleTon.SeedTeXiao_Drill);
 		go.SetActive(true);
 		go.transform.position = pos;
 		go.transform.localScale = Vector3.one*10f;

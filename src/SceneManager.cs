@@ -721,10 +721,10 @@ public class SceneManager : MonoBehaviour
         if (difficultyLevel <= 0)
         {
             List<byte> canRandomType = new List<byte>();
-            canRandomType.Add((byte)0);
-            canRandomType.Add((byte)1);
-            canRandomType.Add((byte)2);
-            canRandomType.Add((byte)3);
+            canRandomType.Add(0);
+            canRandomType.Add(1);
+            canRandomType.Add(2);
+            canRandomType.Add(3);
 
             List<byte> randomTypes = new List<byte>();
 

@@ -122,7 +122,7 @@ public class Story : MonoBehaviour {
                     role.transform.SetParent(transform);
                     string name = GD_Character.GetName(MainData.Instance.player.curCharacter.sId);
                     GameObject obj = Resources.Load<GameObject>("Prefab/Role/" + name + "/idle");
-                    GameObject pref = (GameObject)Instantiate(obj);
+                    GameObject pref = Instantiate(obj);
                     pref.SetActive(true);
                     pref.name = "skin";
                     pref.transform.SetParent(role.transform);

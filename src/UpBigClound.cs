@@ -9,7 +9,7 @@ public class UpBigClound : MonoBehaviour
 		GameObject res;
 		
 		res = Resources.Load<GameObject> ("UI/BigClound");
-		GameObject obj = GameObject.Instantiate (res) as GameObject;
+		GameObject obj = GameObject.Instantiate (res);
 		GameObject canvas = GameObject.Find ("Canvas");
 		if (canvas != null) {
 			obj.transform.SetParent (canvas.transform);
@@ -30,7 +30,7 @@ public class UpBigClound : MonoBehaviour
 		GameObject res;
 		
 		res = Resources.Load<GameObject> ("UI/BigClound");
-		GameObject obj = GameObject.Instantiate (res) as GameObject;
+		GameObject obj = GameObject.Instantiate (res);
 		GameObject canvas = GameObject.Find ("Canvas");
 		if (canvas != null) {
 			obj.transform.SetParent (canvas.transform);

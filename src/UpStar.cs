@@ -28,7 +28,7 @@ public class UpStar : MonoBehaviour
     static public void Show()
     {
         GameObject prefab = Resources.Load<GameObject>("UI/UpStar");
-        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
+        GameObject obj = GameObject.Instantiate(prefab);
         var pr = GameObject.Find("Story");
         // Without a Story object the star stays at the root of the scene.
         if (pr != null)
