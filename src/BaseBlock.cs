@@ -49,9 +49,8 @@ public class BaseBlock : MonoBehaviour {
     public Rect GetMainRect()
     {
         Vector3 pos = transform.position;
-        Rect rect = new Rect(pos.x - SceneManager.blockSize / 2, pos.y + SceneManager.blockSize / 2,
+        return new Rect(pos.x - SceneManager.blockSize / 2, pos.y + SceneManager.blockSize / 2,
             SceneManager.blockSize, SceneManager.blockSize);
-        return rect;
     }
     /// <summary>
     /// Leftmost quarter of the block's width, full height. GetRightRect is the rightmost quarter.

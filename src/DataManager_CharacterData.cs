@@ -221,8 +221,7 @@ public class GD_Character
         {
             int lv = this.SkillLv[4];
             // Returns only the multiplier; at skill level 0 this is 1.
-            float percent = SD_Skill.GetValue(SkillID.SkillID_吸金钻头, lv);
-            return percent;
+            return SD_Skill.GetValue(SkillID.SkillID_吸金钻头, lv);
         }
     }
     #endregion
@@ -298,8 +297,7 @@ public class GD_Character
     public string GetString()
     {
         // Field order here must match the indices read in InitWithString.
-        string t = new StringBuilder().AppendFormat("{0},{1},{2},{3},{4},{5},{6},{7}", this.sId, this.lv, this.value, this.SkillLv[0], this.SkillLv[1], this.SkillLv[2], this.SkillLv[3], this.SkillLv[4]).ToString();
-        return t;
+        return new StringBuilder().AppendFormat("{0},{1},{2},{3},{4},{5},{6},{7}", this.sId, this.lv, this.value, this.SkillLv[0], this.SkillLv[1], this.SkillLv[2], this.SkillLv[3], this.SkillLv[4]).ToString();
     }
     /// <summary>
     /// c++写法，可以安全扩展角色

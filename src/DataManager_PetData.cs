@@ -268,8 +268,7 @@ public class GD_Pet
     /// <returns></returns>
     public string GetString()
     {
-        string t = new StringBuilder().AppendFormat("{0},{1},{2}", this.sId, this.count, this.sTime).ToString();
-        return t;
+        return new StringBuilder().AppendFormat("{0},{1},{2}", this.sId, this.count, this.sTime).ToString();
     }
 
     /// <summary>
@@ -282,8 +281,7 @@ public class GD_Pet
         int t1 = (int)(this.starToProduction.每产一个货物花费分钟数 * 60 * prize);
         // Each card beyond the first cuts time by the ratio; e.g. t1 600, count 3, ratio 0.1 gives
         // 480. A large count can reach 0 or below, which the division in 产出 depends on.
-        int t2 = (int)(t1 - t1 * (this.count-1) * this.starToProduction.每多一张卡节省时间比例);
-        return t2;
+        return (int)(t1 - t1 * (this.count-1) * this.starToProduction.每多一张卡节省时间比例);
     }
     #endregion
 }

@@ -55,9 +55,7 @@ public class GuideMask : MonoBehaviour
     public Vector3 PosGrid2World(BlockIndex index)
     {
         // For example, (3, 1) with blockSize 1 gives anchor + (3, -1, 0).
-        Vector3 posInWorld = SceneManager.singleTon.blockAnchor.transform.position + new Vector3(index.x * SceneManager.blockSize, -index.y * SceneManager.blockSize, 0);
-
-        return posInWorld;
+        return SceneManager.singleTon.blockAnchor.transform.position + new Vector3(index.x * SceneManager.blockSize, -index.y * SceneManager.blockSize, 0);
     }
 
     public bool SetHole(BlockIndex index, UnityEngine.Events.UnityAction callback_Ok, UnityEngine.Events.UnityAction callback_Space)

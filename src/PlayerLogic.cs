@@ -362,8 +362,7 @@ public class PlayerLogic : MonoBehaviour
 			}
 			Vector3 l_v = transform.position;
 			transform.position = Vector3.zero;
-			GameObject trsTemp = trs[actionIndex].gameObject;
-			GameObject go_play =  GameObject.Instantiate(trsTemp);
+			GameObject go_play =  GameObject.Instantiate(trs[actionIndex].gameObject);
 			go_play.transform.SetParent(transform);
 			transform.position = l_v;
 			go_play.transform.localScale = Vector3.one;
@@ -1038,20 +1037,18 @@ public class PlayerLogic : MonoBehaviour
 	public Rect GetCenterRect()
 	{
 		Vector3 myPos = transform.position;
-		Rect leftRect = new Rect(myPos.x - SceneManager.blockSize / 16.0f,
+		return new Rect(myPos.x - SceneManager.blockSize / 16.0f,
 		                         myPos.y + (SceneManager.blockSize / 12.0f - 0.05f),
 		                         SceneManager.blockSize / 8.0f,
 		                         SceneManager.blockSize / 6.0f - 0.1f);
-		return leftRect;
 	}
 	
 	public Rect GetMainRect()
 	{
 		Vector3 myPos = transform.position;
-		Rect leftRect = new Rect(myPos.x - SceneManager.blockSize / 4.0f,
+		return new Rect(myPos.x - SceneManager.blockSize / 4.0f,
 		                         myPos.y + (SceneManager.blockSize / 2.0f - 0.1f),
 		                         SceneManager.blockSize / 2.0f,
 		                         SceneManager.blockSize - DrillTime);
-		return leftRect;
 	}	
 }

@@ -899,7 +899,7 @@ public class SceneManager : MonoBehaviour
 	//获取关卡一开始时地图上方的障碍物的分布
 	public int[,] GetMapHead()
 	{
-		int[,] addition = new int[,]
+		return new int[,]
 		{
 			{ 99, 99, 99, 99, 2, 99, 99, 99, },
 			{ 99, 99, 99, 99, 1, 99, 99, 99, },
@@ -909,7 +909,6 @@ public class SceneManager : MonoBehaviour
 			{ 99, 99, 0, 0, 0, 0, 99, 99, },
 			{ 99, 1, 1, 1, 1, 1, 1, 99, },
 		};
-		return addition;
     }
 
     /// <summary>
@@ -1347,10 +1346,9 @@ public class SceneManager : MonoBehaviour
 
 	public BlockIndex WorldPosToIndex(Vector3 WorldPos)
 	{
-		BlockIndex index = new BlockIndex(
+		return new BlockIndex(
 			Mathf.FloorToInt((WorldPos.x - (blockAnchor.position.x - blockSize * 0.5f)) / blockSize),
 			Mathf.FloorToInt(((blockAnchor.position.y + blockSize * 0.5f) - WorldPos.y) / blockSize));
-		return index;
 	}
 
 	public void GroupDroped(BlockGroup group)

@@ -120,8 +120,7 @@ public class UtilityClass
         // Read straight from disk with File.ReadAllText, which needs streamingAssetsPath to be a
         // real file system path.
         string filePath = Path.Combine(Application.streamingAssetsPath, fileName);
-        string text = File.ReadAllText(filePath);
-        return text;
+        return File.ReadAllText(filePath);
     }
     #endregion
 
