@@ -115,7 +115,7 @@ public class GameGuide : MonoBehaviour
                         // other than 4 and 2 show no hint, nor does a stone already broken.
                         BaseBlock stone = SceneManager.singleTon.blocks[blockIndex[3].y,blockIndex[3].x];
                         switch(stone == null ? 0 : (int) stone.hardness){
-                            case 4:
+                            case (int)Hardness.Hard:
                                 string str3 = MultipleLanguage.GetText("Guide_第3块点击不碎");
                                 DialogBox.Show(str3, null);
                                 break;

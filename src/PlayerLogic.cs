@@ -131,7 +131,7 @@ public class PlayerLogic : MonoBehaviour
 		// Crush check: the block at the player's world position overlaps the player unless it is
 		// already destroying. State 7 is skipped so an already flattened player is not crushed
 		// again. Nothing is checked once the last line is killed.
-		if(curState != 7 && !SceneManager.singleTon.lastLineIsKilled)
+		if(curState != PlayerState.HitTimer && !SceneManager.singleTon.lastLineIsKilled)
 		{
 			BlockIndex index = SceneManager.singleTon.WorldPosToIndex(transform.position);
 			BaseBlock ba = SceneManager.singleTon.GetBlock(index);
@@ -157,7 +157,7 @@ public class PlayerLogic : MonoBehaviour
 							singleTon.moveArray.Clear();
 							transform.position = SceneManager.singleTon.IndexToWorldPos(index);
 							myPos = index;
-							nextState = 7;
+							nextState = PlayerState.HitTimer;
 						}
 					}
 					else
@@ -292,7 +292,7 @@ public class PlayerLogic : MonoBehaviour
 
 					Invoke("Callback_DrillOver",DrillTime);
 					break;
-				case 7:
+				case PlayerState.HitTimer:
 
 					UtilityClass.PlaySound(SceneManager.singleTon.clip被砸);
 					// Entering state 7 costs oxygen once. It is applied on the transition, not
@@ -337,7 +337,7 @@ public class PlayerLogic : MonoBehaviour
 					nextState = 0;
 				}
 				break;
-			case 7:
+			case PlayerState.HitTimer:
 				break;
 					
 			}

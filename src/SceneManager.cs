@@ -483,7 +483,7 @@ public class SceneManager : MonoBehaviour
 
         int motherLines = 8;
 
-        FragmentData fd = DataManager_SkinSeed.instance.sd_Skins.FirstOrDefault(f => f.stage == stageIndex + 1 && f.pos == 0);
+        FragmentData fd = DataManager_SkinSeed.instance.sd_Skins.FirstOrDefault(f => f.stage == stageIndex + 1 && f.pos == (int)StagePos.Stage_Head);
         int motherLine = fd == null ? 0 : fd.data.GetLength(0);
 
 		xCount = 8;
@@ -680,7 +680,7 @@ public class SceneManager : MonoBehaviour
         }
 
         //母内部皮
-        FragmentData fd2 = DataManager_SkinSeed.instance.sd_Skins.FirstOrDefault(f => f.stage == stageIndex+1 && f.pos == 2);
+        FragmentData fd2 = DataManager_SkinSeed.instance.sd_Skins.FirstOrDefault(f => f.stage == stageIndex+1 && f.pos == (int)StagePos.Stage_Tail);
         // The inner mother skin is anchored to the bottom of the stage lines, so it fills the last
         // childLineIndex rows.
         if (fd2 != null)
@@ -697,7 +697,7 @@ public class SceneManager : MonoBehaviour
         while (true)
         {
             int curLevel = difficultyLevel;
-            List<FragmentData> fds = DataManager_SkinSeed.instance.sd_Skins.Where(f => f.level == curLevel && f.pos == 1).ToList();
+            List<FragmentData> fds = DataManager_SkinSeed.instance.sd_Skins.Where(f => f.level == curLevel && f.pos == (int)StagePos.Stage_Recruit).ToList();
             if (fds != null && fds.Count > 0)
             {
                 FragmentData fd_1 = fds[UnityEngine.Random.Range(0, fds.Count)];
