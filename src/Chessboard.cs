@@ -138,7 +138,7 @@ public class Chessboard : MonoBehaviour {
          // Each entry is (child index, brush ID).
          List<Vector2> listSelected = new List<Vector2>();
          SkinGrid[] grids = trsLayout.GetComponentsInChildren<SkinGrid>();
-         int lines = fdata.data.GetLength(1);
+         int columns = fdata.data.GetLength(1);
          int row = fdata.data.GetLength(0);
          foreach (SkinGrid grid in grids)
          {
@@ -161,9 +161,9 @@ public class Chessboard : MonoBehaviour {
      {
          List<Vector2> listSelected = new List<Vector2>();
          SkinGrid[] grids = trsLayout.GetComponentsInChildren<SkinGrid>();
-         // The name "lines" here holds the column count, GetLength(1), so index / lines is the row
-         // and index % lines the column.
-         int lines = fdata.data.GetLength(1);
+         // columns holds the column count, GetLength(1), so index / columns is the row and
+         // index % columns the column.
+         int columns = fdata.data.GetLength(1);
          int row = fdata.data.GetLength(0);
          int offsetX = 0;
          int offsetY = 0;
@@ -182,8 +182,8 @@ public class Chessboard : MonoBehaviour {
              if (grid.selected)
              {
                  int index = grid.transform.GetSiblingIndex();
-                 int line = index / lines;
-                 int column = index % lines;
+                 int line = index / columns;
+                 int column = index % columns;
                  int targetColumn = column + offsetX;
                  int targetLine = line + offsetY;
                  // If any selected cell would leave the board, nothing moves and zero is returned.
@@ -203,11 +203,11 @@ public class Chessboard : MonoBehaviour {
          }
          foreach (Vector2 container in listSelected)
          {
-             int line = (int)container.x / lines;
-             int column = (int)container.x % lines;
+             int line = (int)container.x / columns;
+             int column = (int)container.x % columns;
              int targetColumn = column + offsetX;
              int targetLine = line + offsetY;
-             int targetIndex = lines * targetLine + targetColumn;
+             int targetIndex = columns * targetLine + targetColumn;
              {
                  SkinGrid grid = trsLayout.GetChild(targetIndex).GetComponent<SkinGrid>();
                  grid.selected = true;
@@ -230,7 +230,7 @@ public class Chessboard : MonoBehaviour {
      /// </summary>
      public void MoveSelectedGrids(List<Vector2> listSelected, Vector2 offset)
      {
-         int lines = fdata.data.GetLength(1);
+         int columns = fdata.data.GetLength(1);
          // Sources are cleared before any are written, so cells shifting over each other keep
          // their brushes.
          foreach (Vector2 container in listSelected)
@@ -241,11 +241,11 @@ public class Chessboard : MonoBehaviour {
          }
          foreach (Vector2 container in listSelected)
          {
-             int line = (int)container.x / lines;
-             int column = (int)container.x % lines;
+             int line = (int)container.x / columns;
+             int column = (int)container.x % columns;
              int targetColumn = (int)(column + offset.x);
              int targetLine = (int)(line + offset.y);
-             int targetIndex = lines * targetLine + targetColumn;
+             int targetIndex = columns * targetLine + targetColumn;
              {
                  SkinGrid grid = trsLayout.GetChild(targetIndex).GetComponent<SkinGrid>();
                  // The brush ID is read back from the float stored in the list.

@@ -126,11 +126,11 @@ public class PlayerInTheCar : MonoBehaviour
         {
             transform.Rotate(Time.deltaTime * new Vector3(0, 0, -1000));
             float dh = trsAnchor.position.x - transform.position.x;
-            float dl = trsAnchor.position.y - transform.position.y;
-            Debug.Log("dh = " + dh + "/ dv = " + dl);
+            float dv = trsAnchor.position.y - transform.position.y;
+            Debug.Log("dh = " + dh + "/ dv = " + dv);
             // Lerp keeps closing 10% of the gap each frame; within 1 unit the player snaps to the
             // drill.
-            if (Mathf.Abs(dh) > 1 || Mathf.Abs(dl) > 1)
+            if (Mathf.Abs(dh) > 1 || Mathf.Abs(dv) > 1)
             {
                 transform.position = Vector3.Lerp(transform.position, trsAnchor.transform.position, 0.1f);
             }
@@ -154,10 +154,10 @@ public class PlayerInTheCar : MonoBehaviour
         {
             transform.Rotate(Time.deltaTime * new Vector3(0, 0, -1000));
             float dh = takeOffPlace.x - transform.position.x;
-            float dl = takeOffPlace.y - transform.position.y;
+            float dv = takeOffPlace.y - transform.position.y;
             // The lerp factor depends on frame time; within 0.1 units the player snaps to
             // takeOffPlace.
-            if (Mathf.Abs(dh) > 0.1f || Mathf.Abs(dl) > 0.1f)
+            if (Mathf.Abs(dh) > 0.1f || Mathf.Abs(dv) > 0.1f)
             {
                 transform.position = Vector3.Lerp(transform.position, takeOffPlace, 8 * Time.deltaTime);
             }

@@ -167,11 +167,11 @@ public class UtilityClass
 
             Stream ms = new MemoryStream(b);
             BinaryFormatter binFormat = new BinaryFormatter();
-            T ggg = (T)binFormat.Deserialize(ms);
+            T data = (T)binFormat.Deserialize(ms);
 
             ms.Close();
             Debug.Log(fileName + " read ok");
-            return ggg;
+            return data;
         }
         catch(Exception e)
         {
