@@ -131,7 +131,7 @@ public class PlayerLogic : MonoBehaviour
 		// Crush check: the block at the player's world position overlaps the player unless it is
 		// already destroying. State 7 is skipped so an already flattened player is not crushed
 		// again. Nothing is checked once the last line is killed.
-		if(curState != 7 && !SceneManager.singleTon.lastLineIsKilled)
+		if(curState != PlayerState.HitTimer && !SceneManager.singleTon.lastLineIsKilled)
 		{
 			BlockIndex index = SceneManager.singleTon.WorldPosToIndex(transform.position);
 			BaseBlock ba = SceneManager.singleTon.GetBlock(index);
@@ -157,7 +157,7 @@ public class PlayerLogic : MonoBehaviour
 							singleTon.moveArray.Clear();
 							transform.position = SceneManager.singleTon.IndexToWorldPos(index);
 							myPos = index;
-							nextState = 7;
+							nextState = PlayerState.HitTimer;
 						}
 					}
 					else
@@ -292,7 +292,7 @@ public class PlayerLogic : MonoBehaviour
 
 					Invoke("Callback_DrillOver",DrillTime);
 					break;
-				case 7:
+				case PlayerState.HitTimer:
 
 					UtilityClass.PlaySound(SceneManager.singleTon.clip被砸);
 					// Entering state 7 costs oxygen once. It is applied on the transition, not
@@ -337,7 +337,7 @@ public class PlayerLogic : MonoBehaviour
 					nextState = 0;
 				}
 				break;
-			case 7:
+			case PlayerState.HitTimer:
 				break;
 					
 			}
@@ -362,8 +362,7 @@ public class PlayerLogic : MonoBehaviour
 			}
 			Vector3 l_v = transform.position;
 			transform.position = Vector3.zero;
-			GameObject trsTemp = trs[actionIndex].gameObject;
-			GameObject go_play =  GameObject.Instantiate(trsTemp) as GameObject;
+			GameObject go_play =  GameObject.Instantiate(trs[actionIndex].gameObject);
 			go_play.transform.SetParent(transform);
 			transform.position = l_v;
 			go_play.transform.localScale = Vector3.one;
@@ -389,7 +388,7 @@ public class PlayerLogic : MonoBehaviour
 			pos.y += (SceneManager.blockSize / 1f);
 			break;
 		}
-		GameObject go =GameObject.Instantiate(SceneManager.singleTon.SeedTeXiao_Drill) as GameObject;
+		GameObject go =GameObject.Instantiate(SceneManager.singleTon.SeedTeXiao_Drill);
 		go.SetActive(true);
 		go.transform.position = pos;
 		go.transform.localScale = Vector3.one*10f;
@@ -1038,20 +1037,18 @@ public class PlayerLogic : MonoBehaviour
 	public Rect GetCenterRect()
 	{
 		Vector3 myPos = transform.position;
-		Rect leftRect = new Rect(myPos.x - SceneManager.blockSize / 16.0f,
+		return new Rect(myPos.x - SceneManager.blockSize / 16.0f,
 		                         myPos.y + (SceneManager.blockSize / 12.0f - 0.05f),
 		                         SceneManager.blockSize / 8.0f,
 		                         SceneManager.blockSize / 6.0f - 0.1f);
-		return leftRect;
 	}
 	
 	public Rect GetMainRect()
 	{
 		Vector3 myPos = transform.position;
-		Rect leftRect = new Rect(myPos.x - SceneManager.blockSize / 4.0f,
+		return new Rect(myPos.x - SceneManager.blockSize / 4.0f,
 		                         myPos.y + (SceneManager.blockSize / 2.0f - 0.1f),
 		                         SceneManager.blockSize / 2.0f,
 		                         SceneManager.blockSize - DrillTime);
-		return leftRect;
 	}	
 }

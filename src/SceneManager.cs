@@ -483,7 +483,7 @@ public class SceneManager : MonoBehaviour
 
         int motherLines = 8;
 
-        FragmentData fd = DataManager_SkinSeed.instance.sd_Skins.FirstOrDefault(f => f.stage == stageIndex + 1 && f.pos == 0);
+        FragmentData fd = DataManager_SkinSeed.instance.sd_Skins.FirstOrDefault(f => f.stage == stageIndex + 1 && f.pos == (int)StagePos.Stage_Head);
         int motherLine = fd == null ? 0 : fd.data.GetLength(0);
 
 		xCount = 8;
@@ -680,7 +680,7 @@ public class SceneManager : MonoBehaviour
         }
 
         //母内部皮
-        FragmentData fd2 = DataManager_SkinSeed.instance.sd_Skins.FirstOrDefault(f => f.stage == stageIndex+1 && f.pos == 2);
+        FragmentData fd2 = DataManager_SkinSeed.instance.sd_Skins.FirstOrDefault(f => f.stage == stageIndex+1 && f.pos == (int)StagePos.Stage_Tail);
         // The inner mother skin is anchored to the bottom of the stage lines, so it fills the last
         // childLineIndex rows.
         if (fd2 != null)
@@ -697,7 +697,7 @@ public class SceneManager : MonoBehaviour
         while (true)
         {
             int curLevel = difficultyLevel;
-            List<FragmentData> fds = DataManager_SkinSeed.instance.sd_Skins.Where(f => f.level == curLevel && f.pos == 1).ToList();
+            List<FragmentData> fds = DataManager_SkinSeed.instance.sd_Skins.Where(f => f.level == curLevel && f.pos == (int)StagePos.Stage_Recruit).ToList();
             if (fds != null && fds.Count > 0)
             {
                 FragmentData fd_1 = fds[UnityEngine.Random.Range(0, fds.Count)];
@@ -721,10 +721,10 @@ public class SceneManager : MonoBehaviour
         if (difficultyLevel <= 0)
         {
             List<byte> canRandomType = new List<byte>();
-            canRandomType.Add((byte)0);
-            canRandomType.Add((byte)1);
-            canRandomType.Add((byte)2);
-            canRandomType.Add((byte)3);
+            canRandomType.Add(0);
+            canRandomType.Add(1);
+            canRandomType.Add(2);
+            canRandomType.Add(3);
 
             List<byte> randomTypes = new List<byte>();
 
@@ -899,7 +899,7 @@ public class SceneManager : MonoBehaviour
 	//获取关卡一开始时地图上方的障碍物的分布
 	public int[,] GetMapHead()
 	{
-		int[,] addition = new int[,]
+		return new int[,]
 		{
 			{ 99, 99, 99, 99, 2, 99, 99, 99, },
 			{ 99, 99, 99, 99, 1, 99, 99, 99, },
@@ -909,7 +909,6 @@ public class SceneManager : MonoBehaviour
 			{ 99, 99, 0, 0, 0, 0, 99, 99, },
 			{ 99, 1, 1, 1, 1, 1, 1, 99, },
 		};
-		return addition;
     }
 
     /// <summary>
@@ -1347,10 +1346,9 @@ public class SceneManager : MonoBehaviour
 
 	public BlockIndex WorldPosToIndex(Vector3 WorldPos)
 	{
-		BlockIndex index = new BlockIndex(
+		return new BlockIndex(
 			Mathf.FloorToInt((WorldPos.x - (blockAnchor.position.x - blockSize * 0.5f)) / blockSize),
 			Mathf.FloorToInt(((blockAnchor.position.y + blockSize * 0.5f) - WorldPos.y) / blockSize));
-		return index;
 	}
 
 	public void GroupDroped(BlockGroup group)

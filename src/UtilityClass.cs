@@ -120,8 +120,7 @@ public class UtilityClass
         // Read straight from disk with File.ReadAllText, which needs streamingAssetsPath to be a
         // real file system path.
         string filePath = Path.Combine(Application.streamingAssetsPath, fileName);
-        string text = File.ReadAllText(filePath);
-        return text;
+        return File.ReadAllText(filePath);
     }
     #endregion
 
@@ -168,11 +167,11 @@ public class UtilityClass
 
             Stream ms = new MemoryStream(b);
             BinaryFormatter binFormat = new BinaryFormatter();
-            T ggg = (T)binFormat.Deserialize(ms);
+            T data = (T)binFormat.Deserialize(ms);
 
             ms.Close();
             Debug.Log(fileName + " read ok");
-            return ggg;
+            return data;
         }
         catch(Exception e)
         {
