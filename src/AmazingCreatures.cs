@@ -32,7 +32,7 @@ public class AmazingCreatures : MonoBehaviour {
 			pets.Add(newPet);
 		}
 		foreach (GD_Pet pet in pets) {
-			GameObject petTemp = (GameObject)GameObject.Instantiate(itemMaster);
+			GameObject petTemp = GameObject.Instantiate(itemMaster);
 			petTemp.SetActive(true);
 			petTemp.transform.SetParent(layout);
 			petTemp.name = pet.sId.ToString();

@@ -44,7 +44,7 @@ public class Effect_OxyFlyToBar : MonoBehaviour
     static public void Show(Vector3 pos)
     {
         GameObject prefab = Resources.Load<GameObject>("UI/EffectOxyToBar");
-        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
+        GameObject obj = GameObject.Instantiate(prefab);
         obj.transform.SetParent(GameObject.Find("Canvas/Effect").transform);
         obj.SetActive(true);
         obj.GetComponent<Effect_OxyFlyToBar>().Init(pos);

@@ -32,7 +32,7 @@ public class Effect_PetFly : MonoBehaviour
     }
     public static Transform Show(Effect_PetFly prefab, Vector3 pos)
     {
-        Effect_PetFly info = Instantiate(prefab) as Effect_PetFly;
+        Effect_PetFly info = Instantiate(prefab);
         info.gameObject.SetActive(true);
         info.transform.position = new Vector3(pos.x, pos.y, -50);
         info.Init();

@@ -121,7 +121,7 @@ public class EnergyForm : MonoBehaviour
         }
 
         GameObject res = Resources.Load<GameObject>("UI/" + EnergyForm._class_name);
-        GameObject obj = Instantiate(res) as GameObject;
+        GameObject obj = Instantiate(res);
         GameObject FormCanvas = GameObject.Find("FormCanvas");
         if (FormCanvas == null)
         {

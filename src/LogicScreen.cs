@@ -34,11 +34,11 @@ public class LogicScreen
             _width = 720;
             // Width is fixed at 720 and height follows the aspect; if that is under 1080 the
             // height is fixed instead. 1080×1920 gives 720×1280; 1536×2048 gives 810×1080.
-            _height = Mathf.CeilToInt((float)Screen.height * (float)_width / Screen.width);
+            _height = Mathf.CeilToInt((float)Screen.height * _width / Screen.width);
             if (_height < 1080)
             {
                 _height = 1080;
-                _width  = Mathf.CeilToInt((float)Screen.width * (float)_height / Screen.height);
+                _width  = Mathf.CeilToInt((float)Screen.width * _height / Screen.height);
             }
 
 

@@ -110,7 +110,7 @@ public class MenuView : MonoBehaviour {
 	private static void Show(MenuViewState index, bool butAnimation = true) {
 		if (menuView == null) {
 			GameObject res = Resources.Load<GameObject> ("UI/MenuView");
-			menuView = ((GameObject)Instantiate (res)).GetComponent<MenuView> ();
+			menuView = Instantiate (res).GetComponent<MenuView> ();
 			menuView.transform.name = _objName;
 			menuView.transform.SetParent(GameObject.Find ("Canvas").transform);
 			// Put last under the canvas so it draws over other screens.

@@ -44,7 +44,7 @@ public class MessageBox : MonoBehaviour
     static public GameObject ShowYesNo(string title, string msg, UnityAction Callback_Yes, UnityAction Callback_No)
     {
         GameObject prefab = Resources.Load<GameObject>("UI/MsgNoYes");
-        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
+        GameObject obj = GameObject.Instantiate(prefab);
         obj.name = "MessageBox";
         // Prefers FormCanvas and falls back to Canvas.
         GameObject cvsObj = GameObject.Find("FormCanvas");
@@ -66,7 +66,7 @@ public class MessageBox : MonoBehaviour
     static public GameObject ShowOK(string title, string msg, UnityAction Callback_Yes)
     {
         GameObject prefab = Resources.Load<GameObject>("UI/MsgOk");
-        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
+        GameObject obj = GameObject.Instantiate(prefab);
         obj.name = "MessageBox";
         GameObject cvsObj = GameObject.Find("FormCanvas");
         if (cvsObj == null)

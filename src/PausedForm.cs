@@ -79,7 +79,7 @@ public class PausedForm : SubScreen
     static void Show()
     {
         GameObject prefab = Resources.Load<GameObject>("UI/PausedForm");
-        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
+        GameObject obj = GameObject.Instantiate(prefab);
         obj.transform.SetParent(GameObject.Find("Canvas").transform);
         obj.name = _class_name;
         obj.SetActive(true);

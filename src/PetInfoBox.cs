@@ -72,7 +72,7 @@ public class PetInfoBox : MonoBehaviour
         int out_int = data.Get产出一个单位需要的时间();
         // The seconds are turned into ticks at 10,000,000 per second so DateTime can format them;
         // 90 s gives 00:01:30 and shows "01:30".
-        long tick_int = out_int * (long)10000000L;
+        long tick_int = out_int * 10000000L;
         DateTime outDate = new DateTime(tick_int);
         // The value is formatted as a time of day, so hours wrap at 24; periods of an hour or more
         // show HH:mm:ss in the 24-hour form, so 3700 s shows "01:01:40", shorter ones only mm:ss.
@@ -100,7 +100,7 @@ public class PetInfoBox : MonoBehaviour
         }
 
         GameObject res = Resources.Load<GameObject>("UI/PetInfoBox");
-        GameObject obj = Instantiate(res) as GameObject;
+        GameObject obj = Instantiate(res);
         obj.name = PetInfoBox._objName;
         obj.transform.SetParent(GameObject.Find("FormCanvas").transform);
         RectTransform rt = obj.GetComponent<RectTransform>();

@@ -34,7 +34,7 @@ public class ProcessFailed : MonoBehaviour
     public static GameObject Show(UnityAction callback_OnClosed)
     {
         GameObject prefab = Resources.Load<GameObject>("UI/ProcessFailed");
-        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
+        GameObject obj = GameObject.Instantiate(prefab);
         obj.transform.SetParent(GameObject.Find("FormCanvas").transform);
         obj.name = _class_name;
         obj.SetActive(true);

@@ -127,7 +127,7 @@ public class ResView : MonoBehaviour
                 MainData.Instance.gameSave.Save();
             }
             int timeRemain = MainData.Instance.dataManager_AllRules.Time_体力恢复周期 - timeCompleting;
-            long tick_int = timeRemain * (long)10000000L;
+            long tick_int = timeRemain * 10000000L;
             DateTime outDate = new DateTime(tick_int);
             // Formatted mm:ss, so a refill period of an hour or more wraps past 59 minutes.
             string strTime = outDate.ToString("mm:ss", System.Globalization.DateTimeFormatInfo.InvariantInfo);
@@ -218,7 +218,7 @@ public class ResView : MonoBehaviour
         if (resView == null)
         {
             GameObject res = Resources.Load<GameObject>("UI/ResView");
-            resView = Instantiate(res) as GameObject;
+            resView = Instantiate(res);
             resView.name = ResView._objName;
             resView.transform.SetParent(GameObject.Find("Canvas").transform);
             // Setting it as the last sibling makes it draw above everything else under Canvas.

@@ -87,7 +87,7 @@ public class ResultsForm : MonoBehaviour
         // Adds one gold per CheckGold of depth, then scales by the character bonus: 12 gold, depth
         // 250, CheckGold 50 and bonus 1.5 give (12 + 5) × 1.5 = 25.
         endGold += Mathf.FloorToInt(SceneManager.singleTon.depth / MainData.Instance.player.curCharacter.seed.CheckGold);//通过检查点得到的金币
-        endGold = (int)((float)endGold * MainData.Instance.player.curCharacter.金币获得数量加成);
+        endGold = (int)(endGold * MainData.Instance.player.curCharacter.金币获得数量加成);
 
         //结算分享区
         StartCoroutine(Callback_Exchange());
@@ -152,7 +152,7 @@ public class ResultsForm : MonoBehaviour
         // Sets paused before building the form so MainRoot switches the views.
         SceneManager.singleTon.isPaused = true;
         GameObject prefab = Resources.Load<GameObject>("UI/" + _class_name);
-        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
+        GameObject obj = GameObject.Instantiate(prefab);
         obj.transform.SetParent(GameObject.Find("Canvas").transform);
         obj.name = _class_name;
         obj.SetActive(true);

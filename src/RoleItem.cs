@@ -48,7 +48,7 @@ public class RoleItem : MonoBehaviour
 		{
 			string name = GD_Character.GetName(data.seed.cId);
 			GameObject res = Resources.Load<GameObject>("Prefab/Role/"+name+"/midle");
-			objRole = Instantiate (res) as GameObject;
+			objRole = Instantiate (res);
 			objRole.SetActive (true);
 			objRole.name = data.sId.ToString ();
 			objRole.transform.SetParent (trsIcon);

@@ -55,7 +55,7 @@ public class RoleSelector : SubScreen {
 		
 		foreach(GD_Character data in characterArray)
 		{
-			GameObject curObj = (GameObject)Instantiate (res);
+			GameObject curObj = Instantiate (res);
 			curObj.SetActive(true);
 			curObj.transform.SetParent (trs_layout);
 			curObj.transform.name = data.sId.ToString();

@@ -50,7 +50,7 @@ public class Shop : MonoBehaviour
         Debug.Log("len = " + MainData.Instance.dataManager_Shop.sd_Productions.Count);
         for (int i = 0; i < MainData.Instance.dataManager_Shop.sd_Productions.Count; i++)
         {
-            GameObject cloneItem = Instantiate(res) as GameObject;
+            GameObject cloneItem = Instantiate(res);
             cloneItem.SetActive(true);
             cloneItem.transform.SetParent(trsLayout);
             // Each item's name is its list index, which becomes the index passed to
@@ -78,7 +78,7 @@ public class Shop : MonoBehaviour
         if (oldObj == null)
         {
             GameObject res = Resources.Load<GameObject>("UI/Shop");
-            oldObj = Instantiate(res) as GameObject;
+            oldObj = Instantiate(res);
             oldObj.name = Shop._ObjName;
             GameObject FormCanvas = GameObject.Find("FormCanvas");
             if (FormCanvas == null)

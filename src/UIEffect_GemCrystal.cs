@@ -52,7 +52,7 @@ public class UIEffect_GemCrystal : UIEffect {
 	}
 
 	static void Create(UIEffectManager uiEffectManager, GameObject image, Vector3 startPos, Vector3 endPos, UnityEngine.Events.UnityAction onFinished = null){
-		UIEffect_GemCrystal uiEffect = ((GameObject)Instantiate (image)).AddComponent<UIEffect_GemCrystal> ();
+		UIEffect_GemCrystal uiEffect = Instantiate (image).AddComponent<UIEffect_GemCrystal> ();
 		uiEffectManager.Add (uiEffect);
 		uiEffect.Setting (startPos, endPos, onFinished, 14f, 18);
 	}

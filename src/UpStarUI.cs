@@ -31,7 +31,7 @@ public class UpStarUI : MonoBehaviour
 		GameObject res;
 		
 		res = Resources.Load<GameObject> ("UI/UpStarUI");
-		GameObject obj = GameObject.Instantiate (res) as GameObject;
+		GameObject obj = GameObject.Instantiate (res);
 		GameObject canvas = GameObject.Find ("Canvas");
 		if (canvas != null) {
 			obj.transform.SetParent (canvas.transform);

@@ -28,14 +28,14 @@ public class Upgrade : MonoBehaviour {
 
 		//Remove List View's Items.
 		Transform layout = transform.FindChild ("Panel/ListView/Layout");
-		for (int i = (int)layout.childCount-1 ; i >=0 ;--i) {
+		for (int i = layout.childCount-1 ; i >=0 ;--i) {
 			GameObject.DestroyImmediate(layout.GetChild(i).gameObject);
 		}
 
 		//Create List Item.
 		GameObject itemPrefab = Resources.Load<GameObject>("UI/UpgradeItem");
 		for (int k = 0; k < data.SkillLv.Length; k++) {
-			GameObject item = Instantiate(itemPrefab) as GameObject;
+			GameObject item = Instantiate(itemPrefab);
 			item.SetActive(true);
 			item.transform.SetParent(layout);
 			item.name = k.ToString();
@@ -93,7 +93,7 @@ public class Upgrade : MonoBehaviour {
 	public static GameObject Show (GD_Character data,UnityEngine.Events.UnityAction<GameObject> Callback_Closed)
 	{
 		GameObject res = Resources.Load<GameObject> ("UI/Upgrade");
-		GameObject obj = Instantiate (res) as GameObject;
+		GameObject obj = Instantiate (res);
 		obj.name = Upgrade._ObjName;
 		obj.transform.SetParent(GameObject.Find("FormCanvas").transform);
 		obj.SetActive(true);

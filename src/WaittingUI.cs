@@ -30,7 +30,7 @@ public class WaittingUI : MonoBehaviour
     public static GameObject Show()
     {
         GameObject prefab = Resources.Load<GameObject>("UI/WaittingUI");
-        GameObject obj = (GameObject)GameObject.Instantiate(prefab);
+        GameObject obj = GameObject.Instantiate(prefab);
         obj.transform.SetParent(GameObject.Find("FormCanvas").transform);
         obj.name = _class_name;
         obj.SetActive(true);
