@@ -28,8 +28,7 @@ public class AmazingCreatures : MonoBehaviour {
 		// Adds blank pets so the grid has one cell for each creature seed, with the blank ones
 		// shown greyed out.
 		for (int i = pets.Count; i < MainData.Instance.dataManager_CreatureSeed.sd_Creatures.Count; i++) {
-			GD_Pet newPet = new GD_Pet();
-			pets.Add(newPet);
+			pets.Add(new GD_Pet());
 		}
 		foreach (GD_Pet pet in pets) {
 			GameObject petTemp = GameObject.Instantiate(itemMaster);

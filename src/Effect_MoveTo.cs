@@ -20,8 +20,7 @@ public class Effect_MoveTo : MonoBehaviour
         // duration has no effect.
         float percent = (Time.time - startTime) / (endTime - startTime);
         {
-            var r = Vector2.Lerp(rt.anchoredPosition, toPos, 0.2f);
-            rt.anchoredPosition = r;
+            rt.anchoredPosition = Vector2.Lerp(rt.anchoredPosition, toPos, 0.2f);
 
             // Snaps and removes this component once within 2 units of the target.
             if (Vector2.Distance(toPos, rt.anchoredPosition) < 2)

@@ -106,8 +106,7 @@ public class Effect_NumChange : Effect {
 		numCur = numStart;
 		dir = numEnd - numStart;
 		this.factor = factor;
-		int t = Mathf.Abs((int)(numEnd - numStart));
-		audioTimes = Mathf.Clamp (t, 1, 10);
+		audioTimes = Mathf.Clamp (Mathf.Abs((int)(numEnd - numStart)), 1, 10);
 	}
 
 	public static void AddEffect(Transform trs, float numEnd, float factor = 1.2f, UnityEngine.Events.UnityAction handle = null, AudioClip ac = null, string format = null){

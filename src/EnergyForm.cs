@@ -105,7 +105,7 @@ public class EnergyForm : MonoBehaviour
     public void Callback_ShopClosed(GameObject objShop)
     {
         //函数擦除函数
-        Effect_FormOut fo = objShop.AddComponent<Effect_FormOut>();
+        objShop.AddComponent<Effect_FormOut>();
     }
 
     /// <summary>
@@ -141,6 +141,6 @@ public class EnergyForm : MonoBehaviour
         ef.Init(callback_closed);
 
         //函数擦除粉碎
-        Effect_FadeIn effect = obj.transform.GetChild(0).gameObject.AddComponent<Effect_FadeIn>();
+        obj.transform.GetChild(0).gameObject.AddComponent<Effect_FadeIn>();
     }
 }

@@ -126,7 +126,6 @@ public class OptionMenu : MonoBehaviour
     /// </summary>
     public static void Close()
     {
-        GameObject obj =  GameObject.Find(_class_name);
-        Destroy(obj);
+        Destroy(GameObject.Find(_class_name));
     }
 }

@@ -46,14 +46,14 @@ public class ResView : MonoBehaviour
         {
             GameObject objShop = Shop.Show(Callback_ShopClosed);
             //函数擦除粉碎
-            Effect_FadeIn effect = objShop.transform.GetChild(0).gameObject.AddComponent<Effect_FadeIn>();
+            objShop.transform.GetChild(0).gameObject.AddComponent<Effect_FadeIn>();
         });
         Button btn3 = trsDiamondBut.GetComponent<Button>();
         btn3.onClick.AddListener(() =>
         {
             GameObject objShop = Shop.Show(Callback_ShopClosed);
             //函数擦除粉碎
-            Effect_FadeIn effect = objShop.transform.GetChild(0).gameObject.AddComponent<Effect_FadeIn>();
+            objShop.transform.GetChild(0).gameObject.AddComponent<Effect_FadeIn>();
         });
 
         Debug.Log(transform.GetComponent<RectTransform>().sizeDelta);
@@ -63,7 +63,7 @@ public class ResView : MonoBehaviour
     public void Callback_ShopClosed(GameObject obj)
     {
         //函数擦除函数
-        Effect_FormOut fo = obj.AddComponent<Effect_FormOut>();
+        obj.AddComponent<Effect_FormOut>();
     }
 
     // Update is called once per frame

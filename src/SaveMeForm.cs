@@ -146,6 +146,6 @@ public class SaveMeForm : MonoBehaviour
 
     public void Callback_ShopClosed(GameObject objShop)
     {
-        Effect_FormOut fout = objShop.AddComponent<Effect_FormOut>();
+        objShop.AddComponent<Effect_FormOut>();
     }
 }
