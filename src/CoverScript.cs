@@ -19,17 +19,17 @@ public class CoverScript : MonoBehaviour
             case SystemLanguage.ChineseSimplified:
                 // Language indices 0 to 3 must match the sibling order of the rows in the language
                 // selector list.
-                MainData.Instance.gameSave.curLanguageType = 0;
+                MainData.Instance.gameSave.curLanguageType = (int)LanguageType.Chinese_S;
                 break;
             case SystemLanguage.Russian:
-                MainData.Instance.gameSave.curLanguageType = 3;
+                MainData.Instance.gameSave.curLanguageType = (int)LanguageType.Russian;
                 break;
             case SystemLanguage.Portuguese:
-                MainData.Instance.gameSave.curLanguageType = 2;
+                MainData.Instance.gameSave.curLanguageType = (int)LanguageType.Portuguese;
                 break;
             default:
                 // Any language not listed above falls back to index 1.
-                MainData.Instance.gameSave.curLanguageType = 1;
+                MainData.Instance.gameSave.curLanguageType = (int)LanguageType.English;
                 break;
         }
         MainData.Instance.gameSave.Save();
