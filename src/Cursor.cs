@@ -85,8 +85,8 @@ public class Cursor : MonoBehaviour {
         Vector3 position = transform.position;
         position.z = -50;
         transform.position = position;
-        SpriteRenderer green = transform.GetChild(1).GetComponent<SpriteRenderer>();
-        green.color = Color.white;
+        SpriteRenderer red = transform.GetChild(1).GetComponent<SpriteRenderer>();
+        red.color = Color.white;
         timeWait = 9;
     }
 }

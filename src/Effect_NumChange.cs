@@ -24,11 +24,11 @@ public class Effect_NumChange : Effect {
 
 	void Start(){
 		{
-			Hashtable iTweenMoveToParams = new Hashtable();
-			iTweenMoveToParams.Add ("scale", Vector3.one*factor);
-			iTweenMoveToParams.Add ("time", 0.2f);
-			iTweenMoveToParams.Add ("easetype", iTween.EaseType.easeOutCubic);
-			iTween.ScaleTo (textMain.gameObject, iTweenMoveToParams);
+			Hashtable iTweenScaleToParams = new Hashtable();
+			iTweenScaleToParams.Add ("scale", Vector3.one*factor);
+			iTweenScaleToParams.Add ("time", 0.2f);
+			iTweenScaleToParams.Add ("easetype", iTween.EaseType.easeOutCubic);
+			iTween.ScaleTo (textMain.gameObject, iTweenScaleToParams);
 		}
 
 		lastTime = Time.time;
@@ -55,11 +55,11 @@ public class Effect_NumChange : Effect {
 				handler ();
 			}
 			{
-				Hashtable iTweenMoveToParams = new Hashtable();
-				iTweenMoveToParams.Add ("scale", Vector3.one);
-				iTweenMoveToParams.Add ("time", 0.2f);
-				iTweenMoveToParams.Add ("easetype", iTween.EaseType.easeOutCubic);
-				iTween.ScaleTo (textMain.gameObject, iTweenMoveToParams);
+				Hashtable iTweenScaleToParams = new Hashtable();
+				iTweenScaleToParams.Add ("scale", Vector3.one);
+				iTweenScaleToParams.Add ("time", 0.2f);
+				iTweenScaleToParams.Add ("easetype", iTween.EaseType.easeOutCubic);
+				iTween.ScaleTo (textMain.gameObject, iTweenScaleToParams);
 			}
 			// Snaps to the exact target because the last step can overshoot; Destroy takes effect
 			// after this frame, so the text below still gets written.

@@ -32,10 +32,10 @@ public class Effect_PetFly : MonoBehaviour
     }
     public static Transform Show(Effect_PetFly prefab, Vector3 pos)
     {
-        Effect_PetFly info = Instantiate(prefab);
-        info.gameObject.SetActive(true);
-        info.transform.position = new Vector3(pos.x, pos.y, -50);
-        info.Init();
-        return info.transform;
+        Effect_PetFly effect = Instantiate(prefab);
+        effect.gameObject.SetActive(true);
+        effect.transform.position = new Vector3(pos.x, pos.y, -50);
+        effect.Init();
+        return effect.transform;
     }
 }

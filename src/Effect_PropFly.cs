@@ -45,9 +45,9 @@ public class Effect_PropFly : MonoBehaviour {
         }
     }
     public static void Show(Effect_PropFly prefab, PropType propType, Vector3 pos) {
-        Effect_PropFly info = Instantiate(prefab);
-        info.gameObject.SetActive(true);
-        info.transform.position = new Vector3(pos.x, pos.y, -50);
-        info.Init(propType);
+        Effect_PropFly effect = Instantiate(prefab);
+        effect.gameObject.SetActive(true);
+        effect.transform.position = new Vector3(pos.x, pos.y, -50);
+        effect.Init(propType);
     }
 }

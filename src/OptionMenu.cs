@@ -24,7 +24,7 @@ public class OptionMenu : MonoBehaviour
 
 	private int goIndex = 0;
 
-    private Transform trsClose;
+    private Transform trsStartPos;
 
 	// Use this for initialization
 	void Start ()
@@ -46,7 +46,7 @@ public class OptionMenu : MonoBehaviour
             UtilityClass.SoundButtonClicked();
             curState = 2;
         });
-        trsClose = transform.FindChild("StartPos");
+        trsStartPos = transform.FindChild("StartPos");
     }
 
 	void Update()
@@ -61,7 +61,7 @@ public class OptionMenu : MonoBehaviour
 					Transform each = buttons[goIndex ++];
 					each.gameObject.SetActive(true);
                     Hashtable hashTable = new Hashtable();
-                    hashTable.Add("position", new Vector3(each.position.x, trsClose.position.y + 98, each.position.z));
+                    hashTable.Add("position", new Vector3(each.position.x, trsStartPos.position.y + 98, each.position.z));
                     hashTable.Add("time", SpendTime_MenuIn);
                     hashTable.Add("easeType", iTween.EaseType.easeOutElastic);
                     iTween.MoveFrom(each.gameObject, hashTable);

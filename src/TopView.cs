@@ -15,10 +15,10 @@ public class TopView : MonoBehaviour
     public Text textNum;
     public RectTransform trsAnchor;
     public static TopView Instance;
-    private float backupMana;
+    private float backupOxygen;
     void Start()
     {
-        backupMana = MainData.Instance.player.oxygen;
+        backupOxygen = MainData.Instance.player.oxygen;
         
         //暂停结束游戏
         Transform buttonPause = transform.FindChild("ButPuase");
@@ -45,8 +45,8 @@ public class TopView : MonoBehaviour
             trsLock.gameObject.SetActive(false);
         }
         
-        // Redraws only when oxygen changes; backupMana holds the last value shown.
-        if (backupMana != MainData.Instance.player.oxygen)
+        // Redraws only when oxygen changes; backupOxygen holds the last value shown.
+        if (backupOxygen != MainData.Instance.player.oxygen)
         {
             // Fill goes from 0 to 1. For example, 50 of 200 oxygen is 0.25 and places the anchor a
             // quarter of the way along the bar.
@@ -56,7 +56,7 @@ public class TopView : MonoBehaviour
             //anchor
             trsAnchor.anchoredPosition = new Vector2((trsAnchor.parent as RectTransform).sizeDelta.x * rate, 0);
             //动效
-            if (Math.Abs(MainData.Instance.player.oxygen - backupMana) > 8)
+            if (Math.Abs(MainData.Instance.player.oxygen - backupOxygen) > 8)
             {
                 Effect_NumChange.AddEffect(textNum.transform, (int)MainData.Instance.player.oxygen, 1.2f, null, null, "$0/" + MainData.Instance.player.curCharacter.氧气上限);
                 Effect_WidthChange.AddEffect(trsBar_blue, rate, null);
@@ -69,7 +69,7 @@ public class TopView : MonoBehaviour
                 trsBar_white.fillAmount = rate;
             }
 
-            backupMana = MainData.Instance.player.oxygen;
+            backupOxygen = MainData.Instance.player.oxygen;
         }
     }
 
@@ -81,8 +81,8 @@ public class TopView : MonoBehaviour
     //过关回氧所有UI部分
     public void 过关回氧()
     {
-        // backupMana is set first, so the Update after AddOxygen sees the change and animates it.
-        backupMana = MainData.Instance.player.oxygen;
+        // backupOxygen is set first, so the Update after AddOxygen sees the change and animates it.
+        backupOxygen = MainData.Instance.player.oxygen;
         MainData.Instance.player.AddOxygen(MainData.Instance.dataManager_AllRules.过关回氧点数);
         //白色闪烁
         trsBar_back.color = new Color(1, 1, 1, 1);
