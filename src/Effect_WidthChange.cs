@@ -39,9 +39,9 @@ public class Effect_WidthChange : Effect {
 		numCur = numStart;
 	}
 
-	public static void AddEffect(Image trs1, float numEnd, UnityEngine.Events.UnityAction handler = null){
-		Destroy (trs1.gameObject.GetComponent<Effect_WidthChange> ());
-		Effect_WidthChange evt = trs1.gameObject.AddComponent<Effect_WidthChange> ();
-		evt.Setting (trs1, numEnd, handler);
+	public static void AddEffect(Image image, float numEnd, UnityEngine.Events.UnityAction handler = null){
+		Destroy (image.gameObject.GetComponent<Effect_WidthChange> ());
+		Effect_WidthChange evt = image.gameObject.AddComponent<Effect_WidthChange> ();
+		evt.Setting (image, numEnd, handler);
 	}
 }

@@ -184,8 +184,8 @@ public class GridPageViewII : MonoBehaviour {
 		// Tweens only when the position differs by more than 10 units.
 		if (Mathf.Abs (pos.x - rtrans.anchoredPosition.x) > 10) {
 			DestroyImmediate(transform.GetComponent<Effect_MoveTo>());
-			Effect_MoveTo trsDesTribute = gameObject.AddComponent<Effect_MoveTo> ();
-			trsDesTribute.Setting (pos, 0.2f);
+			Effect_MoveTo effectMoveTo = gameObject.AddComponent<Effect_MoveTo> ();
+			effectMoveTo.Setting (pos, 0.2f);
 		}
 	}
 

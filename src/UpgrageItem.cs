@@ -35,10 +35,10 @@ public class UpgrageItem : MonoBehaviour
 		transform.FindChild ("MaxLevel").gameObject.SetActive(price == null);
 
 		if (price != null) {
-			string[] temp = price.Split (':');
-			transform.FindChild ("But_Upgrade/Icon_Gold").gameObject.SetActive (temp [0].CompareTo ("gold") == 0);
-			transform.FindChild ("But_Upgrade/Icon_Gem").gameObject.SetActive (temp [0].CompareTo ("gem") == 0);
-			transform.FindChild ("But_Upgrade/Text").GetComponent<Text> ().text = temp [1];
+			string[] priceArr = price.Split (':');
+			transform.FindChild ("But_Upgrade/Icon_Gold").gameObject.SetActive (priceArr [0].CompareTo ("gold") == 0);
+			transform.FindChild ("But_Upgrade/Icon_Gem").gameObject.SetActive (priceArr [0].CompareTo ("gem") == 0);
+			transform.FindChild ("But_Upgrade/Text").GetComponent<Text> ().text = priceArr [1];
 		}
 	}
 
