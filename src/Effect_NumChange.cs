@@ -24,11 +24,11 @@ public class Effect_NumChange : Effect {
 
 	void Start(){
 		{
-			Hashtable iTweenMoveToParams = new Hashtable();
-			iTweenMoveToParams.Add ("scale", Vector3.one*factor);
-			iTweenMoveToParams.Add ("time", 0.2f);
-			iTweenMoveToParams.Add ("easetype", iTween.EaseType.easeOutCubic);
-			iTween.ScaleTo (textMain.gameObject, iTweenMoveToParams);
+			Hashtable iTweenScaleToParams = new Hashtable();
+			iTweenScaleToParams.Add ("scale", Vector3.one*factor);
+			iTweenScaleToParams.Add ("time", 0.2f);
+			iTweenScaleToParams.Add ("easetype", iTween.EaseType.easeOutCubic);
+			iTween.ScaleTo (textMain.gameObject, iTweenScaleToParams);
 		}
 
 		lastTime = Time.time;
@@ -55,11 +55,11 @@ public class Effect_NumChange : Effect {
 				handler ();
 			}
 			{
-				Hashtable iTweenMoveToParams = new Hashtable();
-				iTweenMoveToParams.Add ("scale", Vector3.one);
-				iTweenMoveToParams.Add ("time", 0.2f);
-				iTweenMoveToParams.Add ("easetype", iTween.EaseType.easeOutCubic);
-				iTween.ScaleTo (textMain.gameObject, iTweenMoveToParams);
+				Hashtable iTweenScaleToParams = new Hashtable();
+				iTweenScaleToParams.Add ("scale", Vector3.one);
+				iTweenScaleToParams.Add ("time", 0.2f);
+				iTweenScaleToParams.Add ("easetype", iTween.EaseType.easeOutCubic);
+				iTween.ScaleTo (textMain.gameObject, iTweenScaleToParams);
 			}
 			// Snaps to the exact target because the last step can overshoot; Destroy takes effect
 			// after this frame, so the text below still gets written.
@@ -106,8 +106,7 @@ public class Effect_NumChange : Effect {
 		numCur = numStart;
 		dir = numEnd - numStart;
 		this.factor = factor;
-		int t = Mathf.Abs((int)(numEnd - numStart));
-		audioTimes = Mathf.Clamp (t, 1, 10);
+		audioTimes = Mathf.Clamp (Mathf.Abs((int)(numEnd - numStart)), 1, 10);
 	}
 
 	public static void AddEffect(Transform trs, float numEnd, float factor = 1.2f, UnityEngine.Events.UnityAction handle = null, AudioClip ac = null, string format = null){

@@ -46,14 +46,14 @@ public class ResView : MonoBehaviour
         {
             GameObject objShop = Shop.Show(Callback_ShopClosed);
             //函数擦除粉碎
-            Effect_FadeIn effect = objShop.transform.GetChild(0).gameObject.AddComponent<Effect_FadeIn>();
+            objShop.transform.GetChild(0).gameObject.AddComponent<Effect_FadeIn>();
         });
         Button btn3 = trsDiamondBut.GetComponent<Button>();
         btn3.onClick.AddListener(() =>
         {
             GameObject objShop = Shop.Show(Callback_ShopClosed);
             //函数擦除粉碎
-            Effect_FadeIn effect = objShop.transform.GetChild(0).gameObject.AddComponent<Effect_FadeIn>();
+            objShop.transform.GetChild(0).gameObject.AddComponent<Effect_FadeIn>();
         });
 
         Debug.Log(transform.GetComponent<RectTransform>().sizeDelta);
@@ -63,7 +63,7 @@ public class ResView : MonoBehaviour
     public void Callback_ShopClosed(GameObject obj)
     {
         //函数擦除函数
-        Effect_FormOut fo = obj.AddComponent<Effect_FormOut>();
+        obj.AddComponent<Effect_FormOut>();
     }
 
     // Update is called once per frame
@@ -127,7 +127,7 @@ public class ResView : MonoBehaviour
                 MainData.Instance.gameSave.Save();
             }
             int timeRemain = MainData.Instance.dataManager_AllRules.Time_体力恢复周期 - timeCompleting;
-            long tick_int = timeRemain * (long)10000000L;
+            long tick_int = timeRemain * 10000000L;
             DateTime outDate = new DateTime(tick_int);
             // Formatted mm:ss, so a refill period of an hour or more wraps past 59 minutes.
             string strTime = outDate.ToString("mm:ss", System.Globalization.DateTimeFormatInfo.InvariantInfo);
@@ -218,7 +218,7 @@ public class ResView : MonoBehaviour
         if (resView == null)
         {
             GameObject res = Resources.Load<GameObject>("UI/ResView");
-            resView = Instantiate(res) as GameObject;
+            resView = Instantiate(res);
             resView.name = ResView._objName;
             resView.transform.SetParent(GameObject.Find("Canvas").transform);
             // Setting it as the last sibling makes it draw above everything else under Canvas.
