@@ -46,11 +46,11 @@ public class CaptureScreen : MonoBehaviour {
 		tex=ScaleTexture(tex,350,350*tex.height/tex.width);
 		Destroy(full);
 		// build pixel data
-		int byteLength;
-		byteLength=shareTemplate.height-tex.height;
+		int offsetY;
+		offsetY=shareTemplate.height-tex.height;
 		// Offset that centres the image vertically in the template; negative when the image is
 		// taller, and the row check below discards the overflow.
-		byteLength/=2;
+		offsetY/=2;
 		
 		int texWidth= tex.width;
 		Color32[] pix = tex.GetPixels32();
@@ -60,12 +60,12 @@ public class CaptureScreen : MonoBehaviour {
 			{
 				// Pixels go in 10 columns from the template's left edge.
 				int x_=10+i%texWidth;
-				int z_=byteLength+i/texWidth;
-				if(z_>=0 && z_<shareTemplate.height)
+				int y_=offsetY+i/texWidth;
+				if(y_>=0 && y_<shareTemplate.height)
 				{
 					// Draws straight onto the shared template asset, so later captures draw over
 					// earlier ones.
-					shareTemplate.SetPixel(x_,z_,pix[i]);
+					shareTemplate.SetPixel(x_,y_,pix[i]);
 				}
 			}
 		}
