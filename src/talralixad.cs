@@ -63,17 +63,17 @@ public class talralixad {
 	}
 	
 	
-	public static void SendMessage(string ojbn,string mn,object str){
-		GameObject.Find (ojbn).SendMessage(mn,str);
+	public static void SendMessage(string objName,string mn,object str){
+		GameObject.Find (objName).SendMessage(mn,str);
 	}
 
 
 	/// <summary>
-	/// DontRequireReceiver means a missing method name is silently ignored; ojbn must be a
+	/// DontRequireReceiver means a missing method name is silently ignored; obj must be a
 	/// Component or the cast throws.
 	/// </summary>
-	public static void SendMessage(object ojbn,object mn,object str){
-		((Component)ojbn).gameObject.SendMessage((string)mn,str,SendMessageOptions.DontRequireReceiver);
+	public static void SendMessage(object obj,object mn,object str){
+		((Component)obj).gameObject.SendMessage((string)mn,str,SendMessageOptions.DontRequireReceiver);
 	}
 
 }
