@@ -29,7 +29,7 @@ public class MyPlatform : MonoBehaviour {
         Dictionary<string, string> dic = anysdk.AnySDKUtil.stringToDictionary(msg);
         // Throws if msg lacks "code" or "msg" or if code is not numeric.
         int code = Convert.ToInt32(dic["code"]);
-        string s2 = dic["msg"];
+        string resultMsg = dic["msg"];
         bool bCancel = false;
         switch (code)
         {
@@ -166,7 +166,7 @@ public class MyPlatform : MonoBehaviour {
 	/// <summary>
 	/// Never read in this class.
 	/// </summary>
-	static ShareSDK.EventHandler eje=null;
+	static ShareSDK.EventHandler shareHandler=null;
     public static bool ShareOpen = true;
     //截图分享
     public static void Do截图分享(int style = 0)
