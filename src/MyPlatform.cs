@@ -174,7 +174,7 @@ public class MyPlatform : MonoBehaviour {
         // The capture file must already exist; this call only asks for its path.
         string picPath = CaptureScreen.instance.GetFilePath(false); //分享截图
         string url = "https://itunes.apple.com/us/app/funny-drillers/id1080099326?mt=8";
-        ShareSDK ss = ((GameObject)GameObject.Find("ShareSDK")).GetComponent<ShareSDK>();
+        ShareSDK ss = GameObject.Find("ShareSDK").GetComponent<ShareSDK>();
         ss.shareHandler = ShareResultHandler;
         ShareContent content = new ShareContent();
 

@@ -38,7 +38,7 @@ public class NewView : MonoBehaviour {
         // Creates 32 brush buttons.
         for (int i = 0; i < 32; i++) 
         {
-            GameObject obj = Instantiate(brushItemSeed) as GameObject;
+            GameObject obj = Instantiate(brushItemSeed);
             obj.transform.SetParent(trsBrushLayout);
         }
 	}
