@@ -14,7 +14,7 @@ public class SkinEditor : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         instance = this;
-        curGridType = 0;
+        curGridType = (byte)BrushType.Normal;
 
         // With no saved fragments, the editor opens straight into the new-fragment view.
         if (DataManager_SkinSeed.instance.sd_Skins.Count == 0)
